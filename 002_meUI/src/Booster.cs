@@ -1,0 +1,20 @@
+using UnityEngine;
+using UnityEngine.UI;
+using System;
+using MarchingBytes;
+
+
+/// <summary>
+/// Serializable so each booster can be set up in the Inspector inside BoosterConfigure's list.
+/// </summary>
+[Serializable]
+public class Booster
+{
+    public string BoosterName;
+    public Sprite BoosterSprite;
+    public string BoosterInfo_Text;
+    public float BoosterCost;
+    public int BoostCount;
+    [Space]
+    public float RegenTime;
+}
