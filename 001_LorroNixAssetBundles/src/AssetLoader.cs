@@ -95,8 +95,10 @@ namespace LorroNix.AssetBundles
 						abr = bundle.LoadAssetAsync (assetRequest_.assetNames [i], assetRequest_.assetType);
 					yield return abr;
 					// Names load one after another; a missing name adds a null, so indexes keep
-					// matching assetNames.
+					// matching assetNames, and sets NoAsset.
 					assetRequest_.allLoadedAssets.Add (abr.asset);
+					if (abr.asset == null)
+						assetRequest_.requestError = RequestError.NoAsset;
 				}
 				assetRequest_.isAssetsLoaded = true;
 			}

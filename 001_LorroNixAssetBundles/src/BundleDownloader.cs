@@ -49,6 +49,7 @@ namespace LorroNix.AssetBundles
 		internal void ProcessBundleRequest(BundleRequest bundleRequest_) 
         {
 			bool added = false;
+			mBundleRequests.Add (bundleRequest_);
 			if (bundleRequest_.withDependencies) 
             {
 				string[] dependancies = mHolder.GetAllDependancies (bundleRequest_.bundleName);

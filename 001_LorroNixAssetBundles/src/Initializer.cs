@@ -8,7 +8,7 @@ namespace LorroNix.AssetBundles
 {
 	/// <summary>
 	/// Yield instruction that keeps a caller waiting until the manifest is loaded and, when
-	/// waitForBundleInfoFetch is set, until bundle sizes are fetched.
+	/// waitForBundleInfoFetch is set, until bundle sizes are fetched, or until it fails.
 	/// </summary>
 	[System.Serializable]
 	public class Initializer : CustomYieldInstruction
@@ -46,7 +46,7 @@ namespace LorroNix.AssetBundles
 		string mManifestServerUrl;
 		string mManifestStreamingAssetPath;
 
-		public bool isDone { get => manifestLoaded && (waitForBundleInfoFetch ? bundleInfoFetched : true); }
+		public bool isDone { get => requestError != RequestError.NoError || manifestLoaded && (waitForBundleInfoFetch ? bundleInfoFetched : true); }
 		public override bool keepWaiting => !isDone;
 
 		/// <summary>
@@ -104,10 +104,10 @@ namespace LorroNix.AssetBundles
 			// "AssetBundleManifest", so each download overwrites the previous one.
 			mManifestDownloadPath = Path.Combine(Application.persistentDataPath, typeof(AssetBundleManifest).Name);
 			streamingAssetsBundlePathBase = Path.Combine(Application.streamingAssetsPath, streamingAssetsSubfolder);
+			mManifestStreamingAssetPath = Path.Combine(streamingAssetsBundlePathBase, GetPlatformName());
 			if (fallbackManifestFromStreamingAssets)
 			{
 				streamingAssetsBundlePathBase = Path.Combine(Application.streamingAssetsPath, streamingAssetsSubfolder);
-				mManifestStreamingAssetPath = Path.Combine(streamingAssetsBundlePathBase, GetPlatformName());
 				Debug.LogError("ConstructBase:" + mManifestStreamingAssetPath);
 			}
 		}

@@ -27,7 +27,7 @@ public class BuyItem : MonoBehaviour
             { StoreSpecificIdsEnum.AppleAppStore , "cympl.testapp.counsumablecoins" },
             { StoreSpecificIdsEnum.GooglePlay , "test1_gem" } };
 
-        PurchasingManager.Instance.AddProductID("test1_gem", ProductType.Consumable, ids);
+        PurchasingManager.Instance.AddProductID("test1_gem", UnityEngine.Purchasing.ProductType.Consumable, ids);
 
         InitializeIAPbyButton();
     }
@@ -40,7 +40,7 @@ public class BuyItem : MonoBehaviour
             { StoreSpecificIdsEnum.AppleAppStore , "cympl.testapp.counsumablecoins" },
             { StoreSpecificIdsEnum.GooglePlay , "test1_gem" } };
 
-            PurchasingManager.Instance.AddProductID("test1_gem", ProductType.Consumable, ids);
+            PurchasingManager.Instance.AddProductID("test1_gem", UnityEngine.Purchasing.ProductType.Consumable, ids);
         }
     }
 

@@ -152,14 +152,14 @@ public class IntermediateLoad : MonoBehaviour
         if (!AssetBundleManager.sInstance.IsBundleCached(PlayerData.CurrentCuisineConfigPath(cuisineID)))
         {
             // The loop exits on completion or on any error, and progress refreshes every 0.1 s.
-            while (!_configRequest.isDone && _configRequest.requestError == RequestError.None)
+            while (!_configRequest.isDone && _configRequest.requestError == RequestError.NoError)
             {
                 progressSlider.value = downloadProgressValue + _configRequest.downloadedBytes;
                 percentSlider.text = (progressSlider.value / (totalDownloadSize) * 100).ToString("00.0") + "%";
                 yield return new WaitForSeconds(0.1f);
             }
 
-            if (_configRequest.requestError != RequestError.None)
+            if (_configRequest.requestError != RequestError.NoError)
             {
                 // After the popup, execution continues to the next bundle. The final WaitUntil
                 // then blocks until every bundle is cached, or until the popup's buttons restart
@@ -174,7 +174,7 @@ public class IntermediateLoad : MonoBehaviour
 
         if (!AssetBundleManager.sInstance.IsBundleCached(PlayerData.CurrentCuisineGeometryPath(cuisineID)))
         {
-            while (!_geometryRequest.isDone && _geometryRequest.requestError == RequestError.None)
+            while (!_geometryRequest.isDone && _geometryRequest.requestError == RequestError.NoError)
             {
                 progressSlider.value = downloadProgressValue + _geometryRequest.downloadedBytes;
                 percentSlider.text = (progressSlider.value / (totalDownloadSize) * 100).ToString("00.0") + "%";
@@ -182,7 +182,7 @@ public class IntermediateLoad : MonoBehaviour
                 yield return new WaitForSeconds(0.1f);
             }
 
-            if (_geometryRequest.requestError != RequestError.None)
+            if (_geometryRequest.requestError != RequestError.NoError)
             {
                 bundleFailedPopUp.manualShow();
                 yield return null;
@@ -196,7 +196,7 @@ public class IntermediateLoad : MonoBehaviour
         {
             stateText.text = "Downloading...";
 
-            while (!_marketRequest.isDone && _marketRequest.requestError == RequestError.None)
+            while (!_marketRequest.isDone && _marketRequest.requestError == RequestError.NoError)
             {
                 progressSlider.value = downloadProgressValue + _marketRequest.downloadedBytes;
                 percentSlider.text = (progressSlider.value / (totalDownloadSize) * 100).ToString("00.0") + "%";
@@ -204,7 +204,7 @@ public class IntermediateLoad : MonoBehaviour
                 yield return new WaitForSeconds(0.1f);
             }
 
-            if (_marketRequest.requestError != RequestError.None)
+            if (_marketRequest.requestError != RequestError.NoError)
             {
                 bundleFailedPopUp.manualShow();
                 yield return null;
@@ -218,7 +218,7 @@ public class IntermediateLoad : MonoBehaviour
         {
             stateText.text = "Downloading...";
 
-            while (!_decoreRequest.isDone && _decoreRequest.requestError == RequestError.None)
+            while (!_decoreRequest.isDone && _decoreRequest.requestError == RequestError.NoError)
             {
                 progressSlider.value = downloadProgressValue + _decoreRequest.downloadedBytes;
                 percentSlider.text = (progressSlider.value / (totalDownloadSize) * 100).ToString("00.0") + "%";
@@ -226,7 +226,7 @@ public class IntermediateLoad : MonoBehaviour
                 yield return new WaitForSeconds(0.1f);
             }
 
-            if (_decoreRequest.requestError == RequestError.None)
+            if (_decoreRequest.requestError == RequestError.NoError)
             {
                 canStartLoading = true;
                 progressSlider.value = 0;

@@ -71,7 +71,7 @@ public class UIAnchoring : MonoBehaviour
 
     public List<string> methodNames;
 
-    public void SetAnchorData(Transform temparrowObj, string textData, int sortOrder, bool uiEvent)
+    public void SetAnchorData(Transform temparrowObj, string textData, int sortOrder, bool uiEvent = false)
     {
         if(temparrowObj != null)
         {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MarchingBytes;
 public class UIBoosterButton : MonoBehaviour 
 {
 

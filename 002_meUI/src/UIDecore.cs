@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
-using Facebook;
-using Facebook.Unity;
 using System.Collections.Generic;
 using System;
 

@@ -165,7 +165,7 @@ public class UIIAPShop : UIBaseProperty
                         }
                     }
 
-                    else if (meIAPData.iapDaTa.allProduct.products[i].productRewards[0].rewardType == RewardType.Coins)
+                    else if (meIAPData.iapDaTa.allProduct.products[i].productRewards[0].rewardType == IapRewardData.COINS)
                     {
                         var p = Instantiate(IAPContent);
                         p.name = "IAPCoin" + i;

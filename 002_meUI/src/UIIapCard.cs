@@ -201,7 +201,7 @@ public class UIIapCard : MonoBehaviour
         {
             for (int i = 0; i < GP.productRewards.Count; i++)
             {
-                if (GP.productRewards[i].rewardType == CurrencyRewardType.Coins)
+                if (GP.productRewards[i].rewardType == IapRewardData.COINS)
                 {
                     CurrentReward.text = GP.productRewards[i].amount.ToString();
                     CurrentReward.color = CoinCardShadow;
@@ -219,7 +219,7 @@ public class UIIapCard : MonoBehaviour
            
             // Expects at least one reward. An empty list throws here.
             CurrentReward.text = GP.productRewards[0].amount.ToString();
-            if (GP.productRewards[0].rewardType == CurrencyRewardType.Coins)
+            if (GP.productRewards[0].rewardType == IapRewardData.COINS)
             {
                 CurrentReward.color = CoinCardShadow;
             }
@@ -319,7 +319,7 @@ public class UIIapCard : MonoBehaviour
         }
         else
         {
-            if (GP.productRewards[0].rewardType == CurrencyRewardType.Coins)
+            if (GP.productRewards[0].rewardType == IapRewardData.COINS)
             {
                 meIAPData.iapDaTa.CurrentCard = this.gameObject.GetComponent<UIIapCard>();
                 meVideoAdController.instance.ShowAds(AdsType.IAPCoinAds);
@@ -493,7 +493,7 @@ public class UIIapCard : MonoBehaviour
         }
         else
         {
-            if (GP.productRewards[0].rewardType == CurrencyRewardType.Coins)
+            if (GP.productRewards[0].rewardType == IapRewardData.COINS)
             {
                 addCoinsWatchVideo();
             }

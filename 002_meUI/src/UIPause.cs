@@ -96,7 +96,7 @@ public class UIPause : UIMonoProperty
     || meFTUEController.getInstance.queuedEvent == null
     || meFTUEController.getInstance.nextProductEvent == null)
         {
-            if (meGameController.getInstance.gameState != meGameController.GameState.ResultSate)
+            if (meGameController.getInstance.gameState == meGameController.GameState.Playing)
             {
                 PauseButtonAnim.SetTrigger("ButtonTap");
             }

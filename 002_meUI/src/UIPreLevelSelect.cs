@@ -1,4 +1,3 @@
-using Elements.PackageGameMessage;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -559,7 +559,7 @@ public class UIResultScreen : MonoBehaviour
         meGameController.getInstance.CurrentCusineStack.levelInfo[LevelNo - 1].levelScore = Earnings + Tips + savedTimeLeft;
         // Integer math truncates toward zero. A score of 250 gives (30 * 250) / 100 = 75 extra
         // coins, and a score of 7 gives 210 / 100 = 2.
-        ExtraCoins = ((30 * meGameController.getInstance.CurrentCusineStack.levelInfo[LevelNo - 1].levelScore) / 100);// 30% of earnings in level
+        ExtraCoins = (int)((30 * meGameController.getInstance.CurrentCusineStack.levelInfo[LevelNo - 1].levelScore) / 100);// 30% of earnings in level
 
 
         CheckforBonuses(LevelNo);
@@ -763,7 +763,7 @@ public class UIResultScreen : MonoBehaviour
         }
 
         welmeVanController.vfxController.LevelEndVFXState(0);
-        meGameController.getInstance.setTimeState(WORLD_TIME_STATE.playing);
+        meGameController.getInstance.setTimeState((int)WORLD_TIME_STATE.playing);
         meGameController.getInstance.gameState = meGameController.GameState.idle;
 
         meCustomerController.instance.StopLevelTimer();
@@ -952,7 +952,7 @@ public class UIResultScreen : MonoBehaviour
 
         }
         welmeVanController.vfxController.LevelEndVFXState(0);
-        meGameController.getInstance.setTimeState(WORLD_TIME_STATE.playing);
+        meGameController.getInstance.setTimeState((int)WORLD_TIME_STATE.playing);
         meGameController.getInstance.gameState = meGameController.GameState.idle;
 
         meCustomerController.instance.StopLevelTimer();
@@ -1048,7 +1048,7 @@ public class UIResultScreen : MonoBehaviour
 
         }
         welmeVanController.vfxController.LevelEndVFXState(0);
-        meGameController.getInstance.setTimeState(WORLD_TIME_STATE.playing);
+        meGameController.getInstance.setTimeState((int)WORLD_TIME_STATE.playing);
         meGameController.getInstance.gameState = meGameController.GameState.idle;
         meAudioController.instance.setBG_Music(BGStates.LEVELSELECT_MUSIC_1);
         if (mePremiumContainer.instance.ItemHolding != null)

@@ -1,10 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
-using MarchingBytes;
 using System.Collections.Generic;
 using System.Linq;
-using DG.Tweening;
 
 //This is the root from which we'll have control over the entire scene and all the initialisation/updation will happen from here
 public class UIRoot : MonoBehaviour

@@ -1,4 +1,3 @@
-using EVLARA;
 using System;
 using System.Collections;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using EVLARA;
 using UnityEngine;
 using UnityEngine.UI;
 

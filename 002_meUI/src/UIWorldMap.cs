@@ -4,7 +4,6 @@ using Firebase.Analytics;
 using System.Collections;
 using System.Collections.Generic;
 using meUI;
-using meObjectPool;
 using LorroNix.AssetBundles;
 
 public class UIWorldMap : UIMonoProperty

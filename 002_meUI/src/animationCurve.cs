@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using LorroNix.AssetBundles;
 using UnityEngine.UI;
-using Facebook.Unity;
 
 /// <summary>
 /// Holds the tweens for booster items: a generic move-and-scale, the three-stage InstaServe flight,

@@ -1,10 +1,8 @@
-using DataModels;
 using System.Collections.Generic;
 using UnityEngine;
 using LorroNix.Purchasing;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
-using MoreMountains.NiceVibrations;
 
 /// <summary>
 /// Root object for the product list JSON; the field name "products" must match the key checked

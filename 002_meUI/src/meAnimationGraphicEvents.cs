@@ -5,7 +5,6 @@ using UnityEngine;
 using Spine;
 using Spine.Unity;
 using UnityEngine.EventSystems;
-using DG.Tweening;
 
 public class meAnimationGraphicEvents : MonoBehaviour
 {

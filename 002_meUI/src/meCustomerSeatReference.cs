@@ -244,7 +244,7 @@ public struct CusPayout
     /// An argument of 0 picks tip animations by fixed name; any other value picks them by index in
     /// the skeleton's animation list.
     /// </summary>
-    public void Activate(int i)
+    public void Activate(int i = 0)
     {
         meAudioController.instance.PlayAudio(meAudioController.instance.aData.CoinGeneration);
 

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Facebook.Unity;
 using Firebase.Analytics;
 using Firebase.RemoteConfig;
 using UnityEngine;

@@ -1376,7 +1376,7 @@ public class meGameController : MonoBehaviour
 				{
 					return globalData.tipBehaviour[0].cuisineTips[i].valMediumTip + playerData.cuisineStack[meCuisineController.instance.selectedCuisineController.cuisineId - 1].cuisineDecorStatsData.TipAmount;
 				}
-				else if (pt == CustomerPatienceConfig.Patience.Hight)
+				else if (pt == CustomerPatienceConfig.Patience.High)
 				{
 					return globalData.tipBehaviour[0].cuisineTips[i].valHightTip + playerData.cuisineStack[meCuisineController.instance.selectedCuisineController.cuisineId - 1].cuisineDecorStatsData.TipAmount;
 				}

@@ -1,12 +1,9 @@
-using DataModels;
 using System.Collections.Generic;
 using UnityEngine;
 using LorroNix.Purchasing;
-using UnityEngine.Purchasing;
 using System.IO;
 using UnityEngine.UI;
 using System.Linq;
-using MoreMountains.NiceVibrations;
 
 /// <summary>
 /// Singleton that outlives scene loads. iapDaTa is assigned in Awake, so any later instance
@@ -444,19 +441,19 @@ public class meIAPData : MonoBehaviour{
 		return false;
 	}
 
-	private ProductType SpecificProductType(int index_)
+	private UnityEngine.Purchasing.ProductType SpecificProductType(int index_)
 	{
 		if(index_ == 0)
 		{
-			return ProductType.Consumable;
+			return UnityEngine.Purchasing.ProductType.Consumable;
 		}
 		else if (index_ == 1)
 		{
-			return ProductType.NonConsumable;
+			return UnityEngine.Purchasing.ProductType.NonConsumable;
 		}
 		else
 		{
-			return ProductType.Subscription;
+			return UnityEngine.Purchasing.ProductType.Subscription;
 		}
 	}
 	

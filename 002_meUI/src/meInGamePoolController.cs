@@ -2,10 +2,6 @@ using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using BansheeGz.BGSpline;
-using BansheeGz.BGSpline.Examples;
-using BansheeGz.BGSpline.Components;
-using BansheeGz.BGSpline.Curve;
 
 /// <summary>
 /// In-play pool: one list of inactive copies per prefab, matched by prefab name, with the pool

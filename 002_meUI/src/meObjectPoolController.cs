@@ -2,10 +2,6 @@ using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using BansheeGz.BGSpline;
-using BansheeGz.BGSpline.Examples;
-using BansheeGz.BGSpline.Components;
-using BansheeGz.BGSpline.Curve;
 
 /// <summary>
 /// Menu-side pool; lookups and returns fall back to the in-play pool when a name is not among its

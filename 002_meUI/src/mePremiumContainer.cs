@@ -114,9 +114,9 @@ public class mePremiumContainer : MonoBehaviour
     private void setUpgrades()
     {
         {
-            int upgradeUnlockLevel = meCuisineController.instance.selectedCuisineController.getUnlockLevel(upgradeCardType: UpgradeCardType.FoodUpgrade, Id: premiumID);
+            int upgradeUnlockLevel = meCuisineController.instance.selectedCuisineController.getUnlockLevel(type: UpgradeCardType.FoodUpgrade, id: premiumID);
             TotalPremiumServed = meGameController.getInstance.CurrentCusineStack.TotalPremiumCount;
-            bool isUpgradePurchased = meGameController.getInstance.getUnlockstate(upgradeCardType: UpgradeCardType.FoodUpgrade, Id: premiumID);
+            bool isUpgradePurchased = meGameController.getInstance.getUnlockstate(type: UpgradeCardType.FoodUpgrade, ID: premiumID);
             checkForEmpty();
             // The tray is usable once its level is reached and no longer flagged new, or when the
             // upgrade was bought.
@@ -131,7 +131,7 @@ public class mePremiumContainer : MonoBehaviour
                 for (int i = 0; i < ItemsImages.Length; i++)
                 {
                     ItemsImages[i].GetComponent<SpriteRenderer>().sprite =
-                                  meCuisineController.instance.selectedCuisineController.getProductImage(Id: premiumID);
+                                  meCuisineController.instance.selectedCuisineController.getProductImage(productId: premiumID);
                 }
                 lockObj.SetActive(false);
             }

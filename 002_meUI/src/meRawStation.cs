@@ -125,14 +125,14 @@ public class meRawStation : meStation
 
     private void SetUpgrades()
     {
-        upgLevel = meGameController.getInstance.getUpgradeLevel(upgradeCardType: UpgradeCardType.FoodUpgrade, Id: ID);
+        upgLevel = meGameController.getInstance.getUpgradeLevel(type: UpgradeCardType.FoodUpgrade, ID: ID);
         if (upgradeAssets.Length > 0)
         {
             // upgLevel indexes upgradeAssets directly, so there must be one sprite per upgrade
             // level.
             ImageHolder.sprite = upgradeAssets[upgLevel];
         }
-        unlockLevel = meCuisineController.instance.selectedCuisineController.getUnlockLevel(upgradeCardType: UpgradeCardType.FoodUpgrade, Id: ID);
+        unlockLevel = meCuisineController.instance.selectedCuisineController.getUnlockLevel(type: UpgradeCardType.FoodUpgrade, id: ID);
         // The plate is hidden and untappable until its level is reached and no longer marked new.
         if (meGameController.getInstance.getTotalUnlockedLevels() >= unlockLevel && !meGameController.getInstance.getNewLevelState(unlockLevel))
         {

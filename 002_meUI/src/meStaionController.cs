@@ -92,8 +92,8 @@ public class meStaionController : MonoBehaviour
 
     public void Init()
     {
-        upgLevel = meGameController.getInstance.getUpgradeLevel(upgradeCardType: UpgradeCardType.ApplianceUpgrade, Id: stationID);
-        unlockLevel = meCuisineController.instance.selectedCuisineController.getUnlockLevel(upgradeCardType: UpgradeCardType.ApplianceUpgrade, Id: stationID);
+        upgLevel = meGameController.getInstance.getUpgradeLevel(type: UpgradeCardType.ApplianceUpgrade, ID: stationID);
+        unlockLevel = meCuisineController.instance.selectedCuisineController.getUnlockLevel(type: UpgradeCardType.ApplianceUpgrade, id: stationID);
 
         // Any running timer is stopped and all timing state is cleared, so a re-enable starts with
         // no processing stations.
@@ -196,7 +196,7 @@ public class meStaionController : MonoBehaviour
             {
                 if (meCuisineController.instance.CuisineData.stations[i].ID == stationID)
                 {
-                    int _uLevel = meGameController.getInstance.getUpgradeLevel(upgradeCardType: UpgradeCardType.ApplianceUpgrade, Id: stationID);
+                    int _uLevel = meGameController.getInstance.getUpgradeLevel(type: UpgradeCardType.ApplianceUpgrade, ID: stationID);
                     // The last station entry with a matching ID supplies defaultParam, and the
                     // upgrade list must reach the current level.
                     defaultParam = meCuisineController.instance.CuisineData.stations[i].upgrades[_uLevel];

@@ -1,5 +1,4 @@
 using UnityEngine;
-using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>
 /// A single slot that cooks one ingredient or one product at a time, counting down a cooking time

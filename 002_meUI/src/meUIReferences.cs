@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using MarchingBytes;
 using System.Collections.Generic;
 
 public class meUIReferences : MonoBehaviour

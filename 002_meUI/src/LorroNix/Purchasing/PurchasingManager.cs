@@ -8,6 +8,7 @@ using UnityEngine.Purchasing.Extension;
 
 namespace LorroNix.Purchasing
 {
+    using ProductType = UnityEngine.Purchasing.ProductType;
     public delegate void IapInitializedDelegate(InitializeFailError initializefailerror_);
     public delegate void PurchaseRestoredDelegate(bool restored_);
     public delegate bool PurchaseProcessDelegate(Product product_, PurchaseError error_);

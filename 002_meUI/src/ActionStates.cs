@@ -1,0 +1,7 @@
+/// <summary>
+/// Action a tutorial step waits for.
+/// </summary>
+public enum ActionStates
+{
+	TAP
+}

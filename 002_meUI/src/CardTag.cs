@@ -1,0 +1,7 @@
+/// <summary>
+/// Shop tag of a product; only Forsale products are shown.
+/// </summary>
+public enum CardTag
+{
+	Forsale
+}

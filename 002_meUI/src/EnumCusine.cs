@@ -1,0 +1,6 @@
+/// <summary>
+/// Cuisine argument of the unused market loaders in UIMarket; no value is used.
+/// </summary>
+public enum EnumCusine
+{
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Currency a shop product rewards.
+/// </summary>
+public enum IapRewardData
+{
+	COINS,
+	GEMS
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Kind of market upgrade: food, appliance or decor.
+/// </summary>
+public enum UpgradeCardType
+{
+	FoodUpgrade,
+	ApplianceUpgrade,
+	DecorUpgrade
+}

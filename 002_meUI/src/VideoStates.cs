@@ -1,0 +1,7 @@
+/// <summary>
+/// Video reward state of the UIShop popup.
+/// </summary>
+public enum VideoStates
+{
+	none
+}

@@ -1,0 +1,203 @@
+// Stand-in for Unity's serialization rules (no Unity API of its own): which fields the engine serializes,
+// and the fill that gives a scene object's null serialized fields what the engine would hold there.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	internal static class Serialization
+	{
+		static readonly Assembly sEngine = typeof(Object).Assembly;
+		static readonly Dictionary<Type, FieldInfo[]> sSerialized = new Dictionary<Type, FieldInfo[]>();
+		static readonly Dictionary<Type, FieldInfo[]> sCopied = new Dictionary<Type, FieldInfo[]>();
+
+		static bool IsCoreType(Type t)
+		{
+			return t == typeof(Object) || t == typeof(Component) || t == typeof(Behaviour) || t == typeof(MonoBehaviour)
+				|| t == typeof(Transform) || t == typeof(RectTransform) || t == typeof(ScriptableObject);
+		}
+
+		/// <summary>Game classes marked [Serializable] (and engine value types marked so); never .NET's own.</summary>
+		internal static bool IsSerializableClass(Type t)
+		{
+			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t))
+				return false;
+			if (t.Assembly == typeof(object).Assembly)
+				return false;
+			return t.IsDefined(typeof(SerializableAttribute), false);
+		}
+
+		/// <summary>Whether the engine can serialize a field of this type.</summary>
+		internal static bool IsSerializableType(Type t)
+		{
+			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t))
+				return true;
+			if (t.IsArray)
+				return t.GetArrayRank() == 1 && IsSerializableType(t.GetElementType()) && !t.GetElementType().IsArray;
+			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+				return IsSerializableType(t.GetGenericArguments()[0]);
+			return IsSerializableClass(t);
+		}
+
+		/// <summary>Public or [SerializeField] instance fields of serializable types, base class first.</summary>
+		internal static FieldInfo[] SerializedFields(Type type)
+		{
+			lock (sSerialized)
+			{
+				if (sSerialized.TryGetValue(type, out FieldInfo[] cached))
+					return cached;
+				List<FieldInfo> fields = new List<FieldInfo>();
+				List<Type> chain = new List<Type>();
+				for (Type t = type; t != null && t != typeof(object) && !IsCoreType(t); t = t.BaseType)
+					chain.Insert(0, t);
+				foreach (Type t in chain)
+					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					{
+						if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false))
+							continue;
+						if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false))
+							continue;
+						if (IsSerializableType(f.FieldType))
+							fields.Add(f);
+					}
+				return sSerialized[type] = fields.ToArray();
+			}
+		}
+
+		/// <summary>What Instantiate copies: an engine component's whole state, a game component's serialized fields.</summary>
+		internal static FieldInfo[] CopiedFields(Type type)
+		{
+			lock (sCopied)
+			{
+				if (sCopied.TryGetValue(type, out FieldInfo[] cached))
+					return cached;
+				List<FieldInfo> fields = new List<FieldInfo>(SerializedFields(type).Where(f => f.DeclaringType.Assembly != sEngine));
+				for (Type t = type; t != null && !IsCoreType(t); t = t.BaseType)
+					if (t.Assembly == sEngine)
+						fields.AddRange(t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly));
+				return sCopied[type] = fields.ToArray();
+			}
+		}
+
+		/// <summary>
+		/// Gives each null serialized field of the scene's components what the engine holds there: an
+		/// empty list or array, a new [Serializable] instance, "" for a string, a blank placeholder for an
+		/// engine object, the live instance of a game component that keeps a static instance of itself,
+		/// else a new object holding the component. New objects are filled the same way.
+		/// </summary>
+		internal static void Fill(SceneData scene)
+		{
+			Queue<Component> work = new Queue<Component>();
+			foreach (GameObject root in scene.roots.ToList())
+				foreach (Component c in root.GetComponentsInChildren<Component>(true))
+					work.Enqueue(c);
+			// Objects made for a field are filled too, a few levels deep, so that types holding each
+			// other end.
+			int level = 0;
+			while (work.Count > 0 && level < 4)
+			{
+				Queue<Component> next = new Queue<Component>();
+				while (work.Count > 0)
+				{
+					Component c = work.Dequeue();
+					FillObject(c, c.GetType(), c.gameObject.name, scene, next, 0);
+				}
+				work = next;
+				level++;
+			}
+		}
+
+		static void FillObject(object target, Type type, string owner, SceneData scene, Queue<Component> work, int depth)
+		{
+			if (depth > 7)
+				return;
+			foreach (FieldInfo f in SerializedFields(type))
+			{
+				object value = f.GetValue(target);
+				if (value == null)
+				{
+					value = Make(f.FieldType, f.Name, scene, work, depth);
+					if (value != null)
+						f.SetValue(target, value);
+				}
+				else if (value is IList list && !(value is Object))
+				{
+					for (int i = 0; i < list.Count; i++)
+						if (list[i] != null && IsSerializableClass(list[i].GetType()) && !list[i].GetType().IsValueType)
+							FillObject(list[i], list[i].GetType(), owner, scene, work, depth + 1);
+				}
+				else if (IsSerializableClass(f.FieldType) && !f.FieldType.IsValueType)
+				{
+					FillObject(value, value.GetType(), owner, scene, work, depth + 1);
+				}
+			}
+		}
+
+		static object Make(Type type, string fieldName, SceneData scene, Queue<Component> work, int depth)
+		{
+			if (type == typeof(string))
+				return "";
+			if (type.IsArray)
+				return Array.CreateInstance(type.GetElementType(), 0);
+			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+				return Activator.CreateInstance(type);
+			if (type.IsAbstract || type.IsInterface)
+				return null;
+			if (type == typeof(GameObject))
+				return Placeholder(fieldName, scene);
+			if (typeof(Component).IsAssignableFrom(type))
+			{
+				if (type == typeof(Transform) || type == typeof(RectTransform))
+					return Placeholder(fieldName, scene).transform;
+				if (type.Assembly != sEngine)
+				{
+					Component live = StaticInstance(type, scene);
+					if (live != null)
+						return live;
+				}
+				Component made = Placeholder(fieldName, scene).AddComponent(type);
+				work.Enqueue(made);
+				return made;
+			}
+			if (typeof(Object).IsAssignableFrom(type))
+			{
+				Object asset = (Object)Activator.CreateInstance(type, true);
+				asset.name = fieldName;
+				return asset;
+			}
+			if (IsSerializableClass(type) && !type.IsValueType)
+			{
+				object instance = Activator.CreateInstance(type, true);
+				FillObject(instance, type, fieldName, scene, work, depth + 1);
+				return instance;
+			}
+			return null;
+		}
+
+		static GameObject Placeholder(string name, SceneData scene)
+		{
+			SceneData before = Engine.sceneForNewObjects;
+			Engine.sceneForNewObjects = scene;
+			GameObject go = new GameObject(name);
+			Engine.sceneForNewObjects = before;
+			return go;
+		}
+
+		/// <summary>The live component of a type that keeps a static field of its own type (a singleton).</summary>
+		static Component StaticInstance(Type type, SceneData scene)
+		{
+			bool singleton = type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Any(f => f.FieldType == type);
+			if (!singleton)
+				return null;
+			foreach (SceneData s in SceneData.loaded.Concat(new[] { scene }))
+				foreach (GameObject root in s.roots)
+					foreach (Component c in root.GetComponentsInChildren<Component>(true))
+						if (c.GetType() == type)
+							return c;
+			return null;
+		}
+	}
+}
