@@ -95,15 +95,20 @@ namespace Spine
 
         // The length of every animation, in simulated seconds.
         internal const float AnimationLength = 1f;
+        const float Slack = 1e-4f;
 
         readonly Dictionary<int, TrackEntry> tracks = new Dictionary<int, TrackEntry>();
 
         public event TrackEntryDelegate Start;
         public event TrackEntryDelegate Complete;
 
-        public AnimationState(AnimationStateData data)
+        // The component whose state this is.
+        internal readonly object owner;
+
+        internal AnimationState(AnimationStateData data, object owner)
         {
             Data = data;
+            this.owner = owner;
         }
 
         public AnimationStateData Data { get; private set; }
@@ -150,17 +155,18 @@ namespace Spine
             foreach (KeyValuePair<int, TrackEntry> track in new List<KeyValuePair<int, TrackEntry>>(tracks))
             {
                 TrackEntry entry = track.Value;
-                float before = entry.time;
+                // Ends are counted with a little slack, so that 60 frames of 1/60 s make a second.
+                float before = entry.time + Slack;
                 entry.time += delta;
                 if (entry.loop)
                 {
-                    int loops = (int)(entry.time / AnimationLength) - (int)(before / AnimationLength);
+                    int loops = (int)((entry.time + Slack) / AnimationLength) - (int)(before / AnimationLength);
                     for (int i = 0; i < loops && GetCurrent(track.Key) == entry; i++)
                     {
                         Complete?.Invoke(entry);
                     }
                 }
-                else if (!entry.completed && entry.time >= AnimationLength)
+                else if (!entry.completed && entry.time + Slack >= AnimationLength)
                 {
                     entry.completed = true;
                     Complete?.Invoke(entry);

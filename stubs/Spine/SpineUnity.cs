@@ -2,7 +2,7 @@
 // nothing. Each holds its skeleton data's animation names (animationNames, set by the scene
 // table) and an animation state that its Update, which the player loop calls each frame, runs
 // on by Time.deltaTime. The state is made on first use, from the names held then; a clone
-// (Instantiate copies fields) makes its own.
+// (Instantiate copies every field of an engine component) makes its own.
 using System;
 using UnityEngine;
 
@@ -35,17 +35,14 @@ namespace Spine.Unity
 
         [NonSerialized]
         AnimationState animationState;
-        [NonSerialized]
-        object stateOwner;
 
         public AnimationState AnimationState
         {
             get
             {
-                if (!ReferenceEquals(stateOwner, this))
+                if (animationState == null || animationState.owner != (object)this)
                 {
-                    stateOwner = this;
-                    animationState = new AnimationState(new AnimationStateData(new SkeletonData(animationNames)));
+                    animationState = new AnimationState(new AnimationStateData(new SkeletonData(animationNames)), this);
                     if (!string.IsNullOrEmpty(_animationName))
                     {
                         animationState.SetAnimation(0, _animationName, true);
@@ -71,7 +68,7 @@ namespace Spine.Unity
             set
             {
                 _animationName = value;
-                if (ReferenceEquals(stateOwner, this))
+                if (animationState != null && animationState.owner == (object)this)
                 {
                     animationState.SetAnimation(0, value, true);
                 }
@@ -93,17 +90,14 @@ namespace Spine.Unity
 
         [NonSerialized]
         AnimationState animationState;
-        [NonSerialized]
-        object stateOwner;
 
         public AnimationState AnimationState
         {
             get
             {
-                if (!ReferenceEquals(stateOwner, this))
+                if (animationState == null || animationState.owner != (object)this)
                 {
-                    stateOwner = this;
-                    animationState = new AnimationState(new AnimationStateData(new SkeletonData(animationNames)));
+                    animationState = new AnimationState(new AnimationStateData(new SkeletonData(animationNames)), this);
                 }
                 return animationState;
             }

@@ -35,6 +35,9 @@ namespace UnityEngine
 			public float repeat;
 		}
 
+		/// <summary>Host-set: a reference field ("Type.field") that scenes leave empty in the inspector.</summary>
+		public static void LeaveEmpty(string typeAndField) { Serialization.leftEmpty.Add(typeAndField); }
+
 		/// <summary>Runs an action on the loop between frames (next frame's turn).</summary>
 		public static void Post(Action action)
 		{

@@ -85,9 +85,13 @@ namespace UnityEngine
 		/// <summary>
 		/// Gives each null serialized field of the scene's components what the engine holds there: an
 		/// empty list or array, a new [Serializable] instance, "" for a string, a blank placeholder for an
-		/// engine object, the live instance of a game component that keeps a static instance of itself,
-		/// else a new object holding the component. New objects are filled the same way.
+		/// engine object, the scene's own instance of a game component that keeps a static instance of
+		/// itself (none when the scene holds none), else a new object holding the component. New objects are filled the same way. References
+		/// hidden from the inspector ([HideInInspector]) or left empty by the scene stay null.
 		/// </summary>
+		/// <summary>Host-set: "Type.field" references the inspector leaves empty (set at run time by the game).</summary>
+		internal static readonly HashSet<string> leftEmpty = new HashSet<string>();
+
 		internal static void Fill(SceneData scene)
 		{
 			Queue<Component> work = new Queue<Component>();
@@ -103,23 +107,27 @@ namespace UnityEngine
 				while (work.Count > 0)
 				{
 					Component c = work.Dequeue();
-					FillObject(c, c.GetType(), c.gameObject.name, scene, next, 0);
+					FillObject(c, c.GetType(), c.gameObject.name, scene, next, 0, level);
 				}
 				work = next;
 				level++;
 			}
 		}
 
-		static void FillObject(object target, Type type, string owner, SceneData scene, Queue<Component> work, int depth)
+		static void FillObject(object target, Type type, string owner, SceneData scene, Queue<Component> work, int depth, int level)
 		{
 			if (depth > 7)
 				return;
 			foreach (FieldInfo f in SerializedFields(type))
 			{
 				object value = f.GetValue(target);
+				// A reference hidden from the inspector, or one the scene leaves empty, stays null.
+				bool reference = typeof(Object).IsAssignableFrom(f.FieldType);
+				if (value == null && reference && (f.IsDefined(typeof(HideInInspector), false) || leftEmpty.Contains(type.Name + "." + f.Name)))
+					continue;
 				if (value == null)
 				{
-					value = Make(f.FieldType, f.Name, scene, work, depth);
+					value = Make(f.FieldType, f.Name, scene, work, depth, level);
 					if (value != null)
 						f.SetValue(target, value);
 				}
@@ -127,16 +135,16 @@ namespace UnityEngine
 				{
 					for (int i = 0; i < list.Count; i++)
 						if (list[i] != null && IsSerializableClass(list[i].GetType()) && !list[i].GetType().IsValueType)
-							FillObject(list[i], list[i].GetType(), owner, scene, work, depth + 1);
+							FillObject(list[i], list[i].GetType(), owner, scene, work, depth + 1, level);
 				}
 				else if (IsSerializableClass(f.FieldType) && !f.FieldType.IsValueType)
 				{
-					FillObject(value, value.GetType(), owner, scene, work, depth + 1);
+					FillObject(value, value.GetType(), owner, scene, work, depth + 1, level);
 				}
 			}
 		}
 
-		static object Make(Type type, string fieldName, SceneData scene, Queue<Component> work, int depth)
+		static object Make(Type type, string fieldName, SceneData scene, Queue<Component> work, int depth, int level)
 		{
 			if (type == typeof(string))
 				return "";
@@ -154,9 +162,13 @@ namespace UnityEngine
 					return Placeholder(fieldName, scene).transform;
 				if (type.Assembly != sEngine)
 				{
-					Component live = StaticInstance(type, scene);
-					if (live != null)
-						return live;
+					// A scene can only reference its own objects: a singleton is the scene's own
+					// instance, or nothing; other game components get an object of their own, for the
+					// scene's objects and the objects made for them.
+					if (IsSingleton(type))
+						return SceneInstance(type, scene);
+					if (level > 1)
+						return null;
 				}
 				Component made = Placeholder(fieldName, scene).AddComponent(type);
 				work.Enqueue(made);
@@ -171,7 +183,7 @@ namespace UnityEngine
 			if (IsSerializableClass(type) && !type.IsValueType)
 			{
 				object instance = Activator.CreateInstance(type, true);
-				FillObject(instance, type, fieldName, scene, work, depth + 1);
+				FillObject(instance, type, fieldName, scene, work, depth + 1, level);
 				return instance;
 			}
 			return null;
@@ -186,17 +198,18 @@ namespace UnityEngine
 			return go;
 		}
 
-		/// <summary>The live component of a type that keeps a static field of its own type (a singleton).</summary>
-		static Component StaticInstance(Type type, SceneData scene)
+		/// <summary>A game component type that keeps a static field of its own type.</summary>
+		static bool IsSingleton(Type type)
 		{
-			bool singleton = type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Any(f => f.FieldType == type);
-			if (!singleton)
-				return null;
-			foreach (SceneData s in SceneData.loaded.Concat(new[] { scene }))
-				foreach (GameObject root in s.roots)
-					foreach (Component c in root.GetComponentsInChildren<Component>(true))
-						if (c.GetType() == type)
-							return c;
+			return type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Any(f => f.FieldType == type);
+		}
+
+		static Component SceneInstance(Type type, SceneData scene)
+		{
+			foreach (GameObject root in scene.roots)
+				foreach (Component c in root.GetComponentsInChildren<Component>(true))
+					if (c.GetType() == type)
+						return c;
 			return null;
 		}
 	}
