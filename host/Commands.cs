@@ -119,8 +119,8 @@ public static class Commands
 	/// <summary>Type.member.member...: from Type's static member of that name, else from its live component.</summary>
 	static object Resolve(string[] parts)
 	{
-		Type type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(parts[0])).FirstOrDefault(t => t != null)
-			?? throw new ArgumentException("no type " + parts[0]);
+		Type type = typeof(UIRoot).Assembly.GetTypes().Concat(typeof(Component).Assembly.GetTypes())
+			.FirstOrDefault(t => t.FullName == parts[0] || t.Name == parts[0]) ?? throw new ArgumentException("no type " + parts[0]);
 		object value;
 		int start = 1;
 		MemberInfo staticMember = parts.Length > 1 ? type.GetMember(parts[1], BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static).FirstOrDefault() : null;

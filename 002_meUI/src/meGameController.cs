@@ -159,6 +159,8 @@ public class meGameController : MonoBehaviour
 			playerData.Init();
 			print("...........................................path did not exist.......................");
 			Save();
+			// Read back, so the nested data a new PlayerData leaves null hold the save's defaults.
+			LoadData();
 		}
 		else
 		{

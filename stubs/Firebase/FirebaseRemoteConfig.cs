@@ -1,7 +1,8 @@
 // Stand-in for the Firebase SDK's Firebase.RemoteConfig, a replacement for the server: FetchAsync
 // reads the fetched values from the JSON object file at FetchSourcePath (key -> value; a string
-// value is taken as it is, any other value as its JSON text). ActivateFetched makes them visible;
-// GetValue answers the activated value, else the default, else an empty value.
+// value is taken as it is, any other value as its JSON text). ActivateFetched makes them visible
+// and keeps them under persistentDataPath for later launches; GetValue answers the activated value,
+// else the default, else an empty value.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -69,7 +70,25 @@ namespace Firebase.RemoteConfig
         static readonly ConfigInfo info = new ConfigInfo();
         static Dictionary<string, string> defaults = new Dictionary<string, string>();
         static Dictionary<string, string> fetched;
-        static Dictionary<string, string> activated = new Dictionary<string, string>();
+        static Dictionary<string, string> activated;
+
+        // Activated values stay on the device, as the SDK keeps them, for the next launch.
+        static string ActivatedPath
+        {
+            get { return Path.Combine(UnityEngine.Application.persistentDataPath, "remoteconfig-activated.json"); }
+        }
+
+        static Dictionary<string, string> Activated
+        {
+            get
+            {
+                if (activated == null)
+                    activated = File.Exists(ActivatedPath)
+                        ? JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(ActivatedPath))
+                        : new Dictionary<string, string>();
+                return activated;
+            }
+        }
 
         public static ConfigInfo Info
         {
@@ -111,13 +130,14 @@ namespace Firebase.RemoteConfig
             {
                 activated = fetched;
                 fetched = null;
+                File.WriteAllText(ActivatedPath, JsonConvert.SerializeObject(activated));
             }
         }
 
         public static ConfigValue GetValue(string key)
         {
             string value;
-            if (activated.TryGetValue(key, out value) || defaults.TryGetValue(key, out value))
+            if (Activated.TryGetValue(key, out value) || defaults.TryGetValue(key, out value))
             {
                 return new ConfigValue(value);
             }

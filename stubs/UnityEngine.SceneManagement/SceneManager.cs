@@ -116,7 +116,7 @@ namespace UnityEngine.SceneManagement
 			{
 				Engine.sceneForNewObjects = before;
 			}
-			Serialization.Fill(scene);
+			Serialization.Fill(scene, scene.roots);
 			scene.isLoaded = true;
 			scene.building = false;
 			SceneData.loaded.Add(scene);

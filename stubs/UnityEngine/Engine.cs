@@ -35,8 +35,16 @@ namespace UnityEngine
 			public float repeat;
 		}
 
-		/// <summary>Host-set: a reference field ("Type.field") that scenes leave empty in the inspector.</summary>
-		public static void LeaveEmpty(string typeAndField) { Serialization.leftEmpty.Add(typeAndField); }
+		/// <summary>
+		/// Makes an object an asset, a prefab: out of the scenes, its scripts don't run, and Instantiate
+		/// makes live copies of it. Its null serialized fields are filled as a scene's are.
+		/// </summary>
+		public static GameObject Prefab(GameObject root)
+		{
+			root.MoveToScene(SceneData.assets);
+			Serialization.Fill(SceneData.assets, new[] { root });
+			return root;
+		}
 
 		/// <summary>Runs an action on the loop between frames (next frame's turn).</summary>
 		public static void Post(Action action)

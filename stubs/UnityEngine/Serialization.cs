@@ -84,20 +84,21 @@ namespace UnityEngine
 
 		/// <summary>
 		/// Gives each null serialized field of the scene's components what the engine holds there: an
-		/// empty list or array, a new [Serializable] instance, "" for a string, a blank placeholder for an
-		/// engine object, the scene's own instance of a game component that keeps a static instance of
-		/// itself (none when the scene holds none), else a new object holding the component. New objects are filled the same way. References
-		/// hidden from the inspector ([HideInInspector]) or left empty by the scene stay null.
+		/// empty list or array, a new [Serializable] instance, "" for a string, the object's own component
+		/// of that type, else a blank placeholder for an engine object and the game component of that
+		/// type the scene table placed in the scene for a game one. New
+		/// objects are filled the same way. References hidden from the inspector ([HideInInspector]) stay
+		/// null.
 		/// </summary>
-		/// <summary>Host-set: "Type.field" references the inspector leaves empty (set at run time by the game).</summary>
-		internal static readonly HashSet<string> leftEmpty = new HashSet<string>();
+		static List<Component> sPlaced;
 
-		internal static void Fill(SceneData scene)
+		internal static void Fill(SceneData scene, IEnumerable<GameObject> roots)
 		{
 			Queue<Component> work = new Queue<Component>();
-			foreach (GameObject root in scene.roots.ToList())
+			foreach (GameObject root in roots.ToList())
 				foreach (Component c in root.GetComponentsInChildren<Component>(true))
 					work.Enqueue(c);
+			sPlaced = work.ToList();
 			// Objects made for a field are filled too, a few levels deep, so that types holding each
 			// other end.
 			int level = 0;
@@ -107,27 +108,26 @@ namespace UnityEngine
 				while (work.Count > 0)
 				{
 					Component c = work.Dequeue();
-					FillObject(c, c.GetType(), c.gameObject.name, scene, next, 0, level);
+					FillObject(c, c.GetType(), c.gameObject, scene, next, 0);
 				}
 				work = next;
 				level++;
 			}
 		}
 
-		static void FillObject(object target, Type type, string owner, SceneData scene, Queue<Component> work, int depth, int level)
+		static void FillObject(object target, Type type, GameObject owner, SceneData scene, Queue<Component> work, int depth)
 		{
 			if (depth > 7)
 				return;
 			foreach (FieldInfo f in SerializedFields(type))
 			{
 				object value = f.GetValue(target);
-				// A reference hidden from the inspector, or one the scene leaves empty, stays null.
-				bool reference = typeof(Object).IsAssignableFrom(f.FieldType);
-				if (value == null && reference && (f.IsDefined(typeof(HideInInspector), false) || leftEmpty.Contains(type.Name + "." + f.Name)))
+				// A reference hidden from the inspector stays null.
+				if (value == null && typeof(Object).IsAssignableFrom(f.FieldType) && f.IsDefined(typeof(HideInInspector), false))
 					continue;
 				if (value == null)
 				{
-					value = Make(f.FieldType, f.Name, scene, work, depth, level);
+					value = Make(f.FieldType, owner.name + "." + f.Name, owner, scene, work, depth);
 					if (value != null)
 						f.SetValue(target, value);
 				}
@@ -135,16 +135,19 @@ namespace UnityEngine
 				{
 					for (int i = 0; i < list.Count; i++)
 						if (list[i] != null && IsSerializableClass(list[i].GetType()) && !list[i].GetType().IsValueType)
-							FillObject(list[i], list[i].GetType(), owner, scene, work, depth + 1, level);
+							FillObject(list[i], list[i].GetType(), owner, scene, work, depth + 1);
 				}
-				else if (IsSerializableClass(f.FieldType) && !f.FieldType.IsValueType)
+				else if (IsSerializableClass(f.FieldType))
 				{
-					FillObject(value, value.GetType(), owner, scene, work, depth + 1, level);
+					// A struct is filled in a boxed copy and stored back.
+					FillObject(value, value.GetType(), owner, scene, work, depth + 1);
+					if (f.FieldType.IsValueType)
+						f.SetValue(target, value);
 				}
 			}
 		}
 
-		static object Make(Type type, string fieldName, SceneData scene, Queue<Component> work, int depth, int level)
+		static object Make(Type type, string fieldName, GameObject owner, SceneData scene, Queue<Component> work, int depth)
 		{
 			if (type == typeof(string))
 				return "";
@@ -160,15 +163,15 @@ namespace UnityEngine
 			{
 				if (type == typeof(Transform) || type == typeof(RectTransform))
 					return Placeholder(fieldName, scene).transform;
+				// The object's own component of that type, as the inspector usually points to it.
+				Component own = owner.GetComponent(type);
+				if (own != null)
+					return own;
 				if (type.Assembly != sEngine)
 				{
-					// A scene can only reference its own objects: a singleton is the scene's own
-					// instance, or nothing; other game components get an object of their own, for the
-					// scene's objects and the objects made for them.
-					if (IsSingleton(type))
-						return SceneInstance(type, scene);
-					if (level > 1)
-						return null;
+					// A scene can only reference its own objects: the component of that type the scene
+					// table placed in it, else nothing (a made-up game object would run its own logic).
+					return sPlaced.FirstOrDefault(c => type.IsInstanceOfType(c));
 				}
 				Component made = Placeholder(fieldName, scene).AddComponent(type);
 				work.Enqueue(made);
@@ -183,7 +186,7 @@ namespace UnityEngine
 			if (IsSerializableClass(type) && !type.IsValueType)
 			{
 				object instance = Activator.CreateInstance(type, true);
-				FillObject(instance, type, fieldName, scene, work, depth + 1, level);
+				FillObject(instance, type, owner, scene, work, depth + 1);
 				return instance;
 			}
 			return null;
@@ -196,21 +199,6 @@ namespace UnityEngine
 			GameObject go = new GameObject(name);
 			Engine.sceneForNewObjects = before;
 			return go;
-		}
-
-		/// <summary>A game component type that keeps a static field of its own type.</summary>
-		static bool IsSingleton(Type type)
-		{
-			return type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Any(f => f.FieldType == type);
-		}
-
-		static Component SceneInstance(Type type, SceneData scene)
-		{
-			foreach (GameObject root in scene.roots)
-				foreach (Component c in root.GetComponentsInChildren<Component>(true))
-					if (c.GetType() == type)
-						return c;
-			return null;
 		}
 	}
 }

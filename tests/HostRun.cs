@@ -1,0 +1,61 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+/// <summary>
+/// Drives the host as a person does: a launch is one run of the host program on a data folder, fed
+/// commands on standard input; what it prints comes back.
+/// </summary>
+public sealed class HostRun : IDisposable
+{
+	public readonly string data = Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid().ToString("N"));
+
+	static string HostDll
+	{
+		get
+		{
+			string bin = AppContext.BaseDirectory.TrimEnd('/');
+			string framework = Path.GetFileName(bin);
+			string configuration = Path.GetFileName(Path.GetDirectoryName(bin));
+			return Path.GetFullPath(Path.Combine(bin, "../../../../host/bin", configuration, framework, "Host.dll"));
+		}
+	}
+
+	/// <summary>Launches the game on this run's data folder, runs the commands, quits; returns standard output.</summary>
+	public string Launch(string commands, bool offline = false)
+	{
+		ProcessStartInfo start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false };
+		start.ArgumentList.Add(HostDll);
+		start.ArgumentList.Add("--data");
+		start.ArgumentList.Add(data);
+		if (offline)
+			start.ArgumentList.Add("--offline");
+		using (Process p = Process.Start(start))
+		{
+			p.ErrorDataReceived += (s, e) => { };
+			p.BeginErrorReadLine();
+			p.StandardInput.WriteLine(commands.Replace(";", "\n"));
+			p.StandardInput.WriteLine("quit");
+			p.StandardInput.Close();
+			string output = p.StandardOutput.ReadToEnd();
+			Assert.True(p.WaitForExit(180000), "host did not quit");
+			return output;
+		}
+	}
+
+	/// <summary>The value a `print EXPR` command printed.</summary>
+	public static string Value(string output, string expr)
+	{
+		string line = output.Split('\n').LastOrDefault(l => l.StartsWith(expr + " = "));
+		Assert.True(line != null, "no value printed for " + expr + " in:\n" + output);
+		return line.Substring(expr.Length + 3).TrimEnd('\r');
+	}
+
+	public void Dispose()
+	{
+		if (Directory.Exists(data))
+			Directory.Delete(data, true);
+	}
+}
