@@ -33,6 +33,7 @@ public class StartTests
 			Assert.True(File.Exists(Path.Combine(run.data, "AssetBundleManifest")));
 			Assert.True(Directory.Exists(Path.Combine(run.data, "UnityCache", "master")));
 			Assert.Contains("\"_coins\":300", DecryptSave(run.data));
+			Assert.Contains("analytics: LoadingTime loading_time=3", output);
 		}
 	}
 
