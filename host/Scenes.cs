@@ -9,7 +9,7 @@ using LorroNix.Purchasing;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-public static class Scenes
+public static partial class Scenes
 {
 	public static void Register()
 	{
@@ -17,6 +17,7 @@ public static class Scenes
 		SceneManager.sceneTable["LoadingScreen"] = LoadingScreen;
 		SceneManager.sceneTable["Main"] = MainScene;
 		SceneManager.sceneTable["Game"] = Game;
+		CuisineScenes();
 	}
 
 	/// <summary>A ScriptableObject asset, from its JSON under Data/.</summary>
@@ -42,27 +43,6 @@ public static class Scenes
 		foreach (Type t in components)
 			go.AddComponent(t);
 		return go;
-	}
-
-	/// <summary>The level button prefab: stars under child 0, the chest's closed, open and shadow objects as children 1 to 3.</summary>
-	static GameObject LevelButton()
-	{
-		GameObject button = Obj("LevelButton", null, typeof(UILevel), typeof(UnityEngine.UI.Button));
-		UILevel level = button.GetComponent<UILevel>();
-		GameObject stars = Obj("Stars", button);
-		level.stars = new[] { Obj("Star1", stars), Obj("Star2", stars), Obj("Star3", stars) };
-		GameObject closed = Obj("ClosedChest", button);
-		GameObject chest = Obj("Chest", closed);
-		Obj("ChestIdle", chest, typeof(meAnimationGraphicEvents), typeof(Spine.Unity.SkeletonGraphic));
-		chest.GetComponentInChildren<Spine.Unity.SkeletonGraphic>().animationNames = new[] { "idle", "collect", "open", "disappear" };
-		Obj("ChestGlow", chest);
-		Obj("OpenChest", button);
-		Obj("ChestShadow", button);
-		level.LockedIcon = Obj("LockedIcon", button);
-		Obj("Lock", level.LockedIcon);
-		Obj("LockGlow", level.LockedIcon);
-		level.levelNo_Text = Obj("LevelNo", button, typeof(UnityEngine.UI.Text)).GetComponent<UnityEngine.UI.Text>();
-		return Engine.Prefab(button);
 	}
 
 	static void LoadingScreen()
@@ -105,35 +85,23 @@ public static class Scenes
 		Add<meAudioController>("AudioController").aData = new AudioData { GameBG_Main = Obj("GameBG_Main", null, typeof(AudioSource)) };
 		Add<meIngameAudioController>("IngameAudioController");
 		Add<meVideoAdController>("VideoAdController");
-		Add<meCustomerController>("CustomerController");
-		Add<meBoostersController>("BoostersController").boosterUnlockLevel = new[] { 2, 3, 4 };
-		Add<meInputController>("InputController");
 		Add<meFillController>("FillController");
 		Add<welmeVanController>("VFXController");
 		Add<meObjectPoolController>("ObjectPool");
 		Add<meInGamePoolController>("InGamePool");
 		Add<meUIReferences>("UIReferences");
-		Add<UITasks>("UITasks");
-		Add<UITextSequencer>("TextSequencer");
-		Add<UIInGameHUD>("HUD");
-		UIPreLevelSelect preLevel = Add<UIPreLevelSelect>("PreLevelSelect");
-		preLevel.BoosterIcons = new[] { Obj("Booster1", preLevel.gameObject, typeof(meTimer)), Obj("Booster2", preLevel.gameObject, typeof(meTimer)), Obj("Booster3", preLevel.gameObject, typeof(meTimer)) };
-		Add<UIResultScreen>("ResultScreen");
-		Add<UIPause>("Pause");
-		UILevelSelection levels = Add<UILevelSelection>("LevelSelection");
-		levels.numberOfLevels = 5;
-		levels.atElement = 3;
-		levels.LevelButton = LevelButton();
-		Add<UISettings>("Settings");
-		Add<UIIAPShop>("Shop");
-		Add<UICredits>("Credits");
+		Popups(root);
+		LevelSelectionScreens();
+		GameplayScreens();
+		ShopScreens();
+		MenuScreens();
 	}
 
-	// The world map; its cuisine popup starts hidden.
-	static void Game()
+	/// <summary>UIRoot's general popups, one object each.</summary>
+	static void Popups(UIRoot root)
 	{
-		UIWorldMap map = Add<UIWorldMap>("WorldMap");
-		map.worldPopUp = Obj("WorldPopUp", map.gameObject, typeof(UIWorldPopUp), typeof(meTimer));
-		map.worldPopUp.SetActive(false);
+		foreach (System.Reflection.FieldInfo f in typeof(UIRoot).GetFields())
+			if (f.FieldType == typeof(UIGeneralPopUps))
+				f.SetValue(root, Add<UIGeneralPopUps>(f.Name));
 	}
 }

@@ -17,6 +17,9 @@ public sealed class HostRun : IDisposable
 		get
 		{
 			string bin = AppContext.BaseDirectory.TrimEnd('/');
+			// With --artifacts-path the projects build side by side: bin/Tests/<config>, bin/Host/<config>.
+			if (bin.Contains("/bin/Tests/"))
+				return Path.Combine(bin.Replace("/bin/Tests/", "/bin/Host/"), "Host.dll");
 			string framework = Path.GetFileName(bin);
 			string configuration = Path.GetFileName(Path.GetDirectoryName(bin));
 			return Path.GetFullPath(Path.Combine(bin, "../../../../host/bin", configuration, framework, "Host.dll"));
