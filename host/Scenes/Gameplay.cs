@@ -20,5 +20,7 @@ public static partial class Scenes
 	// The kitchen of cuisine 1 (a scene of the cuisine1/geometry bundle).
 	static void Geometry1()
 	{
+		Add<meGeometrySetup>("Geometry");
+		Add<meIngameCuisineController>("CuisineSetup");
 	}
 }

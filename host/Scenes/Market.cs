@@ -9,10 +9,12 @@ public static partial class Scenes
 	// The market of cuisine 1 (a scene of the cuisine1/market bundle).
 	static void Market1()
 	{
+		Add<UIMarket>("Market");
 	}
 
 	// The decor of cuisine 1 (a scene of the cuisine1/decore bundle).
 	static void Decore1()
 	{
+		Add<UIDecore>("Decor");
 	}
 }
