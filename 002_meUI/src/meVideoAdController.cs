@@ -414,17 +414,17 @@ public class meVideoAdController : MonoBehaviour,IZaprVideoAdListener
             {
                 case (int)BoosterType.dancer:
                     {
-                        boostername = "Booster_" + UIRoot.root.preLevelSelect.selectedBooster.ToString() + "_Hypno_Tip";
+                        boostername = "Booster_" + UIRoot.root.preLevelSelect.ToString() + "_Hypno_Tip";
                         break;
                     }
                 case (int)BoosterType.Give_A_Way:
                     {
-                        boostername = "Booster_" + UIRoot.root.preLevelSelect.selectedBooster.ToString() + "_Take_Away";
+                        boostername = "Booster_" + UIRoot.root.preLevelSelect.ToString() + "_Take_Away";
                         break;
                     }
                 case (int)BoosterType.Assist_priya:
                     {
-                        boostername = "Booster_" + UIRoot.root.preLevelSelect.selectedBooster.ToString() + "_Assist_Priya";
+                        boostername = "Booster_" + UIRoot.root.preLevelSelect.ToString() + "_Assist_Priya";
                         break;
                     }
             }
@@ -486,17 +486,17 @@ public class meVideoAdController : MonoBehaviour,IZaprVideoAdListener
             {
                 case (int)BoosterType.dancer:
                     {
-                        boostername = "Booster_" + UIRoot.root.preLevelSelect.selectedBooster.ToString() + "_Hypno_Tip";
+                        boostername = "Booster_" + UIRoot.root.preLevelSelect.ToString() + "_Hypno_Tip";
                         break;
                     }
                 case (int)BoosterType.Give_A_Way:
                     {
-                        boostername = "Booster_" + UIRoot.root.preLevelSelect.selectedBooster.ToString() + "_Take_Away";
+                        boostername = "Booster_" + UIRoot.root.preLevelSelect.ToString() + "_Take_Away";
                         break;
                     }
                 case (int)BoosterType.Assist_priya:
                     {
-                        boostername = "Booster_" + UIRoot.root.preLevelSelect.selectedBooster.ToString() + "_Assist_Priya";
+                        boostername = "Booster_" + UIRoot.root.preLevelSelect.ToString() + "_Assist_Priya";
                         break;
                     }
             }
