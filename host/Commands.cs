@@ -2,8 +2,10 @@
 //   frames N | wait SECONDS              run the player loop
 //   click Type.member.member.Method [args]  call a public method on the object reached from the live
 //                                        component of Type (or Type's static member) through its fields,
-//                                        as a button's on-click or an animation event does
+//                                        as a button's on-click or an animation event does;
+//                                        Type@Name: the live one on the object named Name
 //   tap X Y | drag X1 Y1 X2 Y2            touches for the input controller
+//   key NAME                             a key press (e.g. Escape, the back key) for one frame
 //   texts                                each active Text with its object path
 //   print Type.member.member             a value
 //   quit
@@ -68,6 +70,12 @@ public static class Commands
 			case "drag":
 				Touch(new Vector2(F(w[1]), F(w[2])), new Vector2(F(w[3]), F(w[4])));
 				break;
+			case "key":
+				Input.Set(new UnityEngine.Touch[0], (KeyCode)Enum.Parse(typeof(KeyCode), w[1]));
+				Engine.Frame();
+				Input.Set(new UnityEngine.Touch[0]);
+				Engine.Frame();
+				break;
 			default:
 				output.WriteLine("error: unknown command " + w[0]);
 				break;
@@ -119,11 +127,12 @@ public static class Commands
 	/// <summary>Type.member.member...: from Type's static member of that name, else from its live component.</summary>
 	static object Resolve(string[] parts)
 	{
+		string[] typeAt = parts[0].Split('@');
 		Type type = typeof(UIRoot).Assembly.GetTypes().Concat(typeof(Component).Assembly.GetTypes())
-			.FirstOrDefault(t => t.FullName == parts[0] || t.Name == parts[0]) ?? throw new ArgumentException("no type " + parts[0]);
+			.FirstOrDefault(t => t.FullName == typeAt[0] || t.Name == typeAt[0]) ?? throw new ArgumentException("no type " + typeAt[0]);
 		object value;
 		int start = 1;
-		MemberInfo staticMember = parts.Length > 1 ? type.GetMember(parts[1], BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static).FirstOrDefault() : null;
+		MemberInfo staticMember = parts.Length > 1 && typeAt.Length == 1 ? type.GetMember(parts[1], BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static).FirstOrDefault() : null;
 		if (staticMember != null)
 		{
 			value = Get(null, staticMember);
@@ -131,7 +140,7 @@ public static class Commands
 		}
 		else
 		{
-			value = UnityEngine.Object.FindObjectsOfType<Component>().FirstOrDefault(c => type.IsInstanceOfType(c))
+			value = UnityEngine.Object.FindObjectsOfType<Component>().FirstOrDefault(c => type.IsInstanceOfType(c) && (typeAt.Length == 1 || c.gameObject.name == typeAt[1]))
 				?? throw new ArgumentException("no live " + parts[0]);
 		}
 		for (int i = start; i < parts.Length; i++)

@@ -20,6 +20,15 @@ public static partial class Scenes
 		CuisineScenes();
 	}
 
+	/// <summary>A pooled effect prefab: it flies to its counter, and a coin or gem effect then updates it.</summary>
+	static welmeVanController.VFXObject Effect(string name, bool coin, bool gem)
+	{
+		meStarCollection star = Obj(name, null, typeof(meStarCollection)).GetComponent<meStarCollection>();
+		star.isCoinEffect = coin;
+		star.isGemEffect = gem;
+		return new welmeVanController.VFXObject { vfxPrefab = Engine.Prefab(star.gameObject), amountToPool = 2 };
+	}
+
 	/// <summary>A ScriptableObject asset, from its JSON under Data/.</summary>
 	public static T Asset<T>(string name) where T : ScriptableObject, new()
 	{
@@ -82,26 +91,18 @@ public static partial class Scenes
 		Add<TaskConfiguration>("TaskConfiguration");
 		Add<LevelConfigure>("LevelConfigure");
 		Add<BoosterConfigure>("BoosterConfigure");
-		Add<meAudioController>("AudioController").aData = new AudioData { GameBG_Main = Obj("GameBG_Main", null, typeof(AudioSource)) };
-		Add<meIngameAudioController>("IngameAudioController");
+		Audio();
 		Add<meVideoAdController>("VideoAdController");
 		Add<meFillController>("FillController");
-		Add<welmeVanController>("VFXController");
+		Add<welmeVanController>("VFXController").vfxObjectPrefabs = new[] { Effect("ME2_FX_Coin", true, false), Effect("Star_Collection_VFX", false, false), Effect("Gem_Collection_VFX", false, true), Effect("ME_FX_Level1Button_Glow", false, false), Effect("VFX_Booster selection", false, false) };
 		Add<meObjectPoolController>("ObjectPool");
 		Add<meInGamePoolController>("InGamePool");
 		Add<meUIReferences>("UIReferences");
 		Popups(root);
-		LevelSelectionScreens();
 		GameplayScreens();
+		// After the boosters controller: the level selection's Start uses the instance its Start sets.
+		LevelSelectionScreens(root);
 		ShopScreens();
 		MenuScreens();
-	}
-
-	/// <summary>UIRoot's general popups, one object each.</summary>
-	static void Popups(UIRoot root)
-	{
-		foreach (System.Reflection.FieldInfo f in typeof(UIRoot).GetFields())
-			if (f.FieldType == typeof(UIGeneralPopUps))
-				f.SetValue(root, Add<UIGeneralPopUps>(f.Name));
 	}
 }

@@ -12,7 +12,7 @@ public sealed class HostRun : IDisposable
 {
 	public readonly string data = Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid().ToString("N"));
 
-	static string HostDll
+	public static string HostDll
 	{
 		get
 		{
@@ -26,8 +26,12 @@ public sealed class HostRun : IDisposable
 		}
 	}
 
-	/// <summary>Launches the game on this run's data folder, runs the commands, quits; returns standard output.</summary>
-	public string Launch(string commands, bool offline = false)
+	/// <summary>
+	/// Launches the game on this run's data folder, runs the commands, quits; returns standard output.
+	/// A test switch ("pays", "no-ads") is set in the host's process before its Main by this assembly's
+	/// StartupHook (see ShopTests.cs).
+	/// </summary>
+	public string Launch(string commands, bool offline = false, string testSwitch = null)
 	{
 		ProcessStartInfo start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false };
 		start.ArgumentList.Add(HostDll);
@@ -35,6 +39,11 @@ public sealed class HostRun : IDisposable
 		start.ArgumentList.Add(data);
 		if (offline)
 			start.ArgumentList.Add("--offline");
+		if (testSwitch != null)
+		{
+			start.Environment["DOTNET_STARTUP_HOOKS"] = typeof(HostRun).Assembly.Location;
+			start.Environment["HOST_TEST_SWITCH"] = testSwitch;
+		}
 		using (Process p = Process.Start(start))
 		{
 			p.ErrorDataReceived += (s, e) => { };

@@ -252,15 +252,15 @@ public class UIWorldMap : UIMonoProperty
     }
 
     /// <summary>
-    /// Sets the selected cuisine and, for IDs within TotalCuisines, loads its stack and temporary
-    /// product dictionaries before starting the play button animation.
+    /// Sets the selected cuisine and, for unlocked IDs within TotalCuisines, loads its stack and
+    /// temporary product dictionaries before starting the play button animation.
     /// </summary>
     public void fullWorldButtonClicked(int cuisineID)
     {
         CurrentCuisineIndex = cuisineID;
         // IDs beyond TotalCuisines skip loading data but still index worldPlayButton, so that
         // array needs an entry for every clickable ID.
-        if (cuisineID <= meGameController.instance.TotalCuisines)
+        if (cuisineID <= meGameController.instance.TotalCuisines && meGameController.playerData.GetCuisineUnlockStatus(cuisineID))
         {
             meGameController.getInstance.getCurrentCuisineStack(cuisineID);
             print("......................................................full button world map cusine stack getting...............");

@@ -176,8 +176,10 @@ public class UIWorldPopUp : MonoBehaviour
 			if (timerRef.checkforTimer_Start())
 			{
 				StarRewardTimer(state: true);
-				timerRef.CheckTime_Difference();
+				// Cleared before the check, so a timer that ran out while the game was closed keeps
+				// the claim state SetToClaim gives it.
 				meGameController.playerData.cuisineStack[cuisineIndex].claimbutton.ClaimButton_state = false;
+				timerRef.CheckTime_Difference();
 			}
 			else
 			{

@@ -21,6 +21,6 @@ public static partial class Scenes
 	static void Geometry1()
 	{
 		Add<meGeometrySetup>("Geometry");
-		Add<meIngameCuisineController>("CuisineSetup");
+		Add<meIngameCuisineController>("CuisineSetup").cuisineId = 1;
 	}
 }

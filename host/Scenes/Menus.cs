@@ -1,4 +1,5 @@
-// The host's scene table, tasks, settings, credits and the tutorial (in Main) (see Scenes.cs).
+// The host's scene table, tasks, settings, credits, the general popups, audio and the debug panel (in Main)
+// (see Scenes.cs).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -9,7 +10,67 @@ public static partial class Scenes
 	static void MenuScreens()
 	{
 		Add<UITasks>("UITasks");
-		Add<UISettings>("Settings");
-		Add<UICredits>("Credits");
+		UISettings settings = Add<UISettings>("Settings");
+		settings.root = Hidden("SettingPanel", settings.gameObject);
+		settings.feedbackURL = "https://studio.example/feedback";
+		settings.moreGamesURL = "https://studio.example/games";
+		settings.rateGamesURL = "market://details?id=com.example.kitchengame";
+		// The credits button shows the credits' root, which scrolls its content while shown.
+		UICredits credits = Add<UICredits>("Credits");
+		credits.root = Hidden("CreditsRoot", credits.gameObject);
+		credits.content = (RectTransform)Obj("Content", credits.root).transform;
+		credits.speed = 60f;
+		settings.CreditsScreen = credits.root;
+		Add<UIDebug>("Debug");
+	}
+
+	/// <summary>An object under a parent, hidden until the code shows it.</summary>
+	static GameObject Hidden(string name, GameObject parent)
+	{
+		GameObject go = Obj(name, parent);
+		go.SetActive(false);
+		return go;
+	}
+
+	/// <summary>
+	/// UIRoot's general popups, hidden. Each is told apart by its object's name, and is its own root: its
+	/// close hides the object itself and manualShow shows the root again.
+	/// </summary>
+	static void Popups(UIRoot root)
+	{
+		Dictionary<string, string> names = new Dictionary<string, string>
+		{
+			{ "UILevelUP", "UILevelUPRoot" }, { "UICuisineLevelUp", "UILevelUP_unlockCuisineRoot" }, { "UIAds", "NoAdsPopUpRoot" },
+			{ "UIConnection", "ConnectionPopUpRoot" }, { "UINoCoins", "NoCoinsPopUpRoot" }, { "UINoJems", "NoDiamondPopUpRoot" },
+			{ "UIOffer", "OfferPopUpRoot" }, { "UIQuit", "QuitPopUpRoot" }, { "UiFeedBack", "FeedBackPopUpRoot" },
+			{ "UIInfo", "StateInfoPopUpRoot" }, { "UIOfferAutoMachine", "AutoMachineOfferPopUp" }
+		};
+		foreach (System.Reflection.FieldInfo f in typeof(UIRoot).GetFields())
+			if (f.FieldType == typeof(UIGeneralPopUps))
+			{
+				UIGeneralPopUps popup = Add<UIGeneralPopUps>(names[f.Name]);
+				popup.root = popup.gameObject;
+				popup.levelUpCoins = Obj("Coins", popup.gameObject, typeof(UnityEngine.UI.Text)).GetComponent<UnityEngine.UI.Text>();
+				popup.levelUpGems = Obj("Gems", popup.gameObject, typeof(UnityEngine.UI.Text)).GetComponent<UnityEngine.UI.Text>();
+				popup.LableText = Obj("Label", popup.gameObject, typeof(UnityEngine.UI.Text)).GetComponent<UnityEngine.UI.Text>();
+				popup.gameObject.SetActive(false);
+				f.SetValue(root, popup);
+			}
+	}
+
+	/// <summary>
+	/// The audio controller: its own source plays the effects, GameBG_Main the music, one level-select
+	/// track a cuisine.
+	/// </summary>
+	static void Audio()
+	{
+		meAudioController audio = Obj("AudioController", null, typeof(AudioSource), typeof(meAudioController)).GetComponent<meAudioController>();
+		audio.aData = new AudioData
+		{
+			GameBG_Main = Obj("GameBG_Main", null, typeof(AudioSource)),
+			worldBGClip = new AudioClip { name = "WorldMapMusic" },
+			levelSelectBGClip = new[] { new AudioClip { name = "LevelSelectMusic1" }, new AudioClip { name = "LevelSelectMusic2" } }
+		};
+		Add<meIngameAudioController>("IngameAudioController").gamePlayClip = new AudioClip { name = "GameplayMusic" };
 	}
 }
