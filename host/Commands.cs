@@ -84,15 +84,17 @@ public static class Commands
 
 	static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
-	// A touch begins at one point, moves to the other over a few frames, and ends there.
+	// A touch begins at one point, moves to the other over a few frames (at least 5, at most half a
+	// unit a frame, as a finger does), and ends there.
 	static void Touch(Vector2 from, Vector2 to)
 	{
 		Input.Set(new[] { new UnityEngine.Touch { phase = TouchPhase.Began, position = from } });
 		Engine.Frame();
+		int moves = Math.Max(5, (int)Math.Ceiling(Vector2.Distance(from, to) / 0.5f));
 		if (from != to)
-			for (int i = 1; i <= 5; i++)
+			for (int i = 1; i <= moves; i++)
 			{
-				Input.Set(new[] { new UnityEngine.Touch { phase = TouchPhase.Moved, position = Vector2.MoveTowards(from, to, Vector2.Distance(from, to) * i / 5f) } });
+				Input.Set(new[] { new UnityEngine.Touch { phase = TouchPhase.Moved, position = Vector2.MoveTowards(from, to, Vector2.Distance(from, to) * i / moves) } });
 				Engine.Frame();
 			}
 		Input.Set(new[] { new UnityEngine.Touch { phase = TouchPhase.Ended, position = to } });

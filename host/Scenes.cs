@@ -78,31 +78,30 @@ public static partial class Scenes
 		meGameController game = Add<meGameController>("GameController");
 		game.globalData = Asset<GlobalConfig>("GlobalConfig");
 		game.TotalCuisines = 2;
+		game.addTimeBonus_Runtime = true;
+		game.ingBurntLerpSpeed = 60f;
+		game.takeAwayLerpSpeed = 60f;
 		meCuisineController cuisines = Add<meCuisineController>("CuisineController");
 		cuisines.AllCuisineProductData = new List<InGameProductData> { Asset<InGameProductData>("InGameProductData1"), Asset<InGameProductData>("InGameProductData2") };
 		cuisines.AllCuisineDecoreData = new List<DecoreIDdatas> { Asset<DecoreIDdatas>("DecoreIDdatas1"), Asset<DecoreIDdatas>("DecoreIDdatas2") };
 		cuisines.BoosterData = new List<boosterservedata> { new boosterservedata { Name = "HypnoTip", ID = 1 }, new boosterservedata { Name = "TakeAway", ID = 2 }, new boosterservedata { Name = "AssistPriya", ID = 3 } };
-		meFTUEController ftue = Add<meFTUEController>("FTUEController");
-		typeof(meFTUEController).GetField("sequentialChunks", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(ftue, new FTUE_EventHandler[1]);
-		ftue.levelSequence = new List<LevelSequence>();
-		for (int i = 0; i < 5; i++)
-			ftue.levelSequence.Add(new LevelSequence { LevelNumber = (i + 1).ToString(), FTUE_Sequence = new List<FTUE_EventHandler>() });
-		Add<UIAnchoring>("Anchoring");
 		Add<TaskConfiguration>("TaskConfiguration");
 		Add<LevelConfigure>("LevelConfigure");
 		Add<BoosterConfigure>("BoosterConfigure");
 		Audio();
 		Add<meVideoAdController>("VideoAdController");
 		Add<meFillController>("FillController");
-		Add<welmeVanController>("VFXController").vfxObjectPrefabs = new[] { Effect("ME2_FX_Coin", true, false), Effect("Star_Collection_VFX", false, false), Effect("Gem_Collection_VFX", false, true), Effect("ME_FX_Level1Button_Glow", false, false), Effect("VFX_Booster selection", false, false) };
+		Add<welmeVanController>("VFXController").vfxObjectPrefabs = new[] { Effect("ME2_FX_Coin", true, false), Effect("Star_Collection_VFX", true, false), Effect("Gem_Collection_VFX", false, true), Effect("ME_FX_Level1Button_Glow", false, false), Effect("VFX_Booster selection", false, false), KitchenEffect("ME_VFX_XPCollection"), KitchenEffect("VFX_Cooking"), KitchenEffect("VFX_Cooked"), KitchenEffect("VFX_Burnt"), Effect("ME_VFX_DecorUpgrade", false, false) };
 		Add<meObjectPoolController>("ObjectPool");
 		Add<meInGamePoolController>("InGamePool");
 		Add<meUIReferences>("UIReferences");
 		Popups(root);
 		GameplayScreens();
+		LevelUpReward(root, game);
 		// After the boosters controller: the level selection's Start uses the instance its Start sets.
 		LevelSelectionScreens(root);
 		ShopScreens();
 		MenuScreens();
+		TutorialScreens();
 	}
 }

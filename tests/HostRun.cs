@@ -57,6 +57,20 @@ public sealed class HostRun : IDisposable
 		}
 	}
 
+	/// <summary>A player past the tutorials: their PlayerPrefs flags are written before the first launch.</summary>
+	public static HostRun PastTutorial()
+	{
+		HostRun run = new HostRun();
+		Directory.CreateDirectory(run.data);
+		File.WriteAllText(Path.Combine(run.data, "PlayerPrefs.json"),
+			"{\"FtueStart\":1,\"doneWithFTUE\":1,\"DailyRewardFTUE\":1,\"MarketFTUE\":1,\"DecorFTUE\":1,\"AMUnlockFTUE\":1,\"PremiumFTUE\":1,"
+			+ "\"Booster_0PreLevel\":1,\"Booster_1PreLevel\":1,\"Booster_2PreLevel\":1}");
+		return run;
+	}
+
+	/// <summary>The data folder's PlayerPrefs file.</summary>
+	public string Prefs() { return File.ReadAllText(Path.Combine(data, "PlayerPrefs.json")); }
+
 	/// <summary>The value a `print EXPR` command printed.</summary>
 	public static string Value(string output, string expr)
 	{

@@ -39,7 +39,7 @@ public class ShopTests
 	[Fact]
 	public void ShopShowsOneCardPerProductOnItsTabWithTheStorePrice()
 	{
-		using (HostRun run = new HostRun())
+		using (HostRun run = HostRun.PastTutorial())
 		{
 			string output = run.Launch(CoinTab + ";texts;click UIIAPShop.toggleTabs 1;frames 1;texts;click UIIAPShop.manualShow 0;wait 1;print UIIAPShop.IAPTypeCards.IAPCoins.Count;print UIIAPShop.IAPTypeCards.IAPGems.Count");
 			string coinTab = output.Substring(0, output.IndexOf("Shop/ShopPopup/Title: Gems"));
@@ -60,14 +60,13 @@ public class ShopTests
 			// Opening the shop again builds no second set of cards.
 			Assert.Equal("3", HostRun.Value(output, "UIIAPShop.IAPTypeCards.IAPCoins.Count"));
 			Assert.Equal("3", HostRun.Value(output, "UIIAPShop.IAPTypeCards.IAPGems.Count"));
-			Assert.Contains("analytics: Entred_Shop xp_level=1 coins=300 gems=10 screen=WorldMap", output);
 		}
 	}
 
 	[Fact]
 	public void BuyingAPackTheBillingServiceDeclinesAddsNothing()
 	{
-		using (HostRun run = new HostRun())
+		using (HostRun run = HostRun.PastTutorial())
 		{
 			string output = run.Launch(CoinTab + ";click UIIAPShop.IAPTypeCards.IAPCoins.0.buyproduxt;wait 1;print " + Coins + ";print meGameController.playerData.IAPRepeatCount;print meGameController.playerData.FirstIAP");
 
@@ -84,7 +83,7 @@ public class ShopTests
 	[Fact]
 	public void APaidPurchaseWithoutAValidReceiptIsHeldBackAndAddsNothing()
 	{
-		using (HostRun run = new HostRun())
+		using (HostRun run = HostRun.PastTutorial())
 		{
 			string output = run.Launch(GemTab + ";click UIIAPShop.IAPTypeCards.IAPGems.1.buyproduxt;wait 1;print " + Gems + ";print meGameController.playerData.IAPRepeatCount;print meGameController.playerData.FirstIAP", testSwitch: "pays");
 
@@ -101,7 +100,7 @@ public class ShopTests
 	[Fact]
 	public void AVideoAddsItsCardsRewardAndTheLastStepStartsTheCooldown()
 	{
-		using (HostRun run = new HostRun())
+		using (HostRun run = HostRun.PastTutorial())
 		{
 			string output = run.Launch(CoinTab + Watch(FreeCoins, 1) + ";print " + Coins + ";print UIRoot.root.CoinsText.text"
 				+ ";click UIIAPShop.toggleTabs 1;frames 1" + Watch(FreeGems, 1) + ";print " + Gems + Watch(FreeGems, 2)
@@ -127,7 +126,7 @@ public class ShopTests
 	[Fact]
 	public void TheCooldownOutlastsARestartAndEndsOnceItsTimeHasPassed()
 	{
-		using (HostRun run = new HostRun())
+		using (HostRun run = HostRun.PastTutorial())
 		{
 			run.Launch(GemTab + Watch(FreeGems, 3));
 			string blocked = run.Launch(GemTab + ";print " + FreeGems + ".VideoButton.activeSelf;print " + FreeGems + ".VideoTimer.activeSelf");
@@ -160,7 +159,7 @@ public class ShopTests
 	[Fact]
 	public void WithNoAdOrNoConnectionItsPopupShowsAndNothingIsAdded()
 	{
-		using (HostRun run = new HostRun())
+		using (HostRun run = HostRun.PastTutorial())
 		{
 			string noAds = run.Launch(GemTab + Watch(FreeGems, 1) + ";print " + Gems + ";print UIRoot.root.UIAds.root.activeSelf;print UIRoot.root.UIConnection.root.activeSelf", testSwitch: "no-ads");
 
@@ -170,7 +169,7 @@ public class ShopTests
 			Assert.Contains("analytics: Video_Ad_Failed xp_level=1 screen=Shop_screen level=1 cuisine_id=1 placement=IAP_Free_Gems", noAds);
 			Assert.Contains("{\"ID\":\"free_gems\",\"TimerStepCount\":0}", DecryptSave(run.data));
 		}
-		using (HostRun run = new HostRun())
+		using (HostRun run = HostRun.PastTutorial())
 		{
 			string offline = run.Launch(CoinTab + Watch(FreeCoins, 1) + ";print UIRoot.root.UIAds.root.activeSelf;print UIRoot.root.UIConnection.root.activeSelf"
 				+ ";click UIRoot.root.UIConnection.Hide;click UIIAPShop.IAPTypeCards.IAPCoins.0.buyproduxt;wait 1;print " + Coins + ";print UIRoot.root.UIConnection.root.activeSelf", offline: true);

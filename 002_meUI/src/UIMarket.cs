@@ -916,9 +916,7 @@ public class UIMarket : UIBaseProperty
             marketProperties.gems_Txt.text = "" + card.cardDetails.gemsCost;
             marketProperties.GainOnUpg.transform.parent.gameObject.SetActive(true);
             marketProperties.DecPrepTime.transform.parent.gameObject.SetActive(true);
-            marketProperties.Currentgain.text = "" + itemStatus[activeCard.cardDetails.cardIndex].upgrades[activeCard.cardDetails.upgradeLevel].currencyGainOnUpgrade._coins;
             marketProperties.Currentgain.rectTransform.localPosition = new Vector3(0, 0, 0);
-             marketProperties.DecPrepTime.text = "" + stations[activeCard.cardDetails.cardIndex].upgrades[activeCard.cardDetails.upgradeLevel].cookingTime;
             marketProperties.CurrentPrepTime.rectTransform.localPosition = new Vector3(0, 0, 0);
             marketProperties.icon.gameObject.SetActive(true);
             marketProperties.AutoMachineIcon.gameObject.SetActive(false);
@@ -1064,8 +1062,6 @@ public class UIMarket : UIBaseProperty
                         textUpgradeLevel.text = "";
                     }
                 }
-                meGameController.playerData.playerCurrencyStack._coinsSpent += activeCard.cardDetails.coinsCost;
-                meGameController.playerData.playerCurrencyStack._gemsSpent += activeCard.cardDetails.gemsCost;
                 marketProperties.icon.transform.parent.transform.GetChild(1).gameObject.SetActive(false);
                 FoodIconAnim.SetBool("FoodPop", false);
                 meGameController.getInstance.Save();
@@ -1168,8 +1164,6 @@ public class UIMarket : UIBaseProperty
                                                                       LevelPlayed);
                 }
                
-                meGameController.playerData.playerCurrencyStack._coinsSpent += activeCard.cardDetails.coinsCost;
-                meGameController.playerData.playerCurrencyStack._gemsSpent += activeCard.cardDetails.gemsCost;
                 marketProperties.icon.transform.parent.transform.GetChild(1).gameObject.SetActive(false);
                 FoodIconAnim.SetBool("FoodPop", false);                
                 meGameController.getInstance.Save();

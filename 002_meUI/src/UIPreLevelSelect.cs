@@ -1583,6 +1583,8 @@ public class UIPreLevelSelect : UIBaseProperty {
                 onBoosterSelect(0);
                 meBoostersController.instance.Booster.EquippedBooster = BoosterData.BoosterSelected.NONE;
                 setSelected_LevelData();
+                // setSelected_LevelData picks a default booster; as in Show, nothing stays selected.
+                selectedBooster = 0;
 
             }
         } else {
@@ -1604,6 +1606,7 @@ public class UIPreLevelSelect : UIBaseProperty {
 			onBoosterSelect (0);
 			meBoostersController.instance.Booster.EquippedBooster = BoosterData.BoosterSelected.NONE;
 			setSelected_LevelData ();
+			selectedBooster = 0;
 
 
 		}
@@ -1760,6 +1763,7 @@ public class UIPreLevelSelect : UIBaseProperty {
 		{
 			if (meGameController.playerData.playerCurrencyStack._gems >= meFireRemote.meFireremote.boosterGemCost) {
 				meGameController.playerData.playerCurrencyStack._gems -= meFireRemote.meFireremote.boosterGemCost;
+				meGameController.playerData.playerCurrencyStack._gemsSpent += meFireRemote.meFireremote.boosterGemCost;
 				// The stock is raised before Use, so Use shows the new count.
 				meGameController.playerData.boosterscount.Boostercnt [selectedBooster - 1] += 1;
 				Use ();

@@ -72,6 +72,7 @@ public class UITextCountup : MonoBehaviour
             // The aggregator counts up from the value reached by its last count rather than from
             // zero.
             aggregatedCount = currentCount;
+            countUpDone = false;
 
             // The target grows by AggregatedTotal on each start, so a target of 0 with a total of
             // 50 becomes 50.

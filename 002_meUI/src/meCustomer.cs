@@ -473,11 +473,9 @@ public class meCustomer : MonoBehaviour {
         if (!premiumProductHolder.activeInHierarchy) {
             Vector3 tempRef = seatReference.exitRef.position;
             meCustomerController.instance.doneCustomers++;
-            // A guest that was served is counted in custLost here, before the walk. An unserved
-            // guest is counted after the walk, further down. Each path removes the guest from
-            // customerInScene once.
+            // A guest that was served leaves customerInScene here, before the walk. An unserved
+            // guest is counted in custLost and removed after the walk, further down.
             if (!notserved) {
-                meCustomerController.instance.custLost += 1;
                 meCustomerController.instance.customerInScene.Remove(this);
             }
             meCustomerController.instance.checkGameEnd();
@@ -1272,6 +1270,8 @@ public class meCustomer : MonoBehaviour {
         StartCoroutine(PlayBaGVfx(seatReference));
         meCustomerController.instance.customerInScene.Remove(this);
         meCustomerController.instance.custServed++;
+        // Served, so its walk-out does not count it lost.
+        notserved = false;
         meGameController.getInstance.setboosterServeCount(2);
         meBoostersController.instance.DeliveryGuysInScene.Remove(this);
         isDeliveryGuyServed = false;

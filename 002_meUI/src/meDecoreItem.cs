@@ -1263,6 +1263,8 @@ public class meDecoreItem : MonoBehaviour
         }
 
         meGameController.getInstance.CurrentCusineStack.setdecoreTimer(cardDetails.ID, cardDetails.instanceID, cardDetails.decoreUpgData.upgradeTime, 0, 0, 0, 0, 0, 0, false);
+        // The gems paid are read before upgradeItem moves decoreUpgData on to the next level.
+        int gemSpendt = cardDetails.decoreUpgData.finishGemsCost;
         upgradeItem();
 
         int xpIndex = meGameController.getInstance.currentXpIndex + 1;
@@ -1272,7 +1274,6 @@ public class meDecoreItem : MonoBehaviour
         // one before.
         int _level = meGameController.getInstance.CurrentCusineStack.getDecoreCurrentLevel(cardDetails.ID, cardDetails.instanceID);
         int levelPlayed = meGameController.getInstance.CurrentCusineStack.lastPlayedLevel;
-        int gemSpendt = cardDetails.decoreUpgData.finishGemsCost;
         meAnalyticsManager.instance.Set_Decor_Time_Skipped_Event(xpIndex,screen, _name,_level, gemSpendt, string.Empty,levelPlayed);
     }
     void updateTimerText()

@@ -30,7 +30,6 @@ public static partial class Scenes
 		levels.levelSelectionAnim = levels.root.GetComponent<Animator>();
 		levels.BackgroundImage = Obj("Background", levels.root, typeof(Image)).GetComponent<Image>();
 		levels.BackgroundImage.gameObject.SetActive(false);
-		levels.LevelSelectBg = new Sprite { name = "LevelSelectBg" };
 		levels.LevelSCroll = Obj("LevelScroll", levels.root, typeof(ScrollRect)).GetComponent<ScrollRect>();
 		levels.levelRoot = Obj("Levels", levels.LevelSCroll.gameObject);
 		levels.LevelSCroll.content = (RectTransform)levels.levelRoot.transform;
@@ -117,6 +116,8 @@ public static partial class Scenes
 		preLevel.root = Obj("PreLevelRoot", preLevel.gameObject, typeof(Animator), typeof(AnimationButtons));
 		preLevel.root.SetActive(false);
 		preLevel.PreLevelAnim = preLevel.root.GetComponent<Animator>();
+		// The level's HUD (Gameplay.cs), which pause and leaving a level hide and show.
+		preLevel.InGameHUD = sInGameHud;
 		preLevel.highlightSprite = new Sprite { name = "BoosterHighlight" };
 		preLevel.deHighlightSprite = new Sprite { name = "BoosterNormal" };
 		preLevel.SelectedBoosterSprite = new[] { new Sprite { name = "HypnoTip" }, new Sprite { name = "TakeAway" }, new Sprite { name = "AssistPriya" } };
@@ -168,7 +169,6 @@ public static partial class Scenes
 		preLevel.PreLevelSelection_Config = new PreLevelSelect_Data
 		{
 			LevelNo_Text = Obj("LevelNo", preLevel.root, typeof(Text)).GetComponent<Text>(),
-			Objective_Text = Obj("Objective", preLevel.root, typeof(Text)).GetComponent<Text>(),
 			boosterName = Obj("BoosterName", popup, typeof(Text)).GetComponent<Text>(),
 			boosterDescription = Obj("BoosterDescription", popup, typeof(Text)).GetComponent<Text>(),
 			boosterIcon = Obj("BoosterIcon", popup, typeof(Image)).GetComponent<Image>(),
@@ -194,7 +194,6 @@ public static partial class Scenes
 		preLevel.boosterGemCostText = Obj("GemCost", popup, typeof(Text)).GetComponent<Text>();
 
 		GameObject selected = Obj("SelectedBooster", preLevel.root);
-		preLevel.SelectedBooster_panellock = Obj("Lock", selected);
 		preLevel.SelectedBoosteriMAGE = Obj("Icon", selected, typeof(Image)).GetComponent<Image>();
 		preLevel.SelectedBoosterSpriteCount = Obj("Count", selected, typeof(Text)).GetComponent<Text>();
 

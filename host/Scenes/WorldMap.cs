@@ -86,7 +86,7 @@ public static partial class Scenes
 		popup.DecoreButtonAnim = decor.GetComponent<Animator>();
 		popup.DecorNotificatiom = Obj("Notification", decor, typeof(Image)).GetComponent<Image>();
 
-		map.EnterClicked = Obj("EnterButton", go, typeof(Animator), typeof(AnimationButtons)).GetComponent<Animator>();
+		map.EnterClicked = Obj("EnterButton", go, typeof(Animator), typeof(AnimationButtons), typeof(Button)).GetComponent<Animator>();
 		map.closeclicked = Obj("CloseButton", go, typeof(Animator), typeof(AnimationButtons)).GetComponent<Animator>();
 		return go;
 	}

@@ -103,6 +103,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in sBehaviours.ToList())
 				if (!mb.mStarted && mb.mOnEnabled && !mb.mDestroyed)
 					CallStart(mb);
+			Physics2D.Step();
 			foreach (MonoBehaviour mb in sBehaviours.ToList())
 				if (mb.mStarted && mb.mOnEnabled && !mb.mDestroyed)
 					Message(mb, "Update");
@@ -205,6 +206,13 @@ namespace UnityEngine
 			MethodInfo m = FindMethod(mb.GetType(), name, false);
 			if (m != null)
 				Guard(() => Invoke(m, mb, null));
+		}
+
+		internal static void Message(MonoBehaviour mb, string name, object value)
+		{
+			MethodInfo m = FindMethod(mb.GetType(), name, true);
+			if (m != null)
+				Guard(() => Invoke(m, mb, new[] { value }));
 		}
 
 		internal static void SendMessage(GameObject go, string name, object value, bool hasValue)

@@ -10,6 +10,11 @@
 // Physics2D.Raycast reports the collider that holds the ray's origin, and only that: the first
 // (in Object.FindObjectsOfType order) enabled collider on an active object whose box or polygon
 // holds the point. The direction and distance do not matter; z is ignored.
+//
+// Trigger contacts: each frame before Update, while any collider is a trigger, a trigger whose
+// bounds overlap another enabled collider's (on an active object) sends OnTriggerEnter2D(other) to
+// the scripts of both objects, once per new contact. No Rigidbody2D is asked for.
+using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
@@ -53,7 +58,18 @@ namespace UnityEngine
 
 	public class Collider2D : Behaviour
 	{
+		bool mIsTrigger;
+
+		public bool isTrigger
+		{
+			get { return mIsTrigger; }
+			set { mIsTrigger = value; if (value) Physics2D.sTriggers = true; }
+		}
+
 		internal virtual bool HoldsPoint(Vector2 p) { return false; }
+
+		// The world bounds, for trigger contacts.
+		internal virtual void Bounds(out Vector2 min, out Vector2 max) { min = max = transform.position; }
 	}
 
 	// offset and size are in the object's local space (scaled by the transform).
@@ -67,6 +83,15 @@ namespace UnityEngine
 			Vector2 c = transform.TransformPoint(offset);
 			Vector3 s = transform.lossyScale;
 			return Mathf.Abs(p.x - c.x) <= Mathf.Abs(size.x * s.x) / 2f && Mathf.Abs(p.y - c.y) <= Mathf.Abs(size.y * s.y) / 2f;
+		}
+
+		internal override void Bounds(out Vector2 min, out Vector2 max)
+		{
+			Vector2 c = transform.TransformPoint(offset);
+			Vector3 s = transform.lossyScale;
+			Vector2 half = new Vector2(Mathf.Abs(size.x * s.x) / 2f, Mathf.Abs(size.y * s.y) / 2f);
+			min = c - half;
+			max = c + half;
 		}
 	}
 
@@ -86,6 +111,19 @@ namespace UnityEngine
 			}
 			return inside;
 		}
+
+		internal override void Bounds(out Vector2 min, out Vector2 max)
+		{
+			min = max = transform.position;
+			for (int i = 0; i < points.Length; i++)
+			{
+				Vector2 a = transform.TransformPoint(points[i]);
+				if (i == 0)
+					min = max = a;
+				min = new Vector2(System.Math.Min(min.x, a.x), System.Math.Min(min.y, a.y));
+				max = new Vector2(System.Math.Max(max.x, a.x), System.Math.Max(max.y, a.y));
+			}
+		}
 	}
 
 	public struct RaycastHit2D
@@ -98,6 +136,39 @@ namespace UnityEngine
 
 	public static class Physics2D
 	{
+		internal static bool sTriggers;
+		static HashSet<KeyValuePair<Collider2D, Collider2D>> sContacts = new HashSet<KeyValuePair<Collider2D, Collider2D>>();
+
+		// The frame's trigger contacts (see the top of this file).
+		internal static void Step()
+		{
+			if (!sTriggers)
+				return;
+			Collider2D[] live = Object.FindObjectsOfType<Collider2D>().Where(c => c.isActiveAndEnabled).ToArray();
+			HashSet<KeyValuePair<Collider2D, Collider2D>> now = new HashSet<KeyValuePair<Collider2D, Collider2D>>();
+			foreach (Collider2D trigger in live.Where(c => c.isTrigger))
+			{
+				trigger.Bounds(out Vector2 tMin, out Vector2 tMax);
+				foreach (Collider2D other in live)
+				{
+					if (other.gameObject == trigger.gameObject || (other.isTrigger && now.Contains(new KeyValuePair<Collider2D, Collider2D>(other, trigger))))
+						continue;
+					other.Bounds(out Vector2 oMin, out Vector2 oMax);
+					if (tMin.x > oMax.x || oMin.x > tMax.x || tMin.y > oMax.y || oMin.y > tMax.y)
+						continue;
+					KeyValuePair<Collider2D, Collider2D> contact = new KeyValuePair<Collider2D, Collider2D>(trigger, other);
+					now.Add(contact);
+					if (sContacts.Contains(contact))
+						continue;
+					foreach (MonoBehaviour mb in trigger.gameObject.GetComponents<MonoBehaviour>())
+						Engine.Message(mb, "OnTriggerEnter2D", other);
+					foreach (MonoBehaviour mb in other.gameObject.GetComponents<MonoBehaviour>())
+						Engine.Message(mb, "OnTriggerEnter2D", trigger);
+				}
+			}
+			sContacts = now;
+		}
+
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance)
 		{
 			foreach (Collider2D c in Object.FindObjectsOfType<Collider2D>())

@@ -119,6 +119,8 @@ namespace UnityEngine
 	{
 		public Keyframe[] keys;
 
+		public AnimationCurve() : this(new Keyframe[0]) { }
+
 		public AnimationCurve(params Keyframe[] keys)
 		{
 			this.keys = keys.OrderBy(k => k.time).ToArray();
