@@ -41,6 +41,9 @@ public static class Commands
 				output.WriteLine("error: " + (e is TargetInvocationException t ? t.InnerException : e).Message);
 			}
 			output.Flush();
+			// The game asked the engine to quit (the quit popup).
+			if (Application.quitRequested)
+				break;
 		}
 	}
 

@@ -96,7 +96,7 @@ public static partial class Scenes
 		Add<meInGamePoolController>("InGamePool");
 		Add<meUIReferences>("UIReferences");
 		Popups(root);
-		GameplayScreens();
+		GameplayScreens(root);
 		LevelUpReward(root, game);
 		// After the boosters controller: the level selection's Start uses the instance its Start sets.
 		LevelSelectionScreens(root);

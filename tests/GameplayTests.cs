@@ -22,8 +22,8 @@ public class GameplayTests
 		+ ";click UIWorldMap.WorldToLevelSelect_Event;click AnimationButtons@EnterButton.PlayButton;wait 1;click AnimationButtons@WorldPopUp.CloseWorldPopUP;wait 10"
 		+ ";click AnimationButtons.LevelSelectionIn;wait 3";
 	const string Play = ";click UIPreLevelSelect.PlayButton;click AnimationButtons@PreLevelPlay.PlayButton;click AnimationButtons.PreLevelClose";
-	// The goal board shows for 2.2 s, then the level starts.
-	const string GoalBoard = ";wait 3";
+	// The goal board shows for 2.2 s, then the level starts; its closing animation's event hides it.
+	const string GoalBoard = ";wait 3;click AnimationButtons@Board.GenericPopClose";
 	const string Bun = ";tap -6 -2";
 	const string Patty = ";tap -6 -4.5";
 	// The patty on the Grill's first slot onto the Burger on the Serving Tabletop's first slot.
@@ -118,13 +118,17 @@ public class GameplayTests
 		{
 			// Raju (2 s) gets a Burger; a second patty is left on the grill till it burns and goes to the
 			// dustbin; Anita (10 s) and Raju (18 s) get theirs; Anita (26 s) waits out her 40 s and leaves.
-			string output = run.Launch(ToLevelSelection + PreLevel(1) + Play + GoalBoard
+			string output = run.Launch(ToLevelSelection + PreLevel(1) + Play + ";wait 1" + Print("UIRoot.root.hud.GoalCoinText.text", "UIRoot.root.hud.GoalBoard.activeSelf") + ";wait 2;click AnimationButtons@Board.GenericPopClose"
+				+ Print("UIRoot.root.hud.GoalBoard.activeSelf", "meGameController.getInstance.gamePlayStarted")
 				+ Bun + Patty + Patty + ";wait 5" + PattyOnBurger + Serve + Collect + Print(Coins, Tips)
 				+ ";wait 1" + Print("meGameController.getInstance.CurrentCusineStack.timesIngrediantBurnt.1.BurnCount", "meTrashController.trashController.burntRawItem.Count")
 				+ ";drag 0 -4.5 6 -4.5;wait 1" + Print("UIRoot.root.result.food_Burnt_Count", "meTrashController.trashController.burntRawItem.Count", "UIRoot.root.hud.CoinDeduct_Text.text")
 				+ CookBurger + Serve + Collect + CookBurger + Serve + Collect + Print(Served)
 				+ ";wait 60" + Print(Served, Lost, "UIRoot.root.result.Root.activeSelf", "UIRoot.root.hud.root.activeSelf") + ";texts");
 
+			Assert.Equal("Earn 45 coins to win", HostRun.Value(output, "UIRoot.root.hud.GoalCoinText.text"));
+			Assert.Equal(new[] { "True", "False" }, Values(output, "UIRoot.root.hud.GoalBoard.activeSelf"));
+			Assert.Equal("True", HostRun.Value(output, "meGameController.getInstance.gamePlayStarted"));
 			Assert.Contains("analytics: Level_Started xp_level=1 level=1 cuisine_id=1", output);
 			// Raju's Burger pays its bun and patty (5 + 10) and, served at once, the high tip of his kind (6).
 			Assert.Equal("15", Values(output, Coins)[0]);
@@ -185,7 +189,8 @@ public class GameplayTests
 			// Raju's Burger earns 15 coins, 6 tips and a time bonus; three burnt patties (10 coins each)
 			// go to the dustbin one after another.
 			const string Totals = ";print " + Coins + ";print " + Tips + ";print " + Bonus;
-			string output = run.Launch(ToLevelSelection + PreLevel(1) + Play + GoalBoard
+			string output = run.Launch(ToLevelSelection + PreLevel(1) + Play + ";wait 1" + Print("UIRoot.root.hud.GoalCoinText.text", "UIRoot.root.hud.GoalBoard.activeSelf") + ";wait 2;click AnimationButtons@Board.GenericPopClose"
+				+ Print("UIRoot.root.hud.GoalBoard.activeSelf", "meGameController.getInstance.gamePlayStarted")
 				+ Bun + Patty + Patty + ";wait 5" + PattyOnBurger + Serve + Collect + ";wait 2" + Totals
 				+ ";drag 0 -4.5 6 -4.5" + Totals
 				+ Patty + ";wait 11;drag -2 -4.5 6 -4.5" + Totals

@@ -158,14 +158,15 @@ public class MenuTests
 		{
 			string output = run.Launch(ToWorldMap + ";key Escape;print UIRoot.root.UIQuit.gameObject.activeSelf;" + Opened("QuitPopUpRoot") + ";print " + State
 				+ ";key Escape;print UIRoot.root.UIQuit.popupAnim.parameters;" + Closed("QuitPopUpRoot") + ";print UIRoot.root.UIQuit.gameObject.activeSelf;print " + State
-				+ ";print Application.quitRequested;key Escape;" + Opened("QuitPopUpRoot") + ";click UIRoot.root.UIQuit.QuitGame;print Application.quitRequested");
+				+ ";print Application.quitRequested;key Escape;" + Opened("QuitPopUpRoot") + ";click UIRoot.root.UIQuit.QuitGame;print Application.version");
 
 			Assert.Equal(new[] { "Quit", "WorldMap" }, Values(output, State));
 			Assert.Contains("UIRoot.root.UIQuit.gameObject.activeSelf = True", output);
 			Assert.Equal("[[GenericPopUp, True], [GenericPopUp, False]]", HostRun.Value(output, "UIRoot.root.UIQuit.popupAnim.parameters"));
 			Assert.Equal("False", HostRun.Value(output, "UIRoot.root.UIQuit.gameObject.activeSelf"));
 			Assert.Contains("Application.quitRequested = False", output);
-			Assert.Equal("True", HostRun.Value(output, "Application.quitRequested"));
+			// Quit ends the game: the command after it is never read.
+			Assert.DoesNotContain("Application.version", output);
 		}
 	}
 

@@ -8,12 +8,12 @@ using UnityEngine.UI;
 
 public static partial class Scenes
 {
-	static void GameplayScreens()
+	static void GameplayScreens(UIRoot root)
 	{
 		Add<meCustomerController>("CustomerController");
-		Boosters();
+		meBoostersController boosters = Boosters();
 		Add<meInputController>("InputController");
-		GameObject pauseButton = Hud();
+		GameObject pauseButton = Hud(root, boosters);
 		ResultScreen();
 		Pause(pauseButton);
 	}
@@ -23,7 +23,7 @@ public static partial class Scenes
 	/// second stage switches on; each customer it touches is served), the hypno tip's notes, the extra
 	/// tip and the two timed boosters' lengths.
 	/// </summary>
-	static void Boosters()
+	static meBoostersController Boosters()
 	{
 		meBoostersController boosters = Add<meBoostersController>("BoostersController");
 		boosters.boosterUnlockLevel = new[] { 2, 3, 4 };
@@ -36,22 +36,22 @@ public static partial class Scenes
 		sweep.size = new Vector2(16f, 2f);
 		sweep.isTrigger = true;
 		sweep.enabled = false;
-		priya.GetComponent<meFastPriya>().speed = 20f;
 		priya.SetActive(false);
 		boosters.FastPriya_obj = priya;
 		boosters.HipnoTipMusicNotes = Obj("HipnoTipNotes", boosters.gameObject);
 		boosters.HipnoTipMusicNotes.SetActive(false);
 		boosters.ViolinPlayer_Obj = Obj("ViolinPlayer", boosters.gameObject);
 		boosters.ViolinPlayer_Obj.SetActive(false);
+		return boosters;
 	}
 
 	/// <summary>
 	/// The level's HUD (hidden until a level starts): time and coin meters with the three gold stars,
 	/// level, customers, coins and XP texts, the trash deduction, the pause button, the goal board with
-	/// its booster icons, the three booster buttons (each on-click as the inspector sets it) and the
-	/// premium refill panel of each cuisine.
+	/// its booster icons, the four booster buttons (UIRoot's, hidden until the pre-level's choice shows
+	/// one; each on-click as the inspector sets it) and the premium refill panel of each cuisine.
 	/// </summary>
-	static GameObject Hud()
+	static GameObject Hud(UIRoot root, meBoostersController boosters)
 	{
 		UIInGameHUD hud = Add<UIInGameHUD>("HUD");
 		hud.root = Obj("HUDRoot", hud.gameObject);
@@ -105,18 +105,26 @@ public static partial class Scenes
 		GameObject bar = Obj("Boosters", hud.root);
 		GameObject hypno = Obj("HypnoTipBooster", bar);
 		hud.HypTip = Obj("HypTip", hypno, typeof(Button), typeof(Image)).GetComponent<Button>();
-		hud.HypTip.onClick.AddListener(() => meBoostersController.instance.Start_HappyCustomers());
+		hud.HypTip.onClick.AddListener(boosters.Start_HappyCustomers);
 		GameObject insta = BoosterFlight("AssistPriyaBooster", bar);
 		hud.InstaServe = Obj("InstaServe", insta, typeof(Button), typeof(Image)).GetComponent<Button>();
-		hud.InstaServe.onClick.AddListener(() => meBoostersController.instance.Start_AssistPriya_Movement(insta));
+		hud.InstaServe.onClick.AddListener(() => boosters.Start_AssistPriya_Movement(insta));
 		hud.Hat = Obj("Hat", insta, typeof(Image)).GetComponent<Image>();
 		hud.ShineImage = Obj("Shine", insta, typeof(Image)).GetComponent<Image>();
 		hud.highlight = Obj("Highlight", insta, typeof(Image)).GetComponent<Image>();
 		hud.roundbg = Obj("RoundBG", insta, typeof(Image)).GetComponent<Image>();
 		GameObject takeAway = BoosterFlight("TakeAwayBooster", bar);
 		hud.TakeAway = Obj("TakeAway", takeAway, typeof(Button), typeof(Image)).GetComponent<Button>();
-		hud.TakeAway.onClick.AddListener(() => meBoostersController.instance.ServeADeliveryGuy(takeAway));
+		hud.TakeAway.onClick.AddListener(() => boosters.ServeADeliveryGuy(takeAway));
 		Obj("ServingMark", takeAway).SetActive(false);
+		GameObject extraTips = Obj("ExtraTipsBooster", bar);
+		Obj("ExtraTips", extraTips, typeof(Button), typeof(Image)).GetComponent<Button>().onClick.AddListener(boosters.Start_ExtraTips);
+		root.HappyCustomers_Button = hypno;
+		root.AssistPriya_Button = insta;
+		root.DeliveryGuy_Button = takeAway;
+		root.ExtraTips_Button = extraTips;
+		foreach (GameObject booster in new[] { hypno, insta, takeAway, extraTips })
+			booster.SetActive(false);
 
 		// The pause button, under the parent its tap animation's event reads (the event opens the popup).
 		GameObject pauseButton = Obj("Pause", Obj("PauseButton", hud.root), typeof(Animator), typeof(Button), typeof(AnimationButtons));
@@ -129,7 +137,7 @@ public static partial class Scenes
 			panel.SetActive(false);
 			Text cost = HudText("GemsCost", panel);
 			Text held = HudText("GemsAvailable", panel);
-			Obj("PayButton", panel, typeof(Button)).GetComponent<Button>().onClick.AddListener(() => UIRoot.root.hud.refillPremiumOnGems(2));
+			Obj("PayButton", panel, typeof(Button)).GetComponent<Button>().onClick.AddListener(() => hud.refillPremiumOnGems(2));
 			hud.cuisine_PremiumGems_Panel.Add(panel);
 			if (i == 1)
 			{

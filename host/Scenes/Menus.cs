@@ -65,9 +65,9 @@ public static partial class Scenes
 	/// <summary>
 	/// UIRoot's general popups, hidden. Each is told apart by its object's name, and is its own root: its
 	/// close hides the object itself and manualShow shows the root again. Under "GeneralPopup" the
-	/// popup's animator (named after the popup, + "Anim"), whose open and close events find the popup as
-	/// their grandparent, the Enter button, and under "GeneralClose" the close button ("Close"), whose
-	/// event closes every general popup.
+	/// popup's animator (named after the popup + "Anim"), whose open and close events find the popup as
+	/// their grandparent, the Enter button (+ "Enter"), and under "GeneralClose" the close button
+	/// (+ "Close"), whose event closes every general popup.
 	/// </summary>
 	static void Popups(UIRoot root)
 	{
