@@ -173,6 +173,8 @@ public static class Commands
 	{
 		if (value is string s)
 			return s;
+		if (value is UnityEngine.Object o && !o)
+			return "null";
 		if (value is IEnumerable items && !(value is UnityEngine.Object))
 			return "[" + string.Join(", ", items.Cast<object>().Select(Show)) + "]";
 		if (value is IFormattable f)

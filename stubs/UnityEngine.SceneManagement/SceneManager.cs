@@ -18,9 +18,6 @@ namespace UnityEngine.SceneManagement
 
 		public string name { get { return data?.name; } }
 		public bool isLoaded { get { return data != null && data.isLoaded; } }
-		public int buildIndex { get { return data != null ? data.buildIndex : -1; } }
-		public bool IsValid() { return data != null; }
-		public GameObject[] GetRootGameObjects() { return data == null ? new GameObject[0] : data.roots.ToArray(); }
 	}
 
 	public static class SceneManager
@@ -30,8 +27,6 @@ namespace UnityEngine.SceneManagement
 
 		/// <summary>Host-filled: what each scene holds. The builder makes the scene's objects and sets their inspector values.</summary>
 		public static readonly Dictionary<string, Action> sceneTable = new Dictionary<string, Action>();
-
-		public static Scene GetActiveScene() { return new Scene { data = SceneData.active }; }
 
 		public static Scene GetSceneByName(string name)
 		{
@@ -69,8 +64,6 @@ namespace UnityEngine.SceneManagement
 			return op;
 		}
 
-		public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
-
 		public static AsyncOperation UnloadSceneAsync(string sceneName)
 		{
 			SceneData scene = SceneData.loaded.FirstOrDefault(s => s.name == sceneName && s != SceneData.dontDestroy);
@@ -105,7 +98,7 @@ namespace UnityEngine.SceneManagement
 			if (mode == LoadSceneMode.Single)
 				foreach (SceneData old in SceneData.loaded.Where(s => s != SceneData.dontDestroy).ToList())
 					Unload(old);
-			SceneData scene = new SceneData(sceneName, buildScenes.IndexOf(sceneName)) { building = true };
+			SceneData scene = new SceneData(sceneName) { building = true };
 			SceneData before = Engine.sceneForNewObjects;
 			Engine.sceneForNewObjects = scene;
 			try

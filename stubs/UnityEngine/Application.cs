@@ -81,7 +81,6 @@ namespace UnityEngine
 		}
 
 		public static void Log(object message) { Write("", message); }
-		public static void LogWarning(object message) { Write("Warning: ", message); }
 		public static void LogError(object message) { Write("Error: ", message); }
 		public static void LogException(Exception exception) { Write("Exception: ", exception); }
 	}
@@ -122,12 +121,6 @@ namespace UnityEngine
 			return Values.TryGetValue(key, out object v) && v is long l ? (int)l : defaultValue;
 		}
 
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue)
-		{
-			return Values.TryGetValue(key, out object v) && v is double d ? (float)d : defaultValue;
-		}
-
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue)
 		{
@@ -135,12 +128,7 @@ namespace UnityEngine
 		}
 
 		public static void SetInt(string key, int value) { Values[key] = (long)value; Write(); }
-		public static void SetFloat(string key, float value) { Values[key] = (double)value; Write(); }
 		public static void SetString(string key, string value) { Values[key] = value; Write(); }
-
-		public static void DeleteKey(string key) { Values.Remove(key); Write(); }
-		public static void DeleteAll() { Values.Clear(); Write(); }
-		public static void Save() { Write(); }
 	}
 
 	public class ResourceRequest : AsyncOperation

@@ -19,7 +19,6 @@ namespace UnityEngine
 
 		public Hash128(string value) { mValue = value ?? ""; }
 
-		public static Hash128 Parse(string value) { return new Hash128(value); }
 		public bool isValid { get { return !string.IsNullOrEmpty(mValue); } }
 		public override string ToString() { return mValue ?? ""; }
 		public static bool operator ==(Hash128 a, Hash128 b) { return a.ToString() == b.ToString(); }
@@ -140,8 +139,6 @@ namespace UnityEngine
 		static bool IsScene(string entry) { return entry.EndsWith(".unity", StringComparison.OrdinalIgnoreCase); }
 
 		public string[] GetAllScenePaths() { return mEntries.Keys.Where(IsScene).ToArray(); }
-
-		public string[] GetAllAssetNames() { return mEntries.Keys.Where(e => !IsScene(e)).ToArray(); }
 
 		// An asset is found by its path, its file name, or its file name without extension, in any case.
 		Object LoadAsset(string name, Type type)

@@ -204,7 +204,6 @@ namespace UnityEngine
 		public Transform transform { get { return mTransform; } }
 		public GameObject gameObject { get { return this; } }
 		public string tag { get; set; } = "Untagged";
-		public int layer { get; set; }
 		public bool activeSelf { get { return mActiveSelf; } }
 
 		public bool activeInHierarchy
@@ -465,18 +464,6 @@ namespace UnityEngine
 		}
 
 		public Transform GetChild(int index) { return mChildren[index]; }
-
-		public void SetSiblingIndex(int index)
-		{
-			if (mParent == null)
-				return;
-			mParent.mChildren.Remove(this);
-			mParent.mChildren.Insert(Math.Min(index, mParent.mChildren.Count), this);
-		}
-
-		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-
-		public int GetSiblingIndex() { return mParent == null ? 0 : mParent.mChildren.IndexOf(this); }
 
 		public Transform Find(string path)
 		{

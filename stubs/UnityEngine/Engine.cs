@@ -94,7 +94,6 @@ namespace UnityEngine
 			Time.frameCount++;
 			Time.deltaTime = Time.frameLength * Time.timeScale;
 			Time.time += Time.deltaTime;
-			Time.unscaledTime += Time.frameLength;
 
 			foreach (AsyncOperation op in sOperations.ToList())
 				Guard(() => op.onFrame(op));
@@ -501,7 +500,6 @@ namespace UnityEngine
 			GameObject go = new GameObject(source.name, true);
 			map[source] = go;
 			go.tag = source.tag;
-			go.layer = source.layer;
 			if (!source.activeSelf)
 				go.SetActive(false);
 			map[source.transform] = go.transform;

@@ -106,7 +106,6 @@ namespace UnityEngine
 		public bool isDone { get; internal set; }
 		public float progress { get; internal set; }
 		public bool allowSceneActivation { get; set; } = true;
-		public int priority { get; set; }
 	}
 
 	// Simulated time: one frame is 1/60 s of unscaled time, scaled by timeScale.
@@ -115,10 +114,7 @@ namespace UnityEngine
 		public const float frameLength = 1f / 60f;
 		public static float timeScale { get; set; } = 1f;
 		public static float deltaTime { get; internal set; } = frameLength;
-		public static float unscaledDeltaTime { get { return frameLength; } }
 		public static float time { get; internal set; }
-		public static float unscaledTime { get; internal set; }
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
 		public static int frameCount { get; internal set; }
 	}
 }

@@ -9,20 +9,18 @@ namespace UnityEngine
 	internal sealed class SceneData
 	{
 		internal static readonly List<SceneData> loaded = new List<SceneData>();
-		internal static readonly SceneData dontDestroy = new SceneData("DontDestroyOnLoad", -1) { isLoaded = true };
-		internal static readonly SceneData assets = new SceneData("", -1);
+		internal static readonly SceneData dontDestroy = new SceneData("DontDestroyOnLoad") { isLoaded = true };
+		internal static readonly SceneData assets = new SceneData("");
 		static SceneData sActive;
 
 		internal readonly string name;
-		internal readonly int buildIndex;
 		internal readonly List<GameObject> roots = new List<GameObject>();
 		internal bool isLoaded;
 		internal bool building;
 
-		internal SceneData(string name, int buildIndex)
+		internal SceneData(string name)
 		{
 			this.name = name;
-			this.buildIndex = buildIndex;
 		}
 
 		static SceneData()
