@@ -1,9 +1,4 @@
-using System;
 using System.Globalization;
-using System.IO;
-using System.Linq;
-using System.Security.Cryptography;
-using System.Text;
 using System.Text.Json.Nodes;
 using Xunit;
 
@@ -67,18 +62,6 @@ public class GameplayTests
 		return ";print " + string.Join(";print ", exprs);
 	}
 
-	static byte[] Key { get { return Encoding.UTF8.GetBytes("12345678901234567890123456789015"); } }
-
-	static JsonNode ReadSave(HostRun run)
-	{
-		using (Aes aes = Aes.Create())
-		{
-			aes.Key = Key;
-			byte[] cipher = Convert.FromBase64String(File.ReadAllText(Path.Combine(run.data, "MasalaMadness.gd")));
-			return JsonNode.Parse(Encoding.UTF8.GetString(aes.DecryptEcb(cipher, PaddingMode.PKCS7)));
-		}
-	}
-
 	/// <summary>
 	/// A player past the tutorials (the premium item's too) whose save, made by a first launch, has the
 	/// levels before the given one won (one star each) and holds the gems and premium items given.
@@ -87,7 +70,7 @@ public class GameplayTests
 	{
 		HostRun run = HostRun.PastTutorial();
 		run.Launch("wait 8");
-		JsonNode save = ReadSave(run);
+		JsonNode save = JsonNode.Parse(run.ReadSave());
 		JsonArray levels = save["cuisineStack"][0]["levelInfo"].AsArray();
 		JsonNode first = levels[0].DeepClone();
 		levels.Clear();
@@ -102,12 +85,7 @@ public class GameplayTests
 		}
 		save["playerCurrencyStack"]["_gems"] = gems;
 		save["cuisineStack"][0]["TotalPremiumCount"] = premium;
-		using (Aes aes = Aes.Create())
-		{
-			aes.Key = Key;
-			byte[] plain = Encoding.UTF8.GetBytes(save.ToJsonString());
-			File.WriteAllText(Path.Combine(run.data, "MasalaMadness.gd"), Convert.ToBase64String(aes.EncryptEcb(plain, PaddingMode.PKCS7)));
-		}
+		run.WriteSave(save);
 		return run;
 	}
 
@@ -127,25 +105,25 @@ public class GameplayTests
 				+ ";wait 60" + Print(Served, Lost, "UIRoot.root.result.Root.activeSelf", "UIRoot.root.hud.root.activeSelf") + ";texts");
 
 			Assert.Equal("Earn 45 coins to win", HostRun.Value(output, "UIRoot.root.hud.GoalCoinText.text"));
-			Assert.Equal(new[] { "True", "False" }, Values(output, "UIRoot.root.hud.GoalBoard.activeSelf"));
+			Assert.Equal(new[] { "True", "False" }, HostRun.Values(output, "UIRoot.root.hud.GoalBoard.activeSelf"));
 			Assert.Equal("True", HostRun.Value(output, "meGameController.getInstance.gamePlayStarted"));
 			Assert.Contains("analytics: Level_Started xp_level=1 level=1 cuisine_id=1", output);
 			// Raju's Burger pays its bun and patty (5 + 10) and, served at once, the high tip of his kind (6).
-			Assert.Equal("15", Values(output, Coins)[0]);
-			Assert.Equal("6", Values(output, Tips)[0]);
+			Assert.Equal("15", HostRun.Values(output, Coins)[0]);
+			Assert.Equal("6", HostRun.Values(output, Tips)[0]);
 			Assert.Equal("1", HostRun.Value(output, "meGameController.getInstance.CurrentCusineStack.timesIngrediantBurnt.1.BurnCount"));
-			Assert.Equal("1", Values(output, "meTrashController.trashController.burntRawItem.Count")[0]);
+			Assert.Equal("1", HostRun.Values(output, "meTrashController.trashController.burntRawItem.Count")[0]);
 			Assert.Equal("1", HostRun.Value(output, "UIRoot.root.result.food_Burnt_Count"));
 			Assert.Equal("0", HostRun.Value(output, "meTrashController.trashController.burntRawItem.Count"));
 			Assert.Equal("-10", HostRun.Value(output, "UIRoot.root.hud.CoinDeduct_Text.text"));
-			Assert.Equal("3", Values(output, Served)[0]);
+			Assert.Equal("3", HostRun.Values(output, Served)[0]);
 			Assert.Equal("3", HostRun.Value(output, Served));
 			Assert.Equal("1", HostRun.Value(output, Lost));
 			Assert.Equal("True", HostRun.Value(output, "UIRoot.root.result.Root.activeSelf"));
 			Assert.Equal("False", HostRun.Value(output, "UIRoot.root.hud.root.activeSelf"));
 			Assert.Contains("ResultScreen/ResultRoot/WinPanel/CustomersServed: 3", output);
 			Assert.Contains("ResultScreen/ResultRoot/WinPanel/TotalCustomers:   / 4", output);
-			JsonNode save = ReadSave(run), stack = save["cuisineStack"][0];
+			JsonNode save = JsonNode.Parse(run.ReadSave()), stack = save["cuisineStack"][0];
 			Assert.Equal(1, (int)save["lastlevelplayed"]);
 			Assert.Equal(3, (int)stack["timesproductserved"][4]["ServedCount"]);
 			Assert.Equal(1, (int)stack["timesIngrediantBurnt"][1]["BurnCount"]);
@@ -169,13 +147,13 @@ public class GameplayTests
 
 			Assert.Equal("Burger", HostRun.Value(output, "meContainer@Tabletop0.ItemHolding.name"));
 			Assert.Equal("Patty", HostRun.Value(output, "meStation@Grill0.ObjectHolder.name"));
-			Assert.Equal(new[] { "0", "1", "1", "2" }, Values(output, Served));
+			Assert.Equal(new[] { "0", "1", "1", "2" }, HostRun.Values(output, Served));
 			Assert.Equal("Anita", HostRun.Value(output, "meCustomerController.instance.customerInScene.0.name"));
 			// The Cheeseburger pays its bun, patty and cheese (5 + 10 + 5).
-			string[] coins = Values(output, Coins);
+			string[] coins = HostRun.Values(output, Coins);
 			Assert.Equal("15", coins[0]);
 			Assert.Equal("35", coins[1]);
-			JsonNode served = ReadSave(run)["cuisineStack"][0]["timesproductserved"];
+			JsonNode served = JsonNode.Parse(run.ReadSave())["cuisineStack"][0]["timesproductserved"];
 			Assert.Equal(1, (int)served[4]["ServedCount"]);
 			Assert.Equal(1, (int)served[5]["ServedCount"]);
 		}
@@ -197,7 +175,7 @@ public class GameplayTests
 				+ Patty + ";wait 11;drag -2 -4.5 6 -4.5" + Totals
 				+ Print("UIRoot.root.result.food_Burnt_Count", "UIRoot.root.result.food_BUrnt_amount", "UIRoot.root.hud.HUD_TextRefs.CoinsCount_Text.text"));
 
-			string[] coins = Values(output, Coins), tips = Values(output, Tips), bonus = Values(output, Bonus);
+			string[] coins = HostRun.Values(output, Coins), tips = HostRun.Values(output, Tips), bonus = HostRun.Values(output, Bonus);
 			// The first takes all 10 from the bonus; the second the rest of the bonus, then tips; the
 			// third the rest of the tips, then coins.
 			int timeBonus = int.Parse(bonus[0]);
@@ -228,18 +206,18 @@ public class GameplayTests
 			Assert.Equal("[1, 0, 1]", HostRun.Value(output, Stock));
 			Assert.Equal("126", HostRun.Value(output, "UIRoot.root.hud.HUD_TextRefs.LevelTimeMeter.maxValue"));
 			Assert.Equal("7", HostRun.Value(output, "meCustomerController.instance.TotalCustomers"));
-			Assert.Equal("3", Values(output, "meBoostersController.instance.DeliveryGuysInScene.Count")[0]);
+			Assert.Equal("3", HostRun.Values(output, "meBoostersController.instance.DeliveryGuysInScene.Count")[0]);
 			Assert.Equal("2", HostRun.Value(output, "meBoostersController.instance.DeliveryGuysInScene.Count"));
-			Assert.Equal("1", Values(output, Served)[0]);
-			Assert.NotEqual("0", Values(output, Coins)[0]);
-			Assert.Equal(new[] { "False", "True" }, Values(output, "UIRoot.root.result.Root.activeSelf"));
+			Assert.Equal("1", HostRun.Values(output, Served)[0]);
+			Assert.NotEqual("0", HostRun.Values(output, Coins)[0]);
+			Assert.Equal(new[] { "False", "True" }, HostRun.Values(output, "UIRoot.root.result.Root.activeSelf"));
 			Assert.InRange(double.Parse(HostRun.Value(output, "meCustomerController.instance.rev_levelTime"), CultureInfo.InvariantCulture), 125.9, 126.1);
 			// Served or lost, each of the 7 but one still queued for a seat when the time ran out.
 			Assert.Equal("1", HostRun.Value(output, Served));
 			Assert.Equal("5", HostRun.Value(output, Lost));
 			Assert.Equal("1", HostRun.Value(output, "meCustomerController.instance.customerQueue.Count"));
 			Assert.Contains("\"Booster2\": 1", run.Prefs());
-			Assert.Equal(0, (int)ReadSave(run)["boosterscount"]["Boostercnt"][1]);
+			Assert.Equal(0, (int)JsonNode.Parse(run.ReadSave())["boosterscount"]["Boostercnt"][1]);
 		}
 	}
 
@@ -255,8 +233,8 @@ public class GameplayTests
 				+ ";wait 3" + Print("LevelConfigure.getInstance.AssistPriyaON", Served, "meCustomerController.instance.customerInScene.Count") + Collect + Print(Coins, Tips));
 
 			Assert.Equal("[1, 1, 0]", HostRun.Value(output, Stock));
-			Assert.Equal(new[] { "1", "0" }, Values(output, "meCustomerController.instance.customerInScene.Count"));
-			Assert.Equal(new[] { "True", "False" }, Values(output, "LevelConfigure.getInstance.AssistPriyaON"));
+			Assert.Equal(new[] { "1", "0" }, HostRun.Values(output, "meCustomerController.instance.customerInScene.Count"));
+			Assert.Equal(new[] { "True", "False" }, HostRun.Values(output, "LevelConfigure.getInstance.AssistPriyaON"));
 			Assert.Equal("1", HostRun.Value(output, Served));
 			Assert.Equal("15", HostRun.Value(output, Coins));
 			Assert.Equal("6", HostRun.Value(output, Tips));
@@ -279,10 +257,10 @@ public class GameplayTests
 				+ CookBurger + Serve + Collect + Print(Served, Tips));
 
 			Assert.Equal("[0, 1, 1]", HostRun.Value(output, Stock));
-			Assert.Equal(new[] { "HappyCustomers", "NONE", "ExtraTips" }, Values(output, "meBoostersController.instance.Booster.EquippedBooster"));
+			Assert.Equal(new[] { "HappyCustomers", "NONE", "ExtraTips" }, HostRun.Values(output, "meBoostersController.instance.Booster.EquippedBooster"));
 			Assert.Equal("1", HostRun.Value(output, "meCustomerController.instance.customerInScene.0.progressBar.value"));
 			Assert.Equal("False", HostRun.Value(output, "UIRoot.root.HappyCustomers_Button.activeSelf"));
-			string[] tips = Values(output, Tips);
+			string[] tips = HostRun.Values(output, Tips);
 			Assert.Equal("15", tips[0]);
 			Assert.Equal("2", HostRun.Value(output, Served));
 			int second = int.Parse(tips[1]) - 15;
@@ -305,17 +283,17 @@ public class GameplayTests
 				+ ";click Button@PayButton.onClick.Invoke" + Print(Gems, Premium, "UIRoot.root.hud.premiumGemsPanel.activeSelf", "mePremiumContainer.instance.refillButton.gameObject.activeSelf")
 				+ ";tap 6.5 0.5" + Print(Premium, "meInputController.instance.draggedObject.name") + ";wait 1" + Print(Premium));
 
-			Assert.Equal(new[] { "True", "False" }, Values(output, "mePremiumContainer.instance.refillButton.gameObject.activeSelf"));
-			Assert.Equal(new[] { "True", "False" }, Values(output, "UIRoot.root.hud.premiumGemsPanel.activeSelf"));
+			Assert.Equal(new[] { "True", "False" }, HostRun.Values(output, "mePremiumContainer.instance.refillButton.gameObject.activeSelf"));
+			Assert.Equal(new[] { "True", "False" }, HostRun.Values(output, "UIRoot.root.hud.premiumGemsPanel.activeSelf"));
 			Assert.Equal("4", HostRun.Value(output, "UIRoot.root.hud.GemsCostPremium.text"));
 			Assert.Equal("6", HostRun.Value(output, Gems));
 			// Taken out by the tap, back in when it is dropped back on the tray.
-			Assert.Equal(new[] { "8", "7", "8" }, Values(output, Premium));
+			Assert.Equal(new[] { "8", "7", "8" }, HostRun.Values(output, Premium));
 			Assert.Equal("GulabJamun", HostRun.Value(output, "meInputController.instance.draggedObject.name"));
 			Assert.Contains("analytics: Item_Refill xp_level=0 screen=Gameplay_Screen item_name=GulabJamun refill_amount=8 item_count=8 gems_cost=4 level=3 cuisine_id=1", output);
-			Assert.Equal(6, (int)ReadSave(run)["playerCurrencyStack"]["_gems"]);
-			Assert.Equal(4, (int)ReadSave(run)["playerCurrencyStack"]["_gemsSpent"]);
-			Assert.Equal(8, (int)ReadSave(run)["cuisineStack"][0]["TotalPremiumCount"]);
+			Assert.Equal(6, (int)JsonNode.Parse(run.ReadSave())["playerCurrencyStack"]["_gems"]);
+			Assert.Equal(4, (int)JsonNode.Parse(run.ReadSave())["playerCurrencyStack"]["_gemsSpent"]);
+			Assert.Equal(8, (int)JsonNode.Parse(run.ReadSave())["cuisineStack"][0]["TotalPremiumCount"]);
 		}
 		using (HostRun run = Returning(level: 3, gems: 3, premium: 0))
 		{
@@ -348,16 +326,16 @@ public class GameplayTests
 				+ Pause + ";click UIPause.OnWorldMap" + PauseClosed + ";wait 1"
 				+ Print("Time.timeScale", "meGameController.getInstance.gameState", "UIRoot.root.levelSelection.root.activeSelf", "UIRoot.root.hud.root.activeSelf", "meCustomerController.instance.customerInScene.Count"));
 
-			string[] clock = Values(output, Clock), patience = Values(output, Patience);
+			string[] clock = HostRun.Values(output, Clock), patience = HostRun.Values(output, Patience);
 			Assert.Equal(clock[0], clock[1]);
 			Assert.Equal(patience[0], patience[1]);
-			Assert.Equal(new[] { "0", "1", "1", "1" }, Values(output, "Time.timeScale"));
-			Assert.Equal(new[] { "Pause", "InGame" }, Values(output, "meGameController.getInstance.screenstate"));
+			Assert.Equal(new[] { "0", "1", "1", "1" }, HostRun.Values(output, "Time.timeScale"));
+			Assert.Equal(new[] { "Pause", "InGame" }, HostRun.Values(output, "meGameController.getInstance.screenstate"));
 			Assert.InRange(double.Parse(clock[2], CultureInfo.InvariantCulture) - double.Parse(clock[1], CultureInfo.InvariantCulture), 1.9, 2.1);
-			Assert.Equal(new[] { "idle", "Playing", "idle" }, Values(output, "meGameController.getInstance.gameState"));
+			Assert.Equal(new[] { "idle", "Playing", "idle" }, HostRun.Values(output, "meGameController.getInstance.gameState"));
 			Assert.Equal("True", HostRun.Value(output, "UIRoot.root.preLevelSelect.root.activeSelf"));
-			Assert.Equal(new[] { "False", "False" }, Values(output, "UIRoot.root.hud.root.activeSelf"));
-			Assert.Equal(new[] { "0", "1", "0" }, Values(output, "meCustomerController.instance.customerInScene.Count"));
+			Assert.Equal(new[] { "False", "False" }, HostRun.Values(output, "UIRoot.root.hud.root.activeSelf"));
+			Assert.Equal(new[] { "0", "1", "0" }, HostRun.Values(output, "meCustomerController.instance.customerInScene.Count"));
 			Assert.InRange(double.Parse(clock[3], CultureInfo.InvariantCulture), 3.5, 4.5);
 			Assert.Contains("analytics: Level_Retry xp_level=1 level=1 cuisine_id=1", output);
 			Assert.Equal("True", HostRun.Value(output, "UIRoot.root.levelSelection.root.activeSelf"));
@@ -373,15 +351,9 @@ public class GameplayTests
 				+ ";key Escape;click AnimationButtons@PausePanel.GenericPopOpen" + Print("Time.timeScale", "UIRoot.root.pause.root.activeSelf")
 				+ ";key Escape" + PauseClosed + Print("Time.timeScale", "UIRoot.root.pause.root.activeSelf", "meGameController.getInstance.screenstate"));
 
-			Assert.Equal(new[] { "0", "1" }, Values(output, "Time.timeScale"));
-			Assert.Equal(new[] { "True", "False" }, Values(output, "UIRoot.root.pause.root.activeSelf"));
+			Assert.Equal(new[] { "0", "1" }, HostRun.Values(output, "Time.timeScale"));
+			Assert.Equal(new[] { "True", "False" }, HostRun.Values(output, "UIRoot.root.pause.root.activeSelf"));
 			Assert.Equal("InGame", HostRun.Value(output, "meGameController.getInstance.screenstate"));
 		}
-	}
-
-	/// <summary>Every value a `print EXPR` command printed, in order.</summary>
-	static string[] Values(string output, string expr)
-	{
-		return output.Split('\n').Where(l => l.StartsWith(expr + " = ")).Select(l => l.Substring(expr.Length + 3).TrimEnd('\r')).ToArray();
 	}
 }

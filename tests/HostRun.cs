@@ -2,6 +2,9 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
+using System.Text.Json.Nodes;
 using Xunit;
 
 /// <summary>
@@ -11,6 +14,13 @@ using Xunit;
 public sealed class HostRun : IDisposable
 {
 	public readonly string data = Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid().ToString("N"));
+
+	/// <summary>The key the game encrypts its save with (AES-256, ECB, PKCS7 padding; the file holds it in Base64).</summary>
+	static readonly byte[] SaveKey = Encoding.UTF8.GetBytes("12345678901234567890123456789015");
+
+	string SaveFile { get { return Path.Combine(data, "MasalaMadness.gd"); } }
+
+	string PrefsFile { get { return Path.Combine(data, "PlayerPrefs.json"); } }
 
 	public static string HostDll
 	{
@@ -61,15 +71,53 @@ public sealed class HostRun : IDisposable
 	public static HostRun PastTutorial()
 	{
 		HostRun run = new HostRun();
-		Directory.CreateDirectory(run.data);
-		File.WriteAllText(Path.Combine(run.data, "PlayerPrefs.json"),
-			"{\"FtueStart\":1,\"doneWithFTUE\":1,\"DailyRewardFTUE\":1,\"MarketFTUE\":1,\"DecorFTUE\":1,\"AMUnlockFTUE\":1,\"PremiumFTUE\":1,"
+		run.WritePrefs("{\"FtueStart\":1,\"doneWithFTUE\":1,\"DailyRewardFTUE\":1,\"MarketFTUE\":1,\"DecorFTUE\":1,\"AMUnlockFTUE\":1,\"PremiumFTUE\":1,"
 			+ "\"Booster_0PreLevel\":1,\"Booster_1PreLevel\":1,\"Booster_2PreLevel\":1}");
 		return run;
 	}
 
 	/// <summary>The data folder's PlayerPrefs file.</summary>
-	public string Prefs() { return File.ReadAllText(Path.Combine(data, "PlayerPrefs.json")); }
+	public string Prefs() { return File.ReadAllText(PrefsFile); }
+
+	/// <summary>PlayerPrefs as a player who got that far would have them, written in the data folder (made if need be).</summary>
+	public void WritePrefs(string json)
+	{
+		Directory.CreateDirectory(data);
+		File.WriteAllText(PrefsFile, json);
+	}
+
+	/// <summary>The data folder's save, decrypted: its JSON text.</summary>
+	public string ReadSave()
+	{
+		using (Aes aes = Aes.Create())
+		{
+			aes.Key = SaveKey;
+			byte[] cipher = Convert.FromBase64String(File.ReadAllText(SaveFile));
+			return Encoding.UTF8.GetString(aes.DecryptEcb(cipher, PaddingMode.PKCS7));
+		}
+	}
+
+	/// <summary>The save as a player who got that far would have it, encrypted as the game writes it.</summary>
+	public void WriteSave(string json)
+	{
+		using (Aes aes = Aes.Create())
+		{
+			aes.Key = SaveKey;
+			byte[] plain = Encoding.UTF8.GetBytes(json);
+			File.WriteAllText(SaveFile, Convert.ToBase64String(aes.EncryptEcb(plain, PaddingMode.PKCS7)));
+		}
+	}
+
+	/// <summary>As WriteSave, from the save's JSON.</summary>
+	public void WriteSave(JsonNode save) { WriteSave(save.ToJsonString()); }
+
+	/// <summary>The player's save with one value replaced, as a player who got there would have it.</summary>
+	public void EditSave(string from, string to)
+	{
+		string save = ReadSave();
+		Assert.Contains(from, save);
+		WriteSave(save.Replace(from, to));
+	}
 
 	/// <summary>The value a `print EXPR` command printed.</summary>
 	public static string Value(string output, string expr)
@@ -77,6 +125,12 @@ public sealed class HostRun : IDisposable
 		string line = output.Split('\n').LastOrDefault(l => l.StartsWith(expr + " = "));
 		Assert.True(line != null, "no value printed for " + expr + " in:\n" + output);
 		return line.Substring(expr.Length + 3).TrimEnd('\r');
+	}
+
+	/// <summary>Every value a `print EXPR` command printed, in order.</summary>
+	public static string[] Values(string output, string expr)
+	{
+		return output.Split('\n').Where(l => l.StartsWith(expr + " = ")).Select(l => l.Substring(expr.Length + 3).TrimEnd('\r')).ToArray();
 	}
 
 	public void Dispose()

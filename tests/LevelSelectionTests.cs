@@ -1,7 +1,4 @@
-using System;
 using System.IO;
-using System.Security.Cryptography;
-using System.Text;
 using System.Text.Json.Nodes;
 using Xunit;
 
@@ -34,32 +31,9 @@ public class LevelSelectionTests
 		return ";click UIPreLevelSelect.Booster_Buttons." + (booster - 1) + ".onClick.Invoke";
 	}
 
-	/// <summary>Every value a `print EXPR` command printed, in order.</summary>
-	static string[] Values(string output, string expr)
-	{
-		return Array.ConvertAll(Array.FindAll(output.Split('\n'), l => l.StartsWith(expr + " = ")), l => l.Substring(expr.Length + 3));
-	}
-
-	static byte[] Key { get { return Encoding.UTF8.GetBytes("12345678901234567890123456789015"); } }
-
-	static string ReadSave(HostRun run)
-	{
-		using (Aes aes = Aes.Create())
-		{
-			aes.Key = Key;
-			byte[] cipher = Convert.FromBase64String(File.ReadAllText(Path.Combine(run.data, "MasalaMadness.gd")));
-			return Encoding.UTF8.GetString(aes.DecryptEcb(cipher, PaddingMode.PKCS7));
-		}
-	}
-
 	static JsonNode Level(HostRun run, int index)
 	{
-		return JsonNode.Parse(ReadSave(run))["cuisineStack"][0]["levelInfo"][index];
-	}
-
-	static string Prefs(HostRun run)
-	{
-		return File.ReadAllText(Path.Combine(run.data, "PlayerPrefs.json"));
+		return JsonNode.Parse(run.ReadSave())["cuisineStack"][0]["levelInfo"][index];
 	}
 
 	/// <summary>
@@ -70,11 +44,9 @@ public class LevelSelectionTests
 	static HostRun Returning(int[] stars, int[] boosters, int gems = 10, bool chestOpened = true)
 	{
 		HostRun run = new HostRun();
-		Directory.CreateDirectory(run.data);
-		File.WriteAllText(Path.Combine(run.data, "PlayerPrefs.json"),
-			"{\"FtueStart\":1,\"doneWithFTUE\":1,\"DailyRewardFTUE\":1,\"Booster_0PreLevel\":1,\"Booster_1PreLevel\":1,\"Booster_2PreLevel\":1}");
+		run.WritePrefs("{\"FtueStart\":1,\"doneWithFTUE\":1,\"DailyRewardFTUE\":1,\"Booster_0PreLevel\":1,\"Booster_1PreLevel\":1,\"Booster_2PreLevel\":1}");
 		run.Launch("wait 8");
-		JsonNode save = JsonNode.Parse(ReadSave(run));
+		JsonNode save = JsonNode.Parse(run.ReadSave());
 		JsonArray levels = save["cuisineStack"][0]["levelInfo"].AsArray();
 		JsonNode first = levels[0].DeepClone();
 		levels.Clear();
@@ -90,12 +62,7 @@ public class LevelSelectionTests
 		}
 		save["boosterscount"]["Boostercnt"] = new JsonArray(boosters[0], boosters[1], boosters[2]);
 		save["playerCurrencyStack"]["_gems"] = gems;
-		using (Aes aes = Aes.Create())
-		{
-			aes.Key = Key;
-			byte[] plain = Encoding.UTF8.GetBytes(save.ToJsonString());
-			File.WriteAllText(Path.Combine(run.data, "MasalaMadness.gd"), Convert.ToBase64String(aes.EncryptEcb(plain, PaddingMode.PKCS7)));
-		}
+		run.WriteSave(save);
 		return run;
 	}
 
@@ -128,8 +95,8 @@ public class LevelSelectionTests
 			Assert.Equal("False", HostRun.Value(output, "UILevel@LevelButton4.thisButton.interactable"));
 			// The locked level's button does nothing; level 2's opens its pre-level screen.
 			Assert.Equal("0", HostRun.Value(output, "UIRoot.root.preLevelSelect.currentLevel"));
-			Assert.Equal(new[] { "True", "False" }, Values(output, LevelsShown));
-			Assert.Equal(new[] { "LevelSelection", "PreLevel" }, Values(output, State));
+			Assert.Equal(new[] { "True", "False" }, HostRun.Values(output, LevelsShown));
+			Assert.Equal(new[] { "LevelSelection", "PreLevel" }, HostRun.Values(output, State));
 			Assert.Equal("True", HostRun.Value(output, PreLevelShown));
 			Assert.Equal("2", HostRun.Value(output, "LevelConfigure.instance.currentLevel.levelNumber"));
 			Assert.Contains("PreLevelRoot/LevelNo: level 2", output);
@@ -176,7 +143,7 @@ public class LevelSelectionTests
 				+ ";click UILevelSelection.TapOpenChest;wait 5;print UIRoot.root.levelSelection.textChestWin.text;print " + Coins
 				+ ";print meGameController.playerData.playerCurrencyStack._coinsTotalEarned;click AnimationButtons.Chestclose;print UIRoot.root.levelSelection.disableImage.activeSelf;print " + State);
 
-			Assert.Equal(new[] { "True", "False" }, Values(output, "UIRoot.root.levelSelection.disableImage.activeSelf"));
+			Assert.Equal(new[] { "True", "False" }, HostRun.Values(output, "UIRoot.root.levelSelection.disableImage.activeSelf"));
 			Assert.Equal("[[ChestAnim, True]]", HostRun.Value(output, "UIRoot.root.levelSelection.ChestAnim.parameters"));
 			Assert.Equal("True", HostRun.Value(output, "UIRoot.root.levelSelection.Chest.transform.mChildren.0.gameObject.mComponents.1.interactable"));
 			Assert.Equal("+ 100", HostRun.Value(output, "UIRoot.root.levelSelection.textChestWin.text"));
@@ -233,8 +200,8 @@ public class LevelSelectionTests
 				+ ";click UIPreLevelSelect.removeBooseter;print " + InUse + ";print UIRoot.root.preLevelSelect.CountRoot.1.activeSelf" + Play
 				+ ";print " + Stock + ";print " + Equipped + ";print UIRoot.root.DeliveryGuy_Button.activeSelf");
 
-			Assert.Equal(new[] { "True", "False" }, Values(removed, InUse));
-			Assert.Equal(new[] { "False", "True" }, Values(removed, "UIRoot.root.preLevelSelect.CountRoot.1.activeSelf"));
+			Assert.Equal(new[] { "True", "False" }, HostRun.Values(removed, InUse));
+			Assert.Equal(new[] { "False", "True" }, HostRun.Values(removed, "UIRoot.root.preLevelSelect.CountRoot.1.activeSelf"));
 			Assert.Equal("[0, 1, 0]", HostRun.Value(removed, Stock));
 			Assert.Equal("NONE", HostRun.Value(removed, Equipped));
 			Assert.Equal("False", HostRun.Value(removed, "UIRoot.root.DeliveryGuy_Button.activeSelf"));
@@ -244,7 +211,7 @@ public class LevelSelectionTests
 			Assert.Equal("[0, 0, 0]", HostRun.Value(equipped, Stock));
 			Assert.Equal("DeliveryGuy", HostRun.Value(equipped, Equipped));
 			Assert.Equal("True", HostRun.Value(equipped, "UIRoot.root.DeliveryGuy_Button.activeSelf"));
-			Assert.Contains("\"Boostercnt\":[0,0,0]", ReadSave(run));
+			Assert.Contains("\"Boostercnt\":[0,0,0]", run.ReadSave());
 		}
 	}
 
@@ -258,13 +225,13 @@ public class LevelSelectionTests
 				+ ";print " + Equipped + ";print UIRoot.root.preLevelSelect.BoosterPopupAnim.parameters;click AnimationButtons@BoosterPopup.GenericPopClose;print " + PopupShown
 				+ Booster(1) + ";print " + PopupShown + ";click UIPreLevelSelect.useJems;print " + Gems + ";print " + Stock + ";print UIRoot.root.UINoJems.root.activeSelf");
 
-			Assert.Equal(new[] { "True", "False", "True" }, Values(output, PopupShown));
-			Assert.Equal(new[] { "2", "2" }, Values(output, Gems));
-			Assert.Equal(new[] { "[0, 0, 1]", "[0, 0, 1]" }, Values(output, Stock));
+			Assert.Equal(new[] { "True", "False", "True" }, HostRun.Values(output, PopupShown));
+			Assert.Equal(new[] { "2", "2" }, HostRun.Values(output, Gems));
+			Assert.Equal(new[] { "[0, 0, 1]", "[0, 0, 1]" }, HostRun.Values(output, Stock));
 			Assert.Equal("AssistPriya", HostRun.Value(output, Equipped));
 			Assert.Equal("[[GenericPopUp, True], [GenericPopUp, False]]", HostRun.Value(output, "UIRoot.root.preLevelSelect.BoosterPopupAnim.parameters"));
 			Assert.Equal("True", HostRun.Value(output, "UIRoot.root.UINoJems.root.activeSelf"));
-			JsonNode save = JsonNode.Parse(ReadSave(run));
+			JsonNode save = JsonNode.Parse(run.ReadSave());
 			Assert.Equal(2, (int)save["playerCurrencyStack"]["_gems"]);
 			Assert.Equal(3, (int)save["playerCurrencyStack"]["_gemsSpent"]);
 			Assert.Equal("[0,0,1]", save["boosterscount"]["Boostercnt"].ToJsonString());
@@ -303,12 +270,12 @@ public class LevelSelectionTests
 			Assert.Equal("[1, 1, 0]", HostRun.Value(output, Stock));
 			Assert.Equal("True", HostRun.Value(output, InUse));
 			Assert.Equal("1", HostRun.Value(output, "UIRoot.root.preLevelSelect.selectedBooster"));
-			Assert.Equal(new[] { "False", "True" }, Values(output, "UIRoot.root.preLevelSelect.buttonVideoFree.activeSelf"));
-			Assert.Equal(new[] { "True", "False" }, Values(output, "UIRoot.root.preLevelSelect.buttonVideoTimer.activeSelf"));
+			Assert.Equal(new[] { "False", "True" }, HostRun.Values(output, "UIRoot.root.preLevelSelect.buttonVideoFree.activeSelf"));
+			Assert.Equal(new[] { "True", "False" }, HostRun.Values(output, "UIRoot.root.preLevelSelect.buttonVideoTimer.activeSelf"));
 			Assert.Equal("      14 s", HostRun.Value(output, "UIRoot.root.preLevelSelect.timerVideotext.text"));
 			Assert.Contains("analytics: Booster_Buy xp_level=1 screen=Pre_Level_Screen booster=Hypno_Tip cost=0 by_video=Yes", output);
-			Assert.Contains("\"StartedTimer1111\": 0", Prefs(run));
-			Assert.Contains("\"Boostercnt\":[1,1,0]", ReadSave(run));
+			Assert.Contains("\"StartedTimer1111\": 0", run.Prefs());
+			Assert.Contains("\"Boostercnt\":[1,1,0]", run.ReadSave());
 		}
 	}
 
@@ -321,7 +288,7 @@ public class LevelSelectionTests
 				+ ";click UIPreLevelSelect.CloseButton;click AnimationButtons@PreLevelClose.CloseButton;click AnimationButtons.PreLevelClose;wait 1"
 				+ ";print " + InUse + ";print " + PreLevelShown + ";print " + LevelsShown + ";print " + Stock);
 
-			Assert.Equal(new[] { "True", "False" }, Values(output, InUse));
+			Assert.Equal(new[] { "True", "False" }, HostRun.Values(output, InUse));
 			Assert.Equal("False", HostRun.Value(output, PreLevelShown));
 			Assert.Equal("True", HostRun.Value(output, LevelsShown));
 			Assert.Equal("[0, 1, 0]", HostRun.Value(output, Stock));

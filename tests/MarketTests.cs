@@ -1,7 +1,4 @@
 using System;
-using System.IO;
-using System.Security.Cryptography;
-using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -29,60 +26,17 @@ public class MarketTests
 	const string Food = "meGameController.playerData.cuisineStack.0.foodUpgrade.";
 	const string OfferStatus = "UIMarket.AutoMachineOfferStatus";
 
-	internal static HostRun PastTutorial()
-	{
-		HostRun run = new HostRun();
-		Directory.CreateDirectory(run.data);
-		File.WriteAllText(Path.Combine(run.data, "PlayerPrefs.json"),
-			"{\"FtueStart\":1,\"doneWithFTUE\":1,\"DailyRewardFTUE\":1,\"MarketFTUE\":1,\"DecorFTUE\":1,\"AMUnlockFTUE\":1}");
-		return run;
-	}
-
-	static byte[] Key { get { return Encoding.UTF8.GetBytes("12345678901234567890123456789015"); } }
-
-	internal static string ReadSave(HostRun run)
-	{
-		using (Aes aes = Aes.Create())
-		{
-			aes.Key = Key;
-			return Encoding.UTF8.GetString(aes.DecryptEcb(Convert.FromBase64String(File.ReadAllText(Path.Combine(run.data, "MasalaMadness.gd"))), PaddingMode.PKCS7));
-		}
-	}
-
-	/// <summary>The player's save with one value replaced, as a player who got there would have it.</summary>
-	internal static void EditSave(HostRun run, string from, string to)
-	{
-		string save = ReadSave(run);
-		Assert.Contains(from, save);
-		using (Aes aes = Aes.Create())
-		{
-			aes.Key = Key;
-			File.WriteAllText(Path.Combine(run.data, "MasalaMadness.gd"), Convert.ToBase64String(aes.EncryptEcb(Encoding.UTF8.GetBytes(save.Replace(from, to)), PaddingMode.PKCS7)));
-		}
-	}
-
-	internal static string Prefs(HostRun run)
-	{
-		return File.ReadAllText(Path.Combine(run.data, "PlayerPrefs.json"));
-	}
-
-	/// <summary>Every value a `print EXPR` command printed, in order.</summary>
-	internal static string[] Values(string output, string expr)
-	{
-		return Array.ConvertAll(Array.FindAll(output.Split('\n'), l => l.StartsWith(expr + " = ")), l => l.Substring(expr.Length + 3).TrimEnd('\r'));
-	}
-
 	/// <summary>A player who has won level 1, so that level 2 is unlocked too: the auto machine is on offer from then.</summary>
 	static void WinLevelOne(HostRun run)
 	{
 		run.Launch(ToLevelSelection);
-		EditSave(run, "\"isNewLevel\":false}]", "\"isNewLevel\":false},{\"levelNumber\":1,\"isNewLevel\":true}]");
+		run.EditSave("\"isNewLevel\":false}]", "\"isNewLevel\":false},{\"levelNumber\":1,\"isNewLevel\":true}]");
 	}
 
 	[Fact]
 	public void MarketListsTheConfigsCardsAndAnUpgradeTakesItsPriceOrShowsTheNoCoinsPopup()
 	{
-		using (HostRun run = PastTutorial())
+		using (HostRun run = HostRun.PastTutorial())
 		{
 			string output = run.Launch(ToMarket + ";print UIMarket.foodCard;print UIMarket.applianceCard;print UIMarket.offerCard.0.gameObject.activeSelf"
 				+ ";print UIMarket.marketProperties.name_Txt.text;print UIMarket.marketProperties.Currentgain.text;print UIMarket.marketProperties.GainOnUpg.text;print UIMarket.marketProperties.coins_Txt.text"
@@ -98,11 +52,11 @@ public class MarketTests
 			Assert.Equal("[Automatic Machine_Station_Market (UIUpgradeCard), Serving Tabletop_Station_Market (UIUpgradeCard), Grill_Station_Market (UIUpgradeCard)]", HostRun.Value(output, "UIMarket.applianceCard"));
 			Assert.Equal("False", HostRun.Value(output, "UIMarket.offerCard.0.gameObject.activeSelf"));
 			Assert.Equal(new[] { "Bun", "Serving Tabletop" }, new[] { HostRun.Value(output, "UIMarket.marketProperties.name_Txt.text"), HostRun.Value(output, "UIMarket.activeCard.cardDetails.Name") });
-			Assert.Equal(new[] { "5", "2" }, Values(output, "UIMarket.marketProperties.Currentgain.text"));
+			Assert.Equal(new[] { "5", "2" }, HostRun.Values(output, "UIMarket.marketProperties.Currentgain.text"));
 			Assert.Equal("6", HostRun.Value(output, "UIMarket.marketProperties.GainOnUpg.text"));
 			// Bun's price, its next level's, Cheese's, the tabletop's next level's (its first is free).
-			Assert.Equal(new[] { "100", "200", "120", "250" }, Values(output, "UIMarket.marketProperties.coins_Txt.text"));
-			Assert.Equal(new[] { "200", "50" }, Values(output, Coins));
+			Assert.Equal(new[] { "100", "200", "120", "250" }, HostRun.Values(output, "UIMarket.marketProperties.coins_Txt.text"));
+			Assert.Equal(new[] { "200", "50" }, HostRun.Values(output, Coins));
 			Assert.Equal("1", HostRun.Value(output, Food + "0.upgradeLevel"));
 			Assert.Equal("100", HostRun.Value(output, "meGameController.playerData.playerCurrencyStack._coinsSpent"));
 			Assert.Contains("analytics: Kitchen_Upgrade_Food xp_level=1 screen=Market_Screen item_name=Bun item_level=1 rfs_coins=100 rfs_gems=0 xp_earned=5", output);
@@ -112,7 +66,7 @@ public class MarketTests
 			Assert.Equal("1", HostRun.Value(output, "meGameController.playerData.cuisineStack.0.stationsUpgrade.0.upgradeLevel"));
 			Assert.Equal("False", HostRun.Value(output, "UIMarket.root.activeSelf"));
 			Assert.Equal("True", HostRun.Value(output, "UIRoot.root.levelSelection.root.activeSelf"));
-			string save = ReadSave(run);
+			string save = run.ReadSave();
 			Assert.Contains("\"_coins\":50,", save);
 			Assert.Matches("\"foodUpgrade\":\\[\\{\"ID\":1,\"instanceId\":0,\"upgradeLevel\":1,.*?\\{\"ID\":2,\"instanceId\":0,\"upgradeLevel\":1,.*?\\{\"ID\":3,\"instanceId\":0,\"upgradeLevel\":0,", save);
 		}
@@ -121,10 +75,10 @@ public class MarketTests
 	[Fact]
 	public void PremiumItemUnlocksEarlyOnlyForItsGemsAndTheFreeStartingSlotIsGivenOnce()
 	{
-		using (HostRun run = PastTutorial())
+		using (HostRun run = HostRun.PastTutorial())
 		{
 			run.Launch(ToMarket);
-			EditSave(run, "\"_gems\":10,", "\"_gems\":4,");
+			run.EditSave("\"_gems\":10,", "\"_gems\":4,");
 
 			const string Locked = "UIMarket.foodCard.3.lockIcon.gameObject.activeSelf";
 			// The market opens on the equipment tab, whose cards the first visit left new.
@@ -136,22 +90,22 @@ public class MarketTests
 			Assert.Equal("ApplianceUpgrade", HostRun.Value(output, "UIMarket.upgType"));
 			Assert.Equal("5", HostRun.Value(output, "UIMarket.marketProperties.gems_Txt.text"));
 			Assert.Equal("True", HostRun.Value(output, "UIRoot.root.UINoJems.root.activeSelf"));
-			Assert.Equal(new[] { "4", "49" }, Values(output, Gems));
-			Assert.Equal(new[] { "True", "False" }, Values(output, Locked));
-			Assert.Equal(new[] { "False", "True" }, Values(output, Food + "3.selfUnlocked"));
+			Assert.Equal(new[] { "4", "49" }, HostRun.Values(output, Gems));
+			Assert.Equal(new[] { "True", "False" }, HostRun.Values(output, Locked));
+			Assert.Equal(new[] { "False", "True" }, HostRun.Values(output, Food + "3.selfUnlocked"));
 			Assert.Equal("0", HostRun.Value(output, Food + "3.upgradeLevel"));
 			Assert.Equal("5", HostRun.Value(output, "meGameController.playerData.playerCurrencyStack._gemsSpent"));
 			Assert.Contains("analytics: Early_Unlock_Item xp_level=1 screen=Market_Screen item_name=GulabJamun", output);
 			// The serving tabletop got its first level free on the first visit only.
 			Assert.Equal("1", HostRun.Value(output, "meGameController.playerData.cuisineStack.0.stationsUpgrade.0.upgradeLevel"));
-			Assert.Contains("\"is_first_time_init_Pavslots\": 1", Prefs(run));
+			Assert.Contains("\"is_first_time_init_Pavslots\": 1", run.Prefs());
 		}
 	}
 
 	[Fact]
 	public void AutoMachineOfferIsRejectedThenBoughtWithItsGemsAndItsUseToggles()
 	{
-		using (HostRun run = PastTutorial())
+		using (HostRun run = HostRun.PastTutorial())
 		{
 			WinLevelOne(run);
 
@@ -171,22 +125,22 @@ public class MarketTests
 			Assert.Matches("^00:29:5[0-9]$", HostRun.Value(output, "UIMarket.txAutoMachineTimer.text"));
 			Assert.Contains("analytics: AM_Offer_Time_Started", output);
 			Assert.Equal("True", HostRun.Value(output, "UIRoot.root.UINoJems.root.activeSelf"));
-			Assert.Equal(new[] { "10", "40" }, Values(output, Gems));
+			Assert.Equal(new[] { "10", "40" }, HostRun.Values(output, Gems));
 			Assert.Equal("True", HostRun.Value(output, "meGameController.playerData.cuisineStack.0.IsAutoMachinePurchased"));
-			Assert.Equal(new[] { "True", "False" }, Values(output, "UIMarket.IsAutoMachineEnabled"));
+			Assert.Equal(new[] { "True", "False" }, HostRun.Values(output, "UIMarket.IsAutoMachineEnabled"));
 			Assert.Equal("False", HostRun.Value(output, "UIMarket.offerCard.0.gameObject.activeSelf"));
 			Assert.Contains("analytics: ATM_Purchase xp_level=1 cuisine_id=1", output);
-			string prefs = Prefs(run);
+			string prefs = run.Prefs();
 			Assert.Contains("\"StartedTimer81\": 0", prefs);
 			Assert.Contains("\"is_Automatic_Machine_Enabled\": 0", prefs);
-			Assert.Contains("\"IsAutoMachinePurchased\":true", ReadSave(run));
+			Assert.Contains("\"IsAutoMachinePurchased\":true", run.ReadSave());
 		}
 	}
 
 	[Fact]
 	public void AutoMachineOfferExpiresWhenItsTimeRunsOutAndIsNotMadeAgain()
 	{
-		using (HostRun run = PastTutorial())
+		using (HostRun run = HostRun.PastTutorial())
 		{
 			WinLevelOne(run);
 
@@ -194,12 +148,12 @@ public class MarketTests
 				+ ";print UIMarket.offerCard.0.gameObject.activeSelf");
 			string second = run.Launch(ToMarket + ";print UIRoot.root.UIOfferAutoMachine.root.activeSelf;print UIMarket.applianceCard");
 
-			Assert.Equal(new[] { "1", "2" }, Values(first, OfferStatus));
+			Assert.Equal(new[] { "1", "2" }, HostRun.Values(first, OfferStatus));
 			Assert.Equal("False", HostRun.Value(first, "UIMarket.offerCard.0.gameObject.activeSelf"));
 			Assert.Equal("False", HostRun.Value(second, "UIRoot.root.UIOfferAutoMachine.root.activeSelf"));
 			Assert.Equal("[Serving Tabletop_Station_Market (UIUpgradeCard), Grill_Station_Market (UIUpgradeCard)]", HostRun.Value(second, "UIMarket.applianceCard"));
-			Assert.Contains("\"AM_Status\": 2", Prefs(run));
-			Assert.Contains("\"IsAutoMachinePurchased\":false", ReadSave(run));
+			Assert.Contains("\"AM_Status\": 2", run.Prefs());
+			Assert.Contains("\"IsAutoMachinePurchased\":false", run.ReadSave());
 		}
 	}
 }
@@ -215,7 +169,7 @@ public class DecorTests
 	[Fact]
 	public void DecorUpgradeRunsItsTimerAVideoHalvesWhatIsLeftAndTheStatsRiseWhenItEnds()
 	{
-		using (HostRun run = MarketTests.PastTutorial())
+		using (HostRun run = HostRun.PastTutorial())
 		{
 			string output = run.Launch(MarketTests.ToDecor + ";click " + Table + ".selectDecoreItem;print " + Table + ".cardDetails.coinsText.text"
 				+ ";click " + Table + "._upgradeButton.onClick.Invoke;wait 10;print " + Table + ".cardDetails.timerText_repos.text;print " + MarketTests.Coins
@@ -226,39 +180,39 @@ public class DecorTests
 				+ ";click UIDecore.OpenStatsPopup false;click AnimationButtons@StatsPopUp.GenericPopClose;print UIDecore.StatsPopup.activeSelf;click UIDecore.levelSelectionButtonClick;click AnimationButtons@DecorLevelButton.ButtonEvents;print UIDecore.root.activeSelf;print UIRoot.root.levelSelection.root.activeSelf");
 
 			Assert.Equal("100", HostRun.Value(output, Table + ".cardDetails.coinsText.text"));
-			Assert.Equal(new[] { "00:00:50", "00:00:25" }, MarketTests.Values(output, Table + ".cardDetails.timerText_repos.text"));
+			Assert.Equal(new[] { "00:00:50", "00:00:25" }, HostRun.Values(output, Table + ".cardDetails.timerText_repos.text"));
 			Assert.Equal("200", HostRun.Value(output, MarketTests.Coins));
 			Assert.Contains("analytics: Decor_Upgrade xp_level=1 screen=Decor_Screen item_name=Table upgrade_level=0 coins=100 gems=0 xp_gained=10", output);
 			Assert.Equal("30", HostRun.Value(output, Table + ".timerRef.BuildingGen_Time"));
 			Assert.Equal("25", HostRun.Value(output, TableRef + "RemUpgTime"));
 			Assert.Equal("True", HostRun.Value(output, TableRef + "HalfTimeCalled"));
 			Assert.Contains("analytics: Decor_Time_Skipped xp_level=1 screen=Decor_Screen item_name=Table upgrade_level=0 gems_spent=0 market_type=yes", output);
-			Assert.Equal(new[] { "0", "1" }, MarketTests.Values(output, Table + ".upgLvl"));
+			Assert.Equal(new[] { "0", "1" }, HostRun.Values(output, Table + ".upgLvl"));
 			Assert.Equal("1", HostRun.Value(output, TableRef + "upgradeLevel"));
 			Assert.Equal("2", HostRun.Value(output, Stats + "custWaitTime"));
 			Assert.Equal("1", HostRun.Value(output, Stats + "TipAmount"));
 			Assert.Equal("0", HostRun.Value(output, Stats + "ExtraCust"));
-			Assert.Equal(new[] { "True", "False" }, MarketTests.Values(output, "UIDecore.StatsPopup.activeSelf"));
+			Assert.Equal(new[] { "True", "False" }, HostRun.Values(output, "UIDecore.StatsPopup.activeSelf"));
 			// (2 of 9 waiting time, 1 of 4 tip) a quarter each: 22% and 25% of four stats.
 			Assert.Equal("11%", HostRun.Value(output, "UIDecore.PopupStats.OverallPerc.text"));
 			// The waiting time now, with what the table's next upgrade adds.
 			Assert.Equal("+5", HostRun.Value(output, "UIDecore.Customer_waitingTime_text.text"));
 			Assert.Equal("False", HostRun.Value(output, "UIDecore.root.activeSelf"));
 			Assert.Equal("True", HostRun.Value(output, "UIRoot.root.levelSelection.root.activeSelf"));
-			string prefs = MarketTests.Prefs(run);
+			string prefs = run.Prefs();
 			Assert.Contains("\"StartedTimer11\": 0", prefs);
 			Assert.Contains("\"First11\": 0", prefs);
-			Assert.Contains("\"custWaitTime\":2,", MarketTests.ReadSave(run));
+			Assert.Contains("\"custWaitTime\":2,", run.ReadSave());
 		}
 	}
 
 	[Fact]
 	public void FinishingNowTakesItsGemsAndWithTooFewGemsOrCoinsThePopupShowsAndNothingChanges()
 	{
-		using (HostRun run = MarketTests.PastTutorial())
+		using (HostRun run = HostRun.PastTutorial())
 		{
 			run.Launch(MarketTests.ToDecor);
-			MarketTests.EditSave(run, "\"_coins\":300,\"_gems\":10,", "\"_coins\":120,\"_gems\":1,");
+			run.EditSave("\"_coins\":300,\"_gems\":10,", "\"_coins\":120,\"_gems\":1,");
 
 			string output = run.Launch(MarketTests.ToDecor + ";click " + Table + ".selectDecoreItem;click " + Table + "._upgradeButton.onClick.Invoke"
 				+ ";click " + Lamp + ".selectDecoreItem;click " + Lamp + "._upgradeButton.onClick.Invoke;print UIRoot.root.UINoCoins.root.activeSelf"
@@ -269,12 +223,12 @@ public class DecorTests
 
 			Assert.Equal("True", HostRun.Value(output, "UIRoot.root.UINoCoins.root.activeSelf"));
 			Assert.Equal("True", HostRun.Value(output, "UIRoot.root.UINoJems.root.activeSelf"));
-			Assert.Equal(new[] { "1", "49" }, MarketTests.Values(output, MarketTests.Gems));
-			Assert.Equal(new[] { "0", "1" }, MarketTests.Values(output, Table + ".upgLvl"));
+			Assert.Equal(new[] { "1", "49" }, HostRun.Values(output, MarketTests.Gems));
+			Assert.Equal(new[] { "0", "1" }, HostRun.Values(output, Table + ".upgLvl"));
 			Assert.Equal("2", HostRun.Value(output, Stats + "custWaitTime"));
 			Assert.Equal("100020", HostRun.Value(output, MarketTests.Coins));
 			Assert.Contains("analytics: Decor_Time_Skipped xp_level=1 screen=Decor_Screen item_name=Table upgrade_level=1 gems_spent=2 market_type=", output);
-			string prefs = MarketTests.Prefs(run);
+			string prefs = run.Prefs();
 			Assert.Contains("\"StartedTimer11\": 0", prefs);
 			Assert.DoesNotMatch("\"StartedTimer21\": 1", prefs);
 		}
@@ -283,25 +237,25 @@ public class DecorTests
 	[Fact]
 	public void UpgradeThatRanOutWhileTheGameWasClosedCountsOnce()
 	{
-		using (HostRun run = MarketTests.PastTutorial())
+		using (HostRun run = HostRun.PastTutorial())
 		{
 			run.Launch(MarketTests.ToDecor + ";click " + Table + ".selectDecoreItem;click " + Table + "._upgradeButton.onClick.Invoke;wait 1");
 			// The upgrade started ten minutes ago, as its start time in PlayerPrefs says then.
-			string prefs = MarketTests.Prefs(run);
+			string prefs = run.Prefs();
 			DateTime started = DateTime.Now.AddMinutes(-10);
 			foreach ((string part, int value) in new[] { ("Y", started.Year), ("M", started.Month), ("D", started.Day), ("H", started.Hour), ("Min", started.Minute), ("S", started.Second) })
 				prefs = Regex.Replace(prefs, "\"DateTime" + part + "11\": \\d+", "\"DateTime" + part + "11\": " + value);
-			File.WriteAllText(Path.Combine(run.data, "PlayerPrefs.json"), prefs);
+			run.WritePrefs(prefs);
 
 			string output = run.Launch(MarketTests.ToLevelSelection + ";print " + TableRef + "upgradeLevel;print " + Stats + "custWaitTime;print " + Table + ".upgLvl" + MarketTests.OpenDecor
 				+ ";print " + Table + ".upgLvl;print " + TableRef + "upgradeLevel;print " + Stats + "custWaitTime;print " + TableRef + "isupdatedwhileinactive");
 
 			// Done while the decor was not shown: saved with its stats; shown when the decor opens.
-			Assert.Equal(new[] { "1", "1" }, MarketTests.Values(output, TableRef + "upgradeLevel"));
-			Assert.Equal(new[] { "2", "2" }, MarketTests.Values(output, Stats + "custWaitTime"));
-			Assert.Equal(new[] { "0", "1" }, MarketTests.Values(output, Table + ".upgLvl"));
+			Assert.Equal(new[] { "1", "1" }, HostRun.Values(output, TableRef + "upgradeLevel"));
+			Assert.Equal(new[] { "2", "2" }, HostRun.Values(output, Stats + "custWaitTime"));
+			Assert.Equal(new[] { "0", "1" }, HostRun.Values(output, Table + ".upgLvl"));
 			Assert.Equal("False", HostRun.Value(output, TableRef + "isupdatedwhileinactive"));
-			Assert.Contains("\"StartedTimer11\": 0", MarketTests.Prefs(run));
+			Assert.Contains("\"StartedTimer11\": 0", run.Prefs());
 		}
 	}
 }

@@ -1,8 +1,4 @@
-using System;
-using System.IO;
 using System.Linq;
-using System.Security.Cryptography;
-using System.Text;
 using System.Text.Json.Nodes;
 using Xunit;
 
@@ -35,44 +31,11 @@ public class MenuTests
 		return "click AnimationButtons@" + popup + "Anim.GenericPopClose";
 	}
 
-	/// <summary>Every value a `print EXPR` command printed, in order.</summary>
-	static string[] Values(string output, string expr)
-	{
-		return output.Split('\n').Where(l => l.StartsWith(expr + " = ")).Select(l => l.Substring(expr.Length + 3)).ToArray();
-	}
-
-	static string Prefs(HostRun run)
-	{
-		return File.ReadAllText(Path.Combine(run.data, "PlayerPrefs.json"));
-	}
-
-	static readonly byte[] Key = Encoding.UTF8.GetBytes("12345678901234567890123456789015");
-
-	static string ReadSave(HostRun run)
-	{
-		using (Aes aes = Aes.Create())
-		{
-			aes.Key = Key;
-			return Encoding.UTF8.GetString(aes.DecryptEcb(Convert.FromBase64String(File.ReadAllText(Path.Combine(run.data, "MasalaMadness.gd"))), PaddingMode.PKCS7));
-		}
-	}
-
-	/// <summary>The save as a player who got that far would have it, encrypted as the game writes it.</summary>
-	static void WriteSave(HostRun run, JsonNode save)
-	{
-		using (Aes aes = Aes.Create())
-		{
-			aes.Key = Key;
-			File.WriteAllText(Path.Combine(run.data, "MasalaMadness.gd"), Convert.ToBase64String(aes.EncryptEcb(Encoding.UTF8.GetBytes(save.ToJsonString()), PaddingMode.PKCS7)));
-		}
-	}
-
 	/// <summary>A run for a player past the first-launch tutorial: its PlayerPrefs before the first launch.</summary>
 	static HostRun Returning()
 	{
 		HostRun run = new HostRun();
-		Directory.CreateDirectory(run.data);
-		File.WriteAllText(Path.Combine(run.data, "PlayerPrefs.json"), "{\"FtueStart\":1,\"doneWithFTUE\":1,\"DailyRewardFTUE\":1,\"XpLevelUpFTUE\":1,\"MarketFTUE\":1}");
+		run.WritePrefs("{\"FtueStart\":1,\"doneWithFTUE\":1,\"DailyRewardFTUE\":1,\"XpLevelUpFTUE\":1,\"MarketFTUE\":1}");
 		return run;
 	}
 
@@ -84,7 +47,7 @@ public class MenuTests
 			string first = run.Launch(ToWorldMap + ";" + OpenSettings + ";print " + State + ";click UIRoot.root.uiSettings.ToggleSFX;click UIRoot.root.uiSettings.ToggleMusicButton"
 				+ ";print meAudioController.instance.Thissource.mute;print meAudioController.instance.aData.GameBG_Main.activeSelf;" + CloseSettings + ";print UIRoot.root.uiSettings.root.activeSelf;print " + State);
 
-			Assert.Equal(new[] { "Settings", "WorldMap" }, Values(first, State));
+			Assert.Equal(new[] { "Settings", "WorldMap" }, HostRun.Values(first, State));
 			Assert.Equal("True", HostRun.Value(first, "meAudioController.instance.Thissource.mute"));
 			Assert.Equal("False", HostRun.Value(first, "meAudioController.instance.aData.GameBG_Main.activeSelf"));
 			Assert.Equal("False", HostRun.Value(first, "UIRoot.root.uiSettings.root.activeSelf"));
@@ -98,7 +61,7 @@ public class MenuTests
 
 			Assert.Equal("False", HostRun.Value(second, "meGameController.playerData.audioSettings.Sfx"));
 			Assert.Equal("False", HostRun.Value(second, "meGameController.playerData.audioSettings.Music"));
-			Assert.Equal(new[] { "False", "True" }, Values(second, "meAudioController.instance.aData.GameBG_Main.activeSelf"));
+			Assert.Equal(new[] { "False", "True" }, HostRun.Values(second, "meAudioController.instance.aData.GameBG_Main.activeSelf"));
 			Assert.Equal("True", HostRun.Value(second, "UIRoot.root.uiSettings.SoundToggleRootOff.activeSelf"));
 			Assert.Equal("True", HostRun.Value(second, "UIRoot.root.uiSettings.MusicToggleRootOff.activeSelf"));
 			Assert.Equal("False", HostRun.Value(second, "meAudioController.instance.Thissource.mute"));
@@ -140,7 +103,7 @@ public class MenuTests
 				+ ";key Escape;print UIRoot.root.uiSettings.CloseButtonAnim.triggers;click AnimationButtons@SettingCloseButton.CloseButton;click AnimationButtons@SettingPanelPopup.GenericPopClose"
 				+ ";print UIRoot.root.uiSettings.root.activeSelf;print " + State);
 
-			string[] states = Values(output, State);
+			string[] states = HostRun.Values(output, State);
 			Assert.Equal("creditScreen", states[0]);
 			Assert.True(float.Parse(HostRun.Value(output, "UIRoot.root.uicredit.content.anchoredPosition.y"), System.Globalization.CultureInfo.InvariantCulture) > -150f);
 			Assert.Equal("False", HostRun.Value(output, "UIRoot.root.uicredit.root.activeSelf"));
@@ -160,7 +123,7 @@ public class MenuTests
 				+ ";key Escape;print UIRoot.root.UIQuit.popupAnim.parameters;" + Closed("QuitPopUpRoot") + ";print UIRoot.root.UIQuit.gameObject.activeSelf;print " + State
 				+ ";print Application.quitRequested;key Escape;" + Opened("QuitPopUpRoot") + ";click UIRoot.root.UIQuit.QuitGame;print Application.version");
 
-			Assert.Equal(new[] { "Quit", "WorldMap" }, Values(output, State));
+			Assert.Equal(new[] { "Quit", "WorldMap" }, HostRun.Values(output, State));
 			Assert.Contains("UIRoot.root.UIQuit.gameObject.activeSelf = True", output);
 			Assert.Equal("[[GenericPopUp, True], [GenericPopUp, False]]", HostRun.Value(output, "UIRoot.root.UIQuit.popupAnim.parameters"));
 			Assert.Equal("False", HostRun.Value(output, "UIRoot.root.UIQuit.gameObject.activeSelf"));
@@ -194,17 +157,17 @@ public class MenuTests
 				+ ";print " + State + ";print Application.openedURLs;" + open + ";click UIRoot.root.UiFeedBack.RateUsNow;" + Closed("FeedBackPopUpRoot") + ";print " + Status
 				+ ";print Application.openedURLs;" + open + ";key Escape;" + Closed("FeedBackPopUpRoot") + ";print UIRoot.root.UiFeedBack.gameObject.activeSelf");
 
-			Assert.Equal(new[] { "0", "1" }, Values(output, Status));
+			Assert.Equal(new[] { "0", "1" }, HostRun.Values(output, Status));
 			Assert.Contains(State + " = FeedBack", output);
 			Assert.Contains(State + " = WorldMap", output);
 			Assert.Contains("Application.openedURLs = []", output);
 			Assert.Equal("[market://details?id=com.example.kitchengame]", HostRun.Value(output, "Application.openedURLs"));
 			Assert.Equal("False", HostRun.Value(output, "UIRoot.root.UiFeedBack.gameObject.activeSelf"));
-			Assert.Contains("\"Rate_Us_Status\": 1", Prefs(run));
+			Assert.Contains("\"Rate_Us_Status\": 1", run.Prefs());
 
 			run.Launch(ToWorldMap + ";" + open + ";click UIRoot.root.UiFeedBack.RateUsNever");
 
-			Assert.Contains("\"Rate_Us_Status\": 2", Prefs(run));
+			Assert.Contains("\"Rate_Us_Status\": 2", run.Prefs());
 		}
 	}
 
@@ -217,9 +180,9 @@ public class MenuTests
 		{
 			// Cuisine 2 costs 500 coins and 10 gems; the player has 300 coins and the given gems.
 			run.Launch(ToWorldMap);
-			JsonNode save = JsonNode.Parse(ReadSave(run));
+			JsonNode save = JsonNode.Parse(run.ReadSave());
 			save["playerCurrencyStack"]["_gems"] = gems;
-			WriteSave(run, save);
+			run.WriteSave(save);
 			const string NoCoins = "UIRoot.root.UINoCoins.gameObject.activeSelf", NoGems = "UIRoot.root.UINoJems.gameObject.activeSelf";
 			string shown = ";print " + NoCoins + ";print " + NoGems;
 			string buy = "click UIRoot.root.worldmap.PurchaseCuisine" + shown + ";" + Opened(name);
@@ -228,14 +191,14 @@ public class MenuTests
 				+ ";print UIRoot.root.uiShop.root.activeSelf;print UIRoot.root.uiShop." + tab + ".activeSelf;print UIRoot.root." + popup + ".State;print meGameController.playerData.playerCurrencyStack._coins");
 
 			string opened = popup == "UINoCoins" ? NoCoins : NoGems, other = popup == "UINoCoins" ? NoGems : NoCoins;
-			Assert.Equal(new[] { "True", "False", "True", "False" }, Values(output, opened));
-			Assert.Equal(new[] { "False", "False", "False", "False" }, Values(output, other));
-			Assert.Equal(new[] { state, "WorldMap" }, Values(output, State));
-			Assert.Equal(new[] { "False", "True" }, Values(output, "UIRoot.root.uiShop.root.activeSelf"));
+			Assert.Equal(new[] { "True", "False", "True", "False" }, HostRun.Values(output, opened));
+			Assert.Equal(new[] { "False", "False", "False", "False" }, HostRun.Values(output, other));
+			Assert.Equal(new[] { state, "WorldMap" }, HostRun.Values(output, State));
+			Assert.Equal(new[] { "False", "True" }, HostRun.Values(output, "UIRoot.root.uiShop.root.activeSelf"));
 			Assert.Equal("True", HostRun.Value(output, "UIRoot.root.uiShop." + tab + ".activeSelf"));
 			Assert.Equal("0", HostRun.Value(output, "UIRoot.root." + popup + ".State"));
 			Assert.Equal("300", HostRun.Value(output, "meGameController.playerData.playerCurrencyStack._coins"));
-			Assert.DoesNotContain("Cuisine_Unlock_Status_2", Prefs(run));
+			Assert.DoesNotContain("Cuisine_Unlock_Status_2", run.Prefs());
 		}
 	}
 
@@ -251,8 +214,8 @@ public class MenuTests
 				+ ";key Escape;" + Closed(name) + ";print " + shown + ";print " + State
 				+ ";" + open + ";" + Opened(name) + ";click UIRoot.root." + popup + ".ClosePopUp;click AnimationButtons@" + name + "Close.CloseButton;" + Closed(name) + ";print " + shown + ";print " + State);
 
-			Assert.Equal(new[] { "True", "False", "False" }, Values(output, shown));
-			Assert.Equal(new[] { state, "WorldMap", "WorldMap" }, Values(output, State));
+			Assert.Equal(new[] { "True", "False", "False" }, HostRun.Values(output, shown));
+			Assert.Equal(new[] { state, "WorldMap", "WorldMap" }, HostRun.Values(output, State));
 		}
 	}
 
@@ -267,9 +230,9 @@ public class MenuTests
 				+ ";wait 1;click AnimationButtons@WorldPopUp.CloseWorldPopUP;wait 10;click AnimationButtons.LevelSelectionIn;wait 3;print " + Clip + ";print " + State
 				+ ";key Escape;click AnimationButtons@LevelSelectionRoot.LevelSelectionClose;wait 10;print " + Clip + ";print " + State);
 
-			Assert.Equal(new[] { "WorldMapMusic", "LevelSelectMusic1", "WorldMapMusic" }, Values(output, Clip));
+			Assert.Equal(new[] { "WorldMapMusic", "LevelSelectMusic1", "WorldMapMusic" }, HostRun.Values(output, Clip));
 			Assert.Equal("True", HostRun.Value(output, "meAudioController.instance.bgSource.isPlaying"));
-			Assert.Equal(new[] { "LevelSelection", "WorldMap" }, Values(output, State));
+			Assert.Equal(new[] { "LevelSelection", "WorldMap" }, HostRun.Values(output, State));
 		}
 	}
 
@@ -290,10 +253,10 @@ public class MenuTests
 				+ ";print Time.timeScale;print " + InGameSfx + ";print meAudio.thisSouce.source.mute");
 
 			Assert.Equal("GameplayMusic", HostRun.Value(output, "meAudioController.instance.bgSource.clip.name"));
-			Assert.Equal(new[] { "InGame", "Pause", "Settings", "Pause", "InGame" }, Values(output, State));
-			Assert.Equal(new[] { "0", "1" }, Values(output, "Time.timeScale"));
-			Assert.Equal(new[] { "False", "True" }, Values(output, Sfx));
-			Assert.Equal(new[] { "False", "False", "True" }, Values(output, InGameSfx));
+			Assert.Equal(new[] { "InGame", "Pause", "Settings", "Pause", "InGame" }, HostRun.Values(output, State));
+			Assert.Equal(new[] { "0", "1" }, HostRun.Values(output, "Time.timeScale"));
+			Assert.Equal(new[] { "False", "True" }, HostRun.Values(output, Sfx));
+			Assert.Equal(new[] { "False", "False", "True" }, HostRun.Values(output, InGameSfx));
 			Assert.Equal("True", HostRun.Value(output, "UIRoot.root.pause.root.activeSelf"));
 			Assert.Equal("False", HostRun.Value(output, "meAudio.thisSouce.source.mute"));
 		}
@@ -312,7 +275,7 @@ public class MenuTests
 			int[] clock = output.Split('\n').Where(l => l.StartsWith(Timer + ": LevelTime::")).Select(l => int.Parse(l.Substring(Timer.Length + 13))).ToArray();
 			Assert.Equal(5, clock[1] - clock[0]);
 			Assert.Equal(10, clock[2] - clock[1]);
-			Assert.Equal(new[] { "2", "1" }, Values(output, "Time.timeScale"));
+			Assert.Equal(new[] { "2", "1" }, HostRun.Values(output, "Time.timeScale"));
 			Assert.Equal("idle", HostRun.Value(output, "meGameController.getInstance.gameState"));
 			Assert.Equal("True", HostRun.Value(output, "UIRoot.root.result.Root.activeSelf"));
 			Assert.Equal("False", HostRun.Value(output, "meCuisineController.instance.useGameOverHack"));
@@ -353,7 +316,7 @@ public class MenuTests
 
 			Assert.Contains("analytics: Player_Level_Achieved xp_level=2", output);
 			Assert.Contains("analytics: Player_Level_Achieved xp_level=3", output);
-			Assert.Equal(new[] { "[AudioController.XPLevelUp (UnityEngine.AudioClip)]", "[AudioController.XPLevelUp (UnityEngine.AudioClip)]" }, Values(output, Played));
+			Assert.Equal(new[] { "[AudioController.XPLevelUp (UnityEngine.AudioClip)]", "[AudioController.XPLevelUp (UnityEngine.AudioClip)]" }, HostRun.Values(output, Played));
 		}
 	}
 
@@ -373,11 +336,11 @@ public class MenuTests
 			Assert.Equal("50", HostRun.Value(output, "meGameController.playerData.playerCurrencyStack._xp"));
 			Assert.Contains("UILevelUPRoot/Coins: 100", output);
 			Assert.Contains("UILevelUPRoot/Gems: 2", output);
-			Assert.Equal(new[] { "400", "10400", "10400" }, Values(output, Coins));
-			Assert.Equal(new[] { "12", "62" }, Values(output, Gems));
+			Assert.Equal(new[] { "400", "10400", "10400" }, HostRun.Values(output, Coins));
+			Assert.Equal(new[] { "12", "62" }, HostRun.Values(output, Gems));
 			Assert.Equal("2", HostRun.Value(output, "meGameController.playerData.sessionNumber"));
 			Assert.Equal("WorldMap", HostRun.Value(output, "UIRoot.root.worldmap.name"));
-			Assert.Contains("\"CurrentLevel\": 1", Prefs(run));
+			Assert.Contains("\"CurrentLevel\": 1", run.Prefs());
 		}
 	}
 }

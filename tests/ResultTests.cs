@@ -1,8 +1,4 @@
-using System;
-using System.IO;
 using System.Linq;
-using System.Security.Cryptography;
-using System.Text;
 using System.Text.Json.Nodes;
 using Xunit;
 
@@ -54,36 +50,19 @@ public class ResultTests
 	static HostRun PastTutorial(string prefs = "")
 	{
 		HostRun run = new HostRun();
-		Directory.CreateDirectory(run.data);
-		File.WriteAllText(Path.Combine(run.data, "PlayerPrefs.json"), "{\"FtueStart\":1,\"doneWithFTUE\":1,\"DailyRewardFTUE\":1" + prefs + "}");
+		run.WritePrefs("{\"FtueStart\":1,\"doneWithFTUE\":1,\"DailyRewardFTUE\":1" + prefs + "}");
 		return run;
-	}
-
-	static string ReadSave(HostRun run)
-	{
-		using (Aes aes = Aes.Create())
-		{
-			aes.Key = Encoding.UTF8.GetBytes("12345678901234567890123456789015");
-			byte[] cipher = Convert.FromBase64String(File.ReadAllText(Path.Combine(run.data, "MasalaMadness.gd")));
-			return Encoding.UTF8.GetString(aes.DecryptEcb(cipher, PaddingMode.PKCS7));
-		}
 	}
 
 	static JsonNode CuisineOne(HostRun run)
 	{
-		return JsonNode.Parse(ReadSave(run))["cuisineStack"][0];
+		return JsonNode.Parse(run.ReadSave())["cuisineStack"][0];
 	}
 
 	/// <summary>How many lines of the output start so.</summary>
 	static int Lines(string output, string start)
 	{
 		return output.Split('\n').Count(l => l.StartsWith(start));
-	}
-
-	/// <summary>Every value a `print EXPR` command printed, in order.</summary>
-	static string[] Values(string output, string expr)
-	{
-		return output.Split('\n').Where(l => l.StartsWith(expr + " = ")).Select(l => l.Substring(expr.Length + 3)).ToArray();
 	}
 
 	[Fact]
@@ -107,12 +86,12 @@ public class ResultTests
 			Assert.DoesNotContain("ResultScreen/ResultRoot/FailPanel", output);
 			// 148 coins is all three stars of 45, 80 and 110.
 			Assert.Equal(new[] { "True", "True", "True" }, new[] { 0, 1, 2 }.Select(i => HostRun.Value(output, "UIRoot.root.result.StarsImages." + i + ".activeSelf")));
-			Assert.Equal(new[] { "448", "492" }, Values(output, Coins));
+			Assert.Equal(new[] { "448", "492" }, HostRun.Values(output, Coins));
 			Assert.Equal("448", HostRun.Value(output, "UIRoot.root.CoinsText.text"));
 			// The video's extra coins: 30% of the score, counted into the total.
-			Assert.Equal(new[] { "True", "False" }, Values(output, "UIRoot.root.result.ExtraCoinsButton.activeSelf"));
+			Assert.Equal(new[] { "True", "False" }, HostRun.Values(output, "UIRoot.root.result.ExtraCoinsButton.activeSelf"));
 			Assert.Equal("192", HostRun.Value(output, "UIRoot.root.result.TextRefs.TotalEarnings_Text.text"));
-			Assert.Equal(new[] { "True", "False" }, Values(output, ResultShown));
+			Assert.Equal(new[] { "True", "False" }, HostRun.Values(output, ResultShown));
 			Assert.Equal("True", HostRun.Value(output, "UIRoot.root.marketData.root.activeSelf"));
 			Assert.Contains("analytics: Level_Win xp_level=1 level=1 cuisine_id=1", output);
 			Assert.Contains("analytics: Level_End xp_level=1 times_level_played=1 level=1 booster=NONE level_end_status=Success stars=3 level_score=148", output);
@@ -124,7 +103,7 @@ public class ResultTests
 			Assert.Equal(1, (int)cuisine["levelInfo"][0]["timesLevelPlayed"]);
 			Assert.True((bool)cuisine["levelInfo"][1]["isNewLevel"]);
 			Assert.Equal(3, (int)cuisine["total_stars_Earned"]["totalStar_count"]);
-			Assert.Contains("\"_coins\":492", ReadSave(run));
+			Assert.Contains("\"_coins\":492", run.ReadSave());
 		}
 	}
 
@@ -177,9 +156,9 @@ public class ResultTests
 				+ Tap("Replay") + Play + Earn(100, 10) + TimeRunsOut + Report
 				+ Tap("Replay") + Play + Earn(70, 10) + TimeRunsOut + Report);
 
-			Assert.Equal(new[] { "1", "3", "3" }, Values(output, Stars));
-			Assert.Equal(new[] { "1", "3", "3" }, Values(output, Total));
-			Assert.Equal(new[] { "2", "2", "2" }, Values(output, Levels));
+			Assert.Equal(new[] { "1", "3", "3" }, HostRun.Values(output, Stars));
+			Assert.Equal(new[] { "1", "3", "3" }, HostRun.Values(output, Total));
+			Assert.Equal(new[] { "2", "2", "2" }, HostRun.Values(output, Levels));
 			Assert.Contains("level_end_status=Success stars=1 level_score=45", output);
 			Assert.Contains("level_end_status=Success stars=3 level_score=110", output);
 			Assert.Contains("level_end_status=Success stars=2 level_score=80", output);
@@ -206,16 +185,16 @@ public class ResultTests
 				+ Tap("Menu") + ";print " + ResultShown + ";print UIRoot.root.levelSelection.root.activeSelf;click AnimationButtons.LevelSelectionIn;wait 3"
 				+ ";print UILevel@LevelButton1.thisButton.interactable;print UILevel@LevelButton2.thisButton.interactable;print UILevel@LevelButton0.MasterChefIcon.activeSelf");
 
-			Assert.Equal(new[] { "False", "True" }, Values(output, LevelUpShown));
+			Assert.Equal(new[] { "False", "True" }, HostRun.Values(output, LevelUpShown));
 			// The result shows 1.5 s after the popup closes.
-			Assert.Equal(new[] { "False", "False", "True", "False" }, Values(output, ResultShown));
+			Assert.Equal(new[] { "False", "False", "True", "False" }, HostRun.Values(output, ResultShown));
 			Assert.Contains("analytics: Player_Level_Achieved xp_level=2 screen=none coins_rewarded=100 gems_rewarded=2", output);
 			Assert.Contains("analytics: Level_Win xp_level=2 level=1 cuisine_id=1", output);
 			// 300 + the level-up's 100 + the level's 148; 10 + 2 gems.
 			Assert.Equal("548", HostRun.Value(output, Coins));
 			Assert.Equal("12", HostRun.Value(output, Gems));
 			// The HUD follows each served customer's XP: 34 of level 2's 30 to 80 after three, 37 after four.
-			Assert.Equal(new[] { "4/50", "7/50" }, Values(output, XpText));
+			Assert.Equal(new[] { "4/50", "7/50" }, HostRun.Values(output, XpText));
 			Assert.Equal("2", HostRun.Value(output, XpLevelText));
 			Assert.Equal("True", HostRun.Value(output, "UIRoot.root.levelSelection.root.activeSelf"));
 			Assert.Equal("True", HostRun.Value(output, "UILevel@LevelButton1.thisButton.interactable"));
@@ -247,14 +226,14 @@ public class ResultTests
 			Assert.DoesNotContain("error:", output);
 			Assert.Contains("UILevelUPRoot/Coins: 100", output);
 			Assert.Contains("UILevelUPRoot/Gems: 2", output);
-			Assert.Equal(new[] { "True", "False", "False" }, Values(output, LevelUpShown));
+			Assert.Equal(new[] { "True", "False", "False" }, HostRun.Values(output, LevelUpShown));
 			Assert.Equal("400", HostRun.Value(output, Coins));
 			Assert.Equal("12", HostRun.Value(output, Gems));
 			Assert.Equal("2", HostRun.Value(output, XpLevelText));
 			Assert.Equal("10/50", HostRun.Value(output, XpText));
 			Assert.Contains("analytics: Player_Level_Achieved xp_level=2 screen=WorldMap coins_rewarded=100 gems_rewarded=2", output);
 			Assert.Contains("analytics: FTUE_FT_Xp_LevelUP", output);
-			string save = ReadSave(run);
+			string save = run.ReadSave();
 			Assert.Contains("\"_xp\":45", save);
 			Assert.Contains("\"xpLevel\":1", save);
 			Assert.Contains("\"rewardCheck\":[true,true,false", save);
@@ -282,13 +261,13 @@ public class ResultTests
 				+ ";print " + CuisineLevelUpShown + ";print " + Coins + ";print " + Gems);
 
 			Assert.DoesNotContain("error:", again);
-			Assert.Equal(new[] { "True", "False" }, Values(again, CuisineLevelUpShown));
+			Assert.Equal(new[] { "True", "False" }, HostRun.Values(again, CuisineLevelUpShown));
 			// 100 XP is level 3: its own reward, not the skipped level 2's.
 			Assert.Contains("UILevelUP_unlockCuisineRoot/Coins: 150", again);
 			Assert.Contains("UILevelUP_unlockCuisineRoot/Gems: 3", again);
 			Assert.Equal("450", HostRun.Value(again, Coins));
 			Assert.Equal("13", HostRun.Value(again, Gems));
-			Assert.Contains("\"rewardCheck\":[true,false,true,false", ReadSave(run));
+			Assert.Contains("\"rewardCheck\":[true,false,true,false", run.ReadSave());
 
 			string third = run.Launch(ToWorldMap + ";print " + CuisineLevelUpShown);
 

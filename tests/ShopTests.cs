@@ -1,7 +1,4 @@
 using System;
-using System.IO;
-using System.Security.Cryptography;
-using System.Text;
 using System.Text.Json.Nodes;
 using GoogleMobileAds.Api;
 using UnityEngine.Purchasing;
@@ -20,16 +17,6 @@ public class ShopTests
 	const string FreeGems = "UIIAPShop.IAPTypeCards.IAPGems.2";
 	const string Coins = "meGameController.playerData.playerCurrencyStack._coins";
 	const string Gems = "meGameController.playerData.playerCurrencyStack._gems";
-
-	static string DecryptSave(string dataDir)
-	{
-		byte[] cipher = Convert.FromBase64String(File.ReadAllText(Path.Combine(dataDir, "MasalaMadness.gd")));
-		using (Aes aes = Aes.Create())
-		{
-			aes.Key = Encoding.UTF8.GetBytes("12345678901234567890123456789015");
-			return Encoding.UTF8.GetString(aes.DecryptEcb(cipher, PaddingMode.PKCS7));
-		}
-	}
 
 	static string Watch(string card, int times)
 	{
@@ -76,7 +63,7 @@ public class ShopTests
 			Assert.Equal("300", HostRun.Value(output, Coins));
 			Assert.Equal("0", HostRun.Value(output, "meGameController.playerData.IAPRepeatCount"));
 			Assert.Equal("False", HostRun.Value(output, "meGameController.playerData.FirstIAP"));
-			Assert.Contains("\"_coins\":300,", DecryptSave(run.data));
+			Assert.Contains("\"_coins\":300,", run.ReadSave());
 		}
 	}
 
@@ -116,10 +103,10 @@ public class ShopTests
 			// Three steps of three: the video button gives way to the cooldown's countdown.
 			Assert.Equal("False", HostRun.Value(output, FreeGems + ".VideoButton.activeSelf"));
 			Assert.Contains("GemGrid/IAPgem5/VideoTimer/TimerText: 03:59:5", output);
-			string save = DecryptSave(run.data);
+			string save = run.ReadSave();
 			Assert.Contains("{\"ID\":\"free_gems\",\"TimerStepCount\":3}", save);
 			Assert.Contains("\"_gems\":16,", save);
-			Assert.Contains("\"StartedTimer10000free_gems\": 1", File.ReadAllText(Path.Combine(run.data, "PlayerPrefs.json")));
+			Assert.Contains("\"StartedTimer10000free_gems\": 1", run.Prefs());
 		}
 	}
 
@@ -135,8 +122,7 @@ public class ShopTests
 			Assert.Equal("True", HostRun.Value(blocked, FreeGems + ".VideoTimer.activeSelf"));
 
 			// The device's clock passes the cooldown (4 hours) since it started.
-			string prefsFile = Path.Combine(run.data, "PlayerPrefs.json");
-			JsonObject prefs = JsonNode.Parse(File.ReadAllText(prefsFile)).AsObject();
+			JsonObject prefs = JsonNode.Parse(run.Prefs()).AsObject();
 			string key = "10000free_gems";
 			DateTime start = new DateTime((int)prefs["DateTimeY" + key], (int)prefs["DateTimeM" + key], (int)prefs["DateTimeD" + key],
 				(int)prefs["DateTimeH" + key], (int)prefs["DateTimeMin" + key], (int)prefs["DateTimeS" + key]).AddSeconds(-14401);
@@ -146,13 +132,13 @@ public class ShopTests
 			prefs["DateTimeH" + key] = start.Hour;
 			prefs["DateTimeMin" + key] = start.Minute;
 			prefs["DateTimeS" + key] = start.Second;
-			File.WriteAllText(prefsFile, prefs.ToJsonString());
+			run.WritePrefs(prefs.ToJsonString());
 
 			string output = run.Launch(GemTab + ";print " + FreeGems + ".VideoButton.activeSelf" + Watch(FreeGems, 1) + ";print " + Gems);
 
 			Assert.Equal("True", HostRun.Value(output, FreeGems + ".VideoButton.activeSelf"));
 			Assert.Equal("18", HostRun.Value(output, Gems));
-			Assert.Contains("{\"ID\":\"free_gems\",\"TimerStepCount\":1}", DecryptSave(run.data));
+			Assert.Contains("{\"ID\":\"free_gems\",\"TimerStepCount\":1}", run.ReadSave());
 		}
 	}
 
@@ -167,7 +153,7 @@ public class ShopTests
 			Assert.Equal("True", HostRun.Value(noAds, "UIRoot.root.UIAds.root.activeSelf"));
 			Assert.Equal("False", HostRun.Value(noAds, "UIRoot.root.UIConnection.root.activeSelf"));
 			Assert.Contains("analytics: Video_Ad_Failed xp_level=1 screen=Shop_screen level=1 cuisine_id=1 placement=IAP_Free_Gems", noAds);
-			Assert.Contains("{\"ID\":\"free_gems\",\"TimerStepCount\":0}", DecryptSave(run.data));
+			Assert.Contains("{\"ID\":\"free_gems\",\"TimerStepCount\":0}", run.ReadSave());
 		}
 		using (HostRun run = HostRun.PastTutorial())
 		{

@@ -1,22 +1,10 @@
 using System.IO;
-using System.Security.Cryptography;
-using System.Text;
 using Xunit;
 
 /// <summary>The program's start, from the loading scene to the world map, as the host runs it.</summary>
 public class StartTests
 {
 	const string ToWorldMap = "wait 8";
-
-	static string DecryptSave(string dataDir)
-	{
-		byte[] cipher = System.Convert.FromBase64String(File.ReadAllText(Path.Combine(dataDir, "MasalaMadness.gd")));
-		using (Aes aes = Aes.Create())
-		{
-			aes.Key = Encoding.UTF8.GetBytes("12345678901234567890123456789015");
-			return Encoding.UTF8.GetString(aes.DecryptEcb(cipher, PaddingMode.PKCS7));
-		}
-	}
 
 	[Fact]
 	public void FirstLaunchOnlineReachesTheWorldMapWithSaveAndRemoteConfig()
@@ -32,7 +20,7 @@ public class StartTests
 			Assert.Equal("WorldMap", HostRun.Value(output, "UIRoot.root.worldmap.name"));
 			Assert.True(File.Exists(Path.Combine(run.data, "AssetBundleManifest")));
 			Assert.True(Directory.Exists(Path.Combine(run.data, "UnityCache", "master")));
-			Assert.Contains("\"_coins\":300", DecryptSave(run.data));
+			Assert.Contains("\"_coins\":300", run.ReadSave());
 			Assert.Contains("analytics: LoadingTime loading_time=3", output);
 		}
 	}

@@ -1,8 +1,3 @@
-using System;
-using System.IO;
-using System.Linq;
-using System.Security.Cryptography;
-using System.Text;
 using Xunit;
 
 /// <summary>
@@ -29,48 +24,12 @@ public class TaskTests
 	// The start chain, the daily claim's and the market's tutorials already played.
 	const string PlayedPrefs = "\"FtueStart\":1,\"DailyRewardFTUE\":1,\"MarketFTUE\":1";
 
-	static byte[] Key { get { return Encoding.UTF8.GetBytes("12345678901234567890123456789015"); } }
-
-	static string ReadSave(HostRun run)
-	{
-		using (Aes aes = Aes.Create())
-		{
-			aes.Key = Key;
-			return Encoding.UTF8.GetString(aes.DecryptEcb(Convert.FromBase64String(File.ReadAllText(Path.Combine(run.data, "MasalaMadness.gd"))), PaddingMode.PKCS7));
-		}
-	}
-
-	/// <summary>The player's save with one value replaced, as a player who got there would have it.</summary>
-	static void EditSave(HostRun run, string from, string to)
-	{
-		string save = ReadSave(run);
-		Assert.Contains(from, save);
-		using (Aes aes = Aes.Create())
-		{
-			aes.Key = Key;
-			byte[] plain = Encoding.UTF8.GetBytes(save.Replace(from, to));
-			File.WriteAllText(Path.Combine(run.data, "MasalaMadness.gd"), Convert.ToBase64String(aes.EncryptEcb(plain, PaddingMode.PKCS7)));
-		}
-	}
-
-	static void WritePrefs(HostRun run, string json)
-	{
-		Directory.CreateDirectory(run.data);
-		File.WriteAllText(Path.Combine(run.data, "PlayerPrefs.json"), json);
-	}
-
-	/// <summary>Every value a `print EXPR` command printed, in order.</summary>
-	static string[] Values(string output, string expr)
-	{
-		return output.Split('\n').Where(l => l.StartsWith(expr + " = ")).Select(l => l.Substring(expr.Length + 3).TrimEnd('\r')).ToArray();
-	}
-
 	/// <summary>A player who entered cuisine 1 once (its task states saved) and got the Bun's task done.</summary>
 	static void BunTaskDone(HostRun run, string prefs)
 	{
-		WritePrefs(run, "{" + prefs + "}");
+		run.WritePrefs("{" + prefs + "}");
 		run.Launch(ToLevelSelection);
-		EditSave(run, "{\"ID\":\"C1_T2\",\"TaskState\":0}", "{\"ID\":\"C1_T2\",\"TaskState\":1}");
+		run.EditSave("{\"ID\":\"C1_T2\",\"TaskState\":0}", "{\"ID\":\"C1_T2\",\"TaskState\":1}");
 	}
 
 	[Fact]
@@ -78,7 +37,7 @@ public class TaskTests
 	{
 		using (HostRun run = new HostRun())
 		{
-			WritePrefs(run, "{" + PlayedPrefs + ",\"TaskFTUE\":1}");
+			run.WritePrefs("{" + PlayedPrefs + ",\"TaskFTUE\":1}");
 			string output = run.Launch(ToLevelSelection + ";" + OpenTasks + ";texts;click UITasks.CloseButton;click AnimationButtons@TasksRoot.TaskAnimOut;" + OpenMarket + ";click UIMarket.AddMoney_Hack"
 				+ ";click UIUpgradeCard@Patty_Food_Market.SelectCard" + Upgraded + ";print " + BunState
 				+ ";click UIUpgradeCard@Bun_Food_Market.SelectCard" + Upgraded + ";print " + BunState
@@ -92,12 +51,12 @@ public class TaskTests
 			Assert.Contains("UITasks/TasksRoot/TaskScroll/Tasks/Task2/Coins: 60", output);
 			Assert.Contains("UITasks/TasksRoot/TaskScroll/Tasks/Task3/Description: Finish a level losing fewer than 2 customers", output);
 			// The Patty's upgrade leaves the Bun's task open; each done task's toast shows in turn.
-			Assert.Equal(new[] { "0", "1" }, Values(output, BunState));
+			Assert.Equal(new[] { "0", "1" }, HostRun.Values(output, BunState));
 			Assert.Equal("1", HostRun.Value(output, GrillState));
-			Assert.Equal(new[] { "Upgrade the Bun to level 1", "Upgrade the Grill to level 1" }, Values(output, Toast));
+			Assert.Equal(new[] { "Upgrade the Bun to level 1", "Upgrade the Grill to level 1" }, HostRun.Values(output, Toast));
 			Assert.Equal("[50, 0, 0, 0, 0]", HostRun.Value(output, "meGameController.playerData.taskCompletedPercent"));
 			Assert.Contains("analytics: Task_completed xp_level=1 cuisine_id=1 screen=Market level=1 description=Upgrade the Bun to level 1", output);
-			string save = ReadSave(run);
+			string save = run.ReadSave();
 			Assert.Contains("{\"ID\":\"C1_T2\",\"TaskState\":1}", save);
 			Assert.Contains("{\"ID\":\"C1_T3\",\"TaskState\":1}", save);
 		}
@@ -115,12 +74,12 @@ public class TaskTests
 
 			Assert.Contains("UITasks/TasksRoot/TaskScroll/Tasks/Task1/Coins: 40", output);
 			Assert.DoesNotContain("Task1/ProgressBar", output);
-			Assert.Equal(new[] { "300", "340", "340" }, Values(output, Coins));
-			Assert.Equal(new[] { "0", "10" }, Values(output, Xp));
+			Assert.Equal(new[] { "300", "340", "340" }, HostRun.Values(output, Coins));
+			Assert.Equal(new[] { "0", "10" }, HostRun.Values(output, Xp));
 			Assert.Equal("3", HostRun.Value(output, BunState));
 			Assert.Contains("error: no live UITaskContent@Task1", output);
 			Assert.Contains("analytics: Task_claimed xp_level=1 cuisine_id=1 screen=Task level=1 description=Upgrade the Bun to level 1", output);
-			Assert.Contains("{\"ID\":\"C1_T2\",\"TaskState\":3}", ReadSave(run));
+			Assert.Contains("{\"ID\":\"C1_T2\",\"TaskState\":3}", run.ReadSave());
 
 			string next = run.Launch(ToLevelSelection + ";" + OpenTasks + ";texts;print " + Coins);
 
@@ -144,9 +103,9 @@ public class TaskTests
 			Assert.Equal("0", HostRun.Value(output, "UILevelSelection.ClickState"));
 			Assert.Equal("Task done! Claim your reward.", HostRun.Value(output, "UIAnchoring.dialogueText.text"));
 			Assert.Equal("340", HostRun.Value(output, Coins));
-			Assert.Equal(new[] { "Task_Claim (FTUE_EventHandler)", "null" }, Values(output, "meFTUEController.currentEvent"));
+			Assert.Equal(new[] { "Task_Claim (FTUE_EventHandler)", "null" }, HostRun.Values(output, "meFTUEController.currentEvent"));
 			Assert.Equal("False", HostRun.Value(output, "UIAnchoring.Panel.activeSelf"));
-			Assert.Contains("\"TaskFTUE\": 1", File.ReadAllText(Path.Combine(run.data, "PlayerPrefs.json")));
+			Assert.Contains("\"TaskFTUE\": 1", run.Prefs());
 		}
 	}
 }

@@ -1,5 +1,3 @@
-using System.IO;
-using System.Linq;
 using Xunit;
 
 /// <summary>
@@ -24,24 +22,6 @@ public class TutorialTests
 	const string OpenMarket = PressMarket + ";click AnimationButtons@LevelSelectionRoot.LevelSelectionClose;wait 1";
 	const string UpgradeBun = "click UIUpgradeCard@Bun_Food_Market.SelectCard;click UIMarket.UpdateCheck";
 
-	/// <summary>Every value a `print EXPR` command printed, in order.</summary>
-	static string[] Values(string output, string expr)
-	{
-		return output.Split('\n').Where(l => l.StartsWith(expr + " = ")).Select(l => l.Substring(expr.Length + 3).TrimEnd('\r')).ToArray();
-	}
-
-	static string Prefs(HostRun run)
-	{
-		return File.ReadAllText(Path.Combine(run.data, "PlayerPrefs.json"));
-	}
-
-	/// <summary>PlayerPrefs before the first launch, as a player who got that far would have them.</summary>
-	static void WritePrefs(HostRun run, string json)
-	{
-		Directory.CreateDirectory(run.data);
-		File.WriteAllText(Path.Combine(run.data, "PlayerPrefs.json"), json);
-	}
-
 	[Fact]
 	public void FirstLaunchPlaysTheChainIntoLevelOneGatingOtherButtonsAndTheNextLaunchSkipsIt()
 	{
@@ -55,8 +35,8 @@ public class TutorialTests
 				+ ";" + PressMarket + ";print UILevelSelection.ClickState"
 				+ ";click Button@LevelButton0.onClick.Invoke;wait 1;print " + Step + ";print UIAnchoring.Panel.activeSelf");
 
-			Assert.Equal(new[] { "FTUE_Welcome (FTUE_EventHandler)", "FTUE_Island (FTUE_EventHandler)", "FTUE_Enter (FTUE_EventHandler)", "FTUE_Level1 (FTUE_EventHandler)", "null" }, Values(first, Step));
-			Assert.Equal(new[] { "Welcome to your kitchen! Tap anywhere to go on.", "Tap the Burger island.", "Tap Enter to open the kitchen.", "Tap level 1 to start cooking." }, Values(first, Dialogue));
+			Assert.Equal(new[] { "FTUE_Welcome (FTUE_EventHandler)", "FTUE_Island (FTUE_EventHandler)", "FTUE_Enter (FTUE_EventHandler)", "FTUE_Level1 (FTUE_EventHandler)", "null" }, HostRun.Values(first, Step));
+			Assert.Equal(new[] { "Welcome to your kitchen! Tap anywhere to go on.", "Tap the Burger island.", "Tap Enter to open the kitchen.", "Tap level 1 to start cooking." }, HostRun.Values(first, Dialogue));
 			// Enter is held back while the welcome shows, and the market while level 1 is the step.
 			Assert.Equal("False", HostRun.Value(first, "meCuisineController.instance.loadingIntermediate"));
 			Assert.Equal("0", HostRun.Value(first, "UILevelSelection.ClickState"));
@@ -64,7 +44,7 @@ public class TutorialTests
 			Assert.Equal("False", HostRun.Value(first, "UIAnchoring.Panel.activeSelf"));
 			Assert.Contains("analytics: FTUE_Tap_On_Enter", first);
 			Assert.Contains("analytics: FTUE_Tap_On_Level1", first);
-			Assert.Contains("\"FtueStart\": 1", Prefs(run));
+			Assert.Contains("\"FtueStart\": 1", run.Prefs());
 
 			// The chain is not shown again; the world popup's first open plays the daily claim's event instead.
 			string second = run.Launch(ToWorldMap + ";texts;print FTUE_EventHandler@FTUE_Welcome.name;print UIAnchoring.Panel.activeSelf;" + Island + ";print " + Step);
@@ -81,7 +61,7 @@ public class TutorialTests
 	{
 		using (HostRun run = new HostRun())
 		{
-			WritePrefs(run, "{\"FtueStart\":1,\"TaskFTUE\":1}");
+			run.WritePrefs("{\"FtueStart\":1,\"TaskFTUE\":1}");
 			string first = run.Launch(ToWorldMap + ";" + Island + ";print " + Step + ";print " + Dialogue
 				+ ";click UIWorldMap.WorldToLevelSelect_Event;print meCuisineController.instance.loadingIntermediate"
 				+ ";" + TapAnywhere + ";click UIWorldPopUp.ClaimRewardAnim;click AnimationButtons@ClaimButton.WorldPlayClaimButton;wait 1;click meFTUEController.PlayDailyClaim_NextStep"
@@ -91,15 +71,15 @@ public class TutorialTests
 				+ ";click UIRoot.root.UILevelUP.manualShow;wait 1;print " + Step + ";print " + Dialogue + ";" + TapAnywhere + ";click meFTUEController.PlayXPLevelUp_NextStep"
 				+ ";print " + Step + ";click UIRoot.root.UILevelUP.manualShow;wait 1;print " + Step);
 
-			Assert.Equal(new[] { "DailyReward_FTUE_Intro (FTUE_EventHandler)", "Market_FTUE_Intro (FTUE_EventHandler)", "null", "XpLevelUp_FTUE_Intro (FTUE_EventHandler)", "null", "null" }, Values(first, Step));
-			Assert.Equal(new[] { "Your restaurant earned coins today. Claim them!", "Upgrade your food and kitchen here to earn more.", "You reached a new level! Collect your reward." }, Values(first, Dialogue));
+			Assert.Equal(new[] { "DailyReward_FTUE_Intro (FTUE_EventHandler)", "Market_FTUE_Intro (FTUE_EventHandler)", "null", "XpLevelUp_FTUE_Intro (FTUE_EventHandler)", "null", "null" }, HostRun.Values(first, Step));
+			Assert.Equal(new[] { "Your restaurant earned coins today. Claim them!", "Upgrade your food and kitchen here to earn more.", "You reached a new level! Collect your reward." }, HostRun.Values(first, Dialogue));
 			// Enter waits for the daily claim, and the market's upgrade for the market's step to be tapped away.
 			Assert.Equal("False", HostRun.Value(first, "meCuisineController.instance.loadingIntermediate"));
-			string[] coins = Values(first, Coins);
+			string[] coins = HostRun.Values(first, Coins);
 			Assert.Equal(coins[0], coins[1]);
 			Assert.Equal(int.Parse(coins[1]) - 100, int.Parse(coins[2]));
 			Assert.Contains("analytics: FTUE_Tap_On_Collect_Button", first);
-			string prefs = Prefs(run);
+			string prefs = run.Prefs();
 			Assert.Contains("\"DailyRewardFTUE\": 1", prefs);
 			Assert.Contains("\"MarketFTUE\": 1", prefs);
 			Assert.Contains("\"XpLevelUpFTUE\": 1", prefs);

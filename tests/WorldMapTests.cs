@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Security.Cryptography;
-using System.Text;
 using Xunit;
 
 /// <summary>
@@ -24,36 +22,6 @@ public class WorldMapTests
 		return "click UIWorldMap.fullWorldButtonClicked " + cuisine + ";click AnimationButtons@Cuisine" + cuisine + ".WorldPlayButton;wait 1";
 	}
 
-	static byte[] Key { get { return Encoding.UTF8.GetBytes("12345678901234567890123456789015"); } }
-
-	static string ReadSave(HostRun run)
-	{
-		using (Aes aes = Aes.Create())
-		{
-			aes.Key = Key;
-			byte[] cipher = Convert.FromBase64String(File.ReadAllText(Path.Combine(run.data, "MasalaMadness.gd")));
-			return Encoding.UTF8.GetString(aes.DecryptEcb(cipher, PaddingMode.PKCS7));
-		}
-	}
-
-	/// <summary>The player's save with one value replaced, as a player who got there would have it.</summary>
-	static void EditSave(HostRun run, string from, string to)
-	{
-		string save = ReadSave(run);
-		Assert.Contains(from, save);
-		using (Aes aes = Aes.Create())
-		{
-			aes.Key = Key;
-			byte[] plain = Encoding.UTF8.GetBytes(save.Replace(from, to));
-			File.WriteAllText(Path.Combine(run.data, "MasalaMadness.gd"), Convert.ToBase64String(aes.EncryptEcb(plain, PaddingMode.PKCS7)));
-		}
-	}
-
-	static string Prefs(HostRun run)
-	{
-		return File.ReadAllText(Path.Combine(run.data, "PlayerPrefs.json"));
-	}
-
 	/// <summary>
 	/// A run whose player has played the tutorial's first-launch chain (PlayerPrefs before the first
 	/// launch), with more PlayerPrefs if given.
@@ -61,8 +29,7 @@ public class WorldMapTests
 	static HostRun PastTutorial(string prefs = "")
 	{
 		HostRun run = new HostRun();
-		Directory.CreateDirectory(run.data);
-		File.WriteAllText(Path.Combine(run.data, "PlayerPrefs.json"), "{\"FtueStart\":1,\"doneWithFTUE\":1" + prefs + "}");
+		run.WritePrefs("{\"FtueStart\":1,\"doneWithFTUE\":1" + prefs + "}");
 		return run;
 	}
 
@@ -148,19 +115,19 @@ public class WorldMapTests
 			Assert.Contains("WorldMap/CuisineLockedPopup/LockedPopUp/LockedButtons/ReqCoins: 500", output);
 			Assert.Contains("WorldMap/CuisineLockedPopup/LockedPopUp/LockedButtons/ReqGems: 10", output);
 			Assert.Contains("analytics: Cuisine_Unlocked xp_level=3 cuisine_id=2", output);
-			Assert.Equal(new[] { "False", "True" }, Values(output, "UIRoot.root.worldmap.PurchaseButtons.activeSelf"));
+			Assert.Equal(new[] { "False", "True" }, HostRun.Values(output, "UIRoot.root.worldmap.PurchaseButtons.activeSelf"));
 			Assert.Equal("9800", HostRun.Value(output, Coins));
 			Assert.Equal("50", HostRun.Value(output, Gems));
 			Assert.Equal("2", HostRun.Value(output, "meCuisineController.instance.allCuisineConfigs.1.cuisineId"));
 			Assert.Equal("2", HostRun.Value(output, "meGameController.playerData.cuisineStack.1.cuisineID"));
-			Assert.Contains("\"Cuisine_Unlock_Status_2\": 1", Prefs(run));
+			Assert.Contains("\"Cuisine_Unlock_Status_2\": 1", run.Prefs());
 			Assert.Contains("analytics: Cuisine_Purchased xp_level=3 purchase_source=World_Map cuisine_id=2 coins_required=500 gems_required=10 coins=9800 gems=50", output);
 
 			string again = run.Launch(ToWorldMap + ";" + Island(2) + ";print meGameController.playerData.cuisineStack.Count;print UIRoot.root.worldmap.worldPopUp.activeSelf");
 
 			Assert.Equal("2", HostRun.Value(again, "meGameController.playerData.cuisineStack.Count"));
 			Assert.Equal("True", HostRun.Value(again, "UIRoot.root.worldmap.worldPopUp.activeSelf"));
-			Assert.Contains("\"_coins\":9800", ReadSave(run));
+			Assert.Contains("\"_coins\":9800", run.ReadSave());
 		}
 	}
 
@@ -178,8 +145,8 @@ public class WorldMapTests
 			Assert.Equal("300", HostRun.Value(coinsShort, Coins));
 			Assert.Equal("10", HostRun.Value(coinsShort, Gems));
 
-			EditSave(run, "\"_coins\":300,", "\"_coins\":1000,");
-			EditSave(run, "\"_gems\":10,", "\"_gems\":5,");
+			run.EditSave("\"_coins\":300,", "\"_coins\":1000,");
+			run.EditSave("\"_gems\":10,", "\"_gems\":5,");
 			string gemsShort = run.Launch(ToWorldMap + ";" + Island(2) + ";click UIWorldMap.PurchaseCuisine;wait 2"
 				+ ";print UIRoot.root.UINoJems.root.activeSelf;print UIRoot.root.UINoCoins.root.activeSelf;print " + Coins + ";print " + Gems + ";print meGameController.playerData.cuisineStack.Count");
 
@@ -188,7 +155,7 @@ public class WorldMapTests
 			Assert.Equal("1000", HostRun.Value(gemsShort, Coins));
 			Assert.Equal("5", HostRun.Value(gemsShort, Gems));
 			Assert.Equal("1", HostRun.Value(gemsShort, "meGameController.playerData.cuisineStack.Count"));
-			Assert.DoesNotContain("Cuisine_Unlock_Status_2", Prefs(run));
+			Assert.DoesNotContain("Cuisine_Unlock_Status_2", run.Prefs());
 			Assert.DoesNotContain("Cuisine_Purchased", coinsShort + gemsShort);
 		}
 	}
@@ -199,7 +166,7 @@ public class WorldMapTests
 		using (HostRun run = PastTutorial())
 		{
 			run.Launch(ToWorldMap);
-			EditSave(run, "\"totalStar_count\":0", "\"totalStar_count\":3");
+			run.EditSave("\"totalStar_count\":0", "\"totalStar_count\":3");
 
 			string output = run.Launch(ToWorldMap + ";" + Island(1) + ";texts;print " + ClaimShown + ";" + Claim + ";print " + Coins + ";print " + ClaimShown
 				+ ";" + ClosePopup + ";" + Island(1) + ";print " + ClaimShown + ";" + Claim + ";print " + Coins
@@ -208,15 +175,15 @@ public class WorldMapTests
 			Assert.Contains("WorldMap/WorldPopUp/CuisineName: American Fame", output);
 			Assert.Contains("WorldMap/WorldPopUp/TotalStars: 3/120", output);
 			Assert.Contains("WorldMap/WorldPopUp/RewardAmount: 80", output);
-			Assert.Equal(new[] { "True", "False", "False", "True" }, Values(output, ClaimShown));
-			Assert.Equal(new[] { "380", "380", "460" }, Values(output, Coins));
+			Assert.Equal(new[] { "True", "False", "False", "True" }, HostRun.Values(output, ClaimShown));
+			Assert.Equal(new[] { "380", "380", "460" }, HostRun.Values(output, Coins));
 			Assert.Contains("error: no live AnimationButtons@ClaimButton", output);
 			Assert.Contains("analytics: Cuisine_Income_Collect xp_level=1 cuisine_id=1 daily_reward_amount=80", output);
-			string prefs = Prefs(run);
+			string prefs = run.Prefs();
 			Assert.Contains("\"StartedTimer101101\": 1", prefs);
 			Assert.Contains("\"DailyRewardFTUE\": 1", prefs);
 			Assert.Contains("\"is_FT_Cuisine_Claim\": 1", prefs);
-			Assert.Contains("\"_coins\":460", ReadSave(run));
+			Assert.Contains("\"_coins\":460", run.ReadSave());
 		}
 	}
 
@@ -233,22 +200,16 @@ public class WorldMapTests
 			Assert.Equal("True", HostRun.Value(early, "UIRoot.root.uiWorldPopUp.progressbar.activeSelf"));
 
 			// Two hours pass while the game is closed: the timer's start time in PlayerPrefs moves back by two.
-			string prefs = Prefs(run);
+			string prefs = run.Prefs();
 			DateTime started = DateTime.Now.AddHours(-2);
 			foreach ((string part, int value) in new[] { ("Y", started.Year), ("M", started.Month), ("D", started.Day), ("H", started.Hour), ("Min", started.Minute), ("S", started.Second) })
 				prefs = System.Text.RegularExpressions.Regex.Replace(prefs, "\"DateTime" + part + "101101\": \\d+", "\"DateTime" + part + "101101\": " + value);
-			File.WriteAllText(Path.Combine(run.data, "PlayerPrefs.json"), prefs);
+			run.WritePrefs(prefs);
 
 			string late = run.Launch(ToWorldMap + ";" + Island(1) + ";print " + ClaimShown + ";" + ClosePopup + ";" + Island(1) + ";print " + ClaimShown + ";" + Claim + ";print " + Coins);
 
-			Assert.Equal(new[] { "True", "True" }, Values(late, ClaimShown));
+			Assert.Equal(new[] { "True", "True" }, HostRun.Values(late, ClaimShown));
 			Assert.Equal("400", HostRun.Value(late, Coins));
 		}
-	}
-
-	/// <summary>Every value a `print EXPR` command printed, in order.</summary>
-	static string[] Values(string output, string expr)
-	{
-		return Array.ConvertAll(Array.FindAll(output.Split('\n'), l => l.StartsWith(expr + " = ")), l => l.Substring(expr.Length + 3).TrimEnd('\r'));
 	}
 }
