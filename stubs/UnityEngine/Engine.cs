@@ -425,7 +425,9 @@ namespace UnityEngine
 					continue;
 				}
 				co.waitingOn = current;
-				if ((current is Coroutine || current is AsyncOperation || current is CustomYieldInstruction) && Ready(co))
+				// A custom yield instruction is first asked on the loop's coroutine pass (after Update),
+				// as the engine asks it.
+				if ((current is Coroutine || current is AsyncOperation) && Ready(co))
 					continue;
 				return;
 			}
