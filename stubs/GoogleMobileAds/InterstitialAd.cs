@@ -20,18 +20,11 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            Engine.Post(() =>
+            MobileAds.Load(() =>
             {
-                if (MobileAds.CanLoad())
-                {
-                    loaded = true;
-                    OnAdLoaded?.Invoke(this, EventArgs.Empty);
-                }
-                else
-                {
-                    OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs());
-                }
-            });
+                loaded = true;
+                OnAdLoaded?.Invoke(this, EventArgs.Empty);
+            }, () => OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs()));
         }
 
         public bool IsLoaded()

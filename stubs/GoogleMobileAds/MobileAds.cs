@@ -21,10 +21,16 @@ namespace GoogleMobileAds.Api
             adsAvailable = available;
         }
 
-        // An ad loads when ads are available and the device is online.
-        internal static bool CanLoad()
+        // An ad loads, on the next turn of the loop, when ads are available and the device is online.
+        internal static void Load(System.Action loaded, System.Action failed)
         {
-            return adsAvailable && UnityEngine.Application.internetReachability != UnityEngine.NetworkReachability.NotReachable;
+            UnityEngine.Engine.Post(() =>
+            {
+                if (adsAvailable && UnityEngine.Application.internetReachability != UnityEngine.NetworkReachability.NotReachable)
+                    loaded();
+                else
+                    failed();
+            });
         }
     }
 }
