@@ -1,7 +1,6 @@
-// Stand-in for the Firebase SDK's Firebase.Analytics: records each event with its parameters in
-// LoggedEvents and prints it to standard output as "analytics: <name> k=v k=v". Sends nothing.
+// Stand-in for the Firebase SDK's Firebase.Analytics: records each event with its parameters by
+// printing it to standard output as "analytics: <name> k=v k=v". Sends nothing.
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 
@@ -37,26 +36,8 @@ namespace Firebase.Analytics
         }
     }
 
-    public class LoggedEvent
-    {
-        public readonly string Name;
-        public readonly Parameter[] Parameters;
-
-        public LoggedEvent(string name, Parameter[] parameters)
-        {
-            Name = name;
-            Parameters = parameters;
-        }
-    }
-
     public static class FirebaseAnalytics
     {
-        // Every event logged since the process started, oldest first.
-        public static readonly List<LoggedEvent> LoggedEvents = new List<LoggedEvent>();
-
-        // The id last given to SetUserId, or null.
-        public static string UserId { get; private set; }
-
         public static void LogEvent(string name)
         {
             LogEvent(name, new Parameter[0]);
@@ -64,13 +45,11 @@ namespace Firebase.Analytics
 
         public static void LogEvent(string name, params Parameter[] parameters)
         {
-            LoggedEvents.Add(new LoggedEvent(name, parameters));
             Console.WriteLine(string.Join(" ", new[] { "analytics:", name }.Concat(parameters.Select(p => p.ToString()))));
         }
 
         public static void SetUserId(string userId)
         {
-            UserId = userId;
         }
     }
 }

@@ -1,7 +1,49 @@
 // Stand-in for the Google Mobile Ads SDK's GoogleMobileAds.Api.MobileAds: nothing to start. Holds
-// the switch a test may use to make every ad fail to load.
+// the switch a test may use to make every ad fail to load, and what both ad kinds share (Ad).
+using System;
+using UnityEngine;
+
 namespace GoogleMobileAds.Api
 {
+    // What both ad kinds do alike: load on request, and run to their end when shown, then close.
+    public abstract class Ad
+    {
+        bool loaded;
+
+        public event EventHandler<EventArgs> OnAdLoaded;
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+        public event EventHandler<EventArgs> OnAdClosed;
+
+        protected void Load()
+        {
+            MobileAds.Load(() =>
+            {
+                loaded = true;
+                OnAdLoaded?.Invoke(this, EventArgs.Empty);
+            }, () => OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs()));
+        }
+
+        public bool IsLoaded()
+        {
+            return loaded;
+        }
+
+        public void Show()
+        {
+            loaded = false;
+            Engine.Post(() =>
+            {
+                Played();
+                OnAdClosed?.Invoke(this, EventArgs.Empty);
+            });
+        }
+
+        // What the ad gives once it has played, before it closes.
+        protected virtual void Played()
+        {
+        }
+    }
+
     public class MobileAds
     {
         internal static bool adsAvailable = true;
@@ -22,11 +64,11 @@ namespace GoogleMobileAds.Api
         }
 
         // An ad loads, on the next turn of the loop, when ads are available and the device is online.
-        internal static void Load(System.Action loaded, System.Action failed)
+        internal static void Load(Action loaded, Action failed)
         {
-            UnityEngine.Engine.Post(() =>
+            Engine.Post(() =>
             {
-                if (adsAvailable && UnityEngine.Application.internetReachability != UnityEngine.NetworkReachability.NotReachable)
+                if (adsAvailable && Application.internetReachability != NetworkReachability.NotReachable)
                     loaded();
                 else
                     failed();

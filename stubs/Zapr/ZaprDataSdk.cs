@@ -1,5 +1,5 @@
-// Stand-in for the Zapr Data SDK (global namespace): the service only records that it was
-// started; it serves no ads and calls no listener.
+// Stand-in for the Zapr Data SDK (global namespace): the service starts and does nothing more; it
+// serves no ads and calls no listener.
 using UnityEngine;
 
 public interface IZaprVideoAdListener
@@ -15,14 +15,11 @@ public interface IZaprVideoAdListener
 
 public class ZaprDataSdkPlugin : MonoBehaviour
 {
-    public bool IsServiceStarted { get; private set; }
-
     public void enableRuntimePermissionRequest(bool enable)
     {
     }
 
     public void startZaprService()
     {
-        IsServiceStarted = true;
     }
 }
