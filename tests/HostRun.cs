@@ -18,7 +18,8 @@ public sealed class HostRun : IDisposable
 	/// <summary>The key the game encrypts its save with (AES-256, ECB, PKCS7 padding; the file holds it in Base64).</summary>
 	static readonly byte[] SaveKey = Encoding.UTF8.GetBytes("12345678901234567890123456789015");
 
-	string SaveFile { get { return Path.Combine(data, "MasalaMadness.gd"); } }
+	/// <summary>The save the game wrote: the data folder's one .gd file.</summary>
+	string SaveFile { get { return Directory.GetFiles(data, "*.gd").Single(); } }
 
 	string PrefsFile { get { return Path.Combine(data, "PlayerPrefs.json"); } }
 

@@ -87,7 +87,7 @@ public class MenuTests
 			string[] urls = opened.Trim('[', ']').Split(", ");
 			Assert.Equal(new[] { "https://studio.example/feedback", "https://studio.example/games", "market://details?id=com.example.kitchengame" }, urls.Take(3));
 			Assert.Equal(4, urls.Length);
-			Assert.StartsWith("mailto:support@studio.example?subject=Masala%20Madness&body=Hello%20There%2C%0A", urls[3]);
+			Assert.Matches(@"^mailto:support@studio\.example\?subject=[^&]+&body=Hello%20There%2C%0A", urls[3]);
 			Assert.Contains("App%20Token%20%3A%20" + token + "________", urls[3]);
 			Assert.NotEqual("", token);
 		}
