@@ -97,6 +97,11 @@ public static partial class Scenes
 		Add<meUIReferences>("UIReferences");
 		Popups(root);
 		GameplayScreens(root);
+		// The frame rate on the world map's common HUD and on the level's HUD.
+		FramerateDisplay fps = Add<FramerateDisplay>("FramerateDisplay");
+		fps.fpsDisplay = UIText("FPS", root.commonhudRoot = Obj("CommonHUD", root.gameObject));
+		fps.fpsDisplayIG = HudText("FPS", sInGameHud);
+		Obj("EventSystem", null, typeof(UnityEngine.EventSystems.EventSystem), typeof(DragThresholdUtil));
 		LevelUpReward(root, game);
 		// After the boosters controller: the level selection's Start uses the instance its Start sets.
 		LevelSelectionScreens(root);

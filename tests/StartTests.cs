@@ -26,6 +26,19 @@ public class StartTests
 	}
 
 	[Fact]
+	public void FrameRateShowsEachSecondsFramesOnBothHudsAndSendsTheMinutesAverage()
+	{
+		using (HostRun run = new HostRun())
+		{
+			string output = run.Launch("wait 61;texts;print FramerateDisplay.fpsDisplayIG.text;wait 4");
+
+			Assert.Matches(@"UIRoot/CommonHUD/FPS: 6[01]\r?\n", output);
+			Assert.Matches("^6[01]$", HostRun.Value(output, "FramerateDisplay.fpsDisplayIG.text"));
+			Assert.Matches(@"analytics: AverageFPS fps_per_min=(59|60)\r?\n", output);
+		}
+	}
+
+	[Fact]
 	public void SecondLaunchReadsTheSaveBack()
 	{
 		using (HostRun run = new HostRun())
