@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -135,6 +137,50 @@ public class MarketTests
 			Assert.Contains("\"is_Automatic_Machine_Enabled\": 0", prefs);
 			Assert.Contains("\"IsAutoMachinePurchased\":true", run.ReadSave());
 		}
+	}
+
+	/// <summary>The offer's saved start (timer item 8, instance 1) moved back, as a relaunch that much later by the device clock sees it.</summary>
+	static void MoveOfferStartBack(HostRun run, int minutes)
+	{
+		JsonObject prefs = JsonNode.Parse(run.Prefs()).AsObject();
+		string[] keys = { "DateTimeY81", "DateTimeM81", "DateTimeD81", "DateTimeH81", "DateTimeMin81", "DateTimeS81" };
+		int[] f = keys.Select(k => (int)prefs[k]).ToArray();
+		DateTime start = new DateTime(f[0], f[1], f[2], f[3], f[4], f[5]).AddMinutes(-minutes);
+		int[] moved = { start.Year, start.Month, start.Day, start.Hour, start.Minute, start.Second };
+		for (int i = 0; i < keys.Length; i++)
+			prefs[keys[i]] = moved[i];
+		run.WritePrefs(prefs.ToJsonString());
+	}
+
+	[Fact]
+	public void AutoMachineOfferRejectedOnTheFoodTabKeepsItsCountdownAcrossARelaunchUntilItRunsOut()
+	{
+		foreach (int minutesLater in new[] { 10, 35 })
+			using (HostRun run = HostRun.PastTutorial())
+			{
+				WinLevelOne(run);
+				string first = run.Launch(ToMarket + ";print UIMarket.marketProperties.foodPanel_ref.activeSelf;click UIMarket.RejectedAutoMachineOffer;wait 1"
+					+ ";print UIMarket.marketProperties.name_Txt.text;print UIMarket.marketProperties.GainbarText.text;print UIMarket.marketProperties.Currentgain.text;print UIMarket.marketProperties.GainOnUpg.text");
+				MoveOfferStartBack(run, minutesLater);
+				// Bought as a person does once the offer is declined: its card, then the upgrade button.
+				string buy = minutesLater == 10 ? ";click UIMarket.AddMoney_Hack;click UIMarket.offerCard.0.SelectCard;" + Upgrade + ";wait 2" : "";
+				string output = run.Launch(ToMarket + ";print UIMarket.offerCard.0.gameObject.activeSelf;print UIMarket.txAutoMachineTimer.text;print " + OfferStatus
+					+ buy + ";print meGameController.playerData.cuisineStack.0.IsAutoMachinePurchased");
+
+				Assert.Equal("True", HostRun.Value(first, "UIMarket.marketProperties.foodPanel_ref.activeSelf"));
+				Assert.Equal("Automatic Machine", HostRun.Value(first, "UIMarket.marketProperties.name_Txt.text"));
+				Assert.Equal(new[] { "Portion at once", "1", "1" }, new[] { HostRun.Value(first, "UIMarket.marketProperties.GainbarText.text"), HostRun.Value(first, "UIMarket.marketProperties.Currentgain.text"), HostRun.Value(first, "UIMarket.marketProperties.GainOnUpg.text") });
+				bool running = minutesLater == 10;
+				Assert.Equal(running.ToString(), HostRun.Value(output, "UIMarket.offerCard.0.gameObject.activeSelf"));
+				Assert.Equal(running.ToString(), HostRun.Value(output, "meGameController.playerData.cuisineStack.0.IsAutoMachinePurchased"));
+				if (running)
+				{
+					Assert.Matches("^00:(19|20):[0-5][0-9]$", HostRun.Value(output, "UIMarket.txAutoMachineTimer.text"));
+					Assert.Equal("1", HostRun.Value(output, OfferStatus));
+				}
+				else
+					Assert.Equal("2", HostRun.Value(output, OfferStatus));
+			}
 	}
 
 	[Fact]

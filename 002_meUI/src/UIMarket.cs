@@ -1367,12 +1367,12 @@ public class UIMarket : UIBaseProperty
         {
             if (applianceCard[i].cardDetails.Name == "Automatic Machine")
             {
+                ToggleTab(2);
                 applianceCard[i].SelectCard();
                 applianceCard[i].gameObject.SetActive(true);
                 applianceCard[i].unlockSlotIcon.SetActive(false);
                 applianceCard[i].NewTagState(false);
                 applianceCard[i].unlockSlotIcon.SetActive(false);
-                ToggleTab(2);
                 break;
             }
         }

@@ -68,12 +68,15 @@ public static partial class Scenes
 		market.foodCard = new List<UIUpgradeCard> { UpgradeCard("Bun_Food_Market", food, "Bun", 1, 4), UpgradeCard("Patty_Food_Market", food, "Patty", 2, 4), UpgradeCard("Cheese_Food_Market", food, "Cheese", 3, 4), UpgradeCard("GulabJamun_Food_Market", food, "GulabJamun", 9, 4) };
 		Transform equipments = p.equipments_ref.transform.GetChild(0).GetChild(0);
 		market.applianceCard = new List<UIUpgradeCard> { UpgradeCard("Serving Tabletop_Station_Market", equipments, "Serving Tabletop", 1, 4), UpgradeCard("Grill_Station_Market", equipments, "Grill", 3, 4) };
+		// The offer's card starts hidden: the code shows it while the offer runs.
 		market.offerCard = new List<UIUpgradeCard> { UpgradeCard("Automatic Machine_Station_Market", equipments, "Automatic Machine", 8, 1) };
+		market.offerCard[0].gameObject.SetActive(false);
 
-		// The offer's countdown: a timer of its own (its key: item 8, instance 1) that expires the offer.
+		// The offer's countdown: a timer of its own (its key: item 8, instance 1) of the offer's 30 minutes, that expires the offer.
 		meTimer offerTimer = market.ref_AutoMachineTimer = Obj("AutoMachineOfferTimer", market.gameObject, typeof(meTimer)).GetComponent<meTimer>();
 		offerTimer.itemID = 8;
 		offerTimer.instanceID = "1";
+		offerTimer.BuildingGen_Time = 1800;
 		market.root.SetActive(false);
 	}
 
