@@ -243,6 +243,25 @@ public class GameplayTests
 	}
 
 	[Fact]
+	public void ACustomerWhoComesWhileABoostersFirstUseTutorialShowsIsSeatedAndServed()
+	{
+		using (HostRun run = Returning(level: 2))
+		{
+			// Assist Priya, never used in play, is equipped and left untapped: its tutorial shows 5.5 s
+			// after the goal board, and Anita (10 s) comes while it does; the tap then serves Raju and her.
+			string output = run.Launch(ToLevelSelection + PreLevel(2) + Booster(3) + Play + GoalBoard + ";wait 13"
+				+ Print("meFTUEController.getInstance.currentEvent.name", "meCustomerController.instance.customerInScene.Count")
+				+ ";click Button@InstaServe.onClick.Invoke;wait 3" + Collect + Print(Served, "meCustomerController.instance.customerInScene.Count", Coins));
+
+			Assert.Equal("AssistPriya_FTUE_Use", HostRun.Value(output, "meFTUEController.getInstance.currentEvent.name"));
+			Assert.Equal(new[] { "2", "0" }, HostRun.Values(output, "meCustomerController.instance.customerInScene.Count"));
+			Assert.Equal("2", HostRun.Value(output, Served));
+			// A Burger (5 + 10) and a Cheeseburger (5 + 10 + 5).
+			Assert.Equal("35", HostRun.Value(output, Coins));
+		}
+	}
+
+	[Fact]
 	public void HappyCustomersKeepTheirPatienceAndTipTheMostAndExtraTipsAddToTheTip()
 	{
 		using (HostRun run = Returning())

@@ -525,6 +525,10 @@ public class meCustomerController : MonoBehaviour
 					{
 						seat = meCuisineController.instance.selectedCuisineController.customersSeatReference.references[3];
 					}
+					else
+					{
+						seat = meCuisineController.instance.selectedCuisineController.customersSeatReference.getRandomSeatLocation();
+					}
 				}
 				else
 				{
