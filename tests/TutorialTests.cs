@@ -14,7 +14,9 @@ public class TutorialTests
 	const string Island = "click UIWorldMap.fullWorldButtonClicked 1;click AnimationButtons@Cuisine1.WorldPlayButton;wait 1";
 	const string EnterAndShowLevels = "click UIWorldMap.WorldToLevelSelect_Event;click Button@EnterButton.onClick.Invoke;click AnimationButtons@EnterButton.PlayButton;wait 1"
 		+ ";click AnimationButtons@WorldPopUp.CloseWorldPopUP;wait 10;click AnimationButtons@LevelSelectionRoot.LevelSelectionIn;wait 1";
-	const string TapAnywhere = "click UIAnchoring.blackBG.onClick.Invoke";
+	// The tap target is checked live first: a person's tap finds only an active background.
+	const string TapAnywhere = "print " + TapTargetLive + ";click UIAnchoring.blackBG.onClick.Invoke";
+	const string TapTargetLive = "UIAnchoring.blackBG.gameObject.activeSelf";
 	const string Step = "meFTUEController.currentEvent";
 	const string Dialogue = "UIAnchoring.dialogueText.text";
 	const string Coins = "meGameController.playerData.playerCurrencyStack._coins";
@@ -45,6 +47,7 @@ public class TutorialTests
 			Assert.Contains("analytics: FTUE_Tap_On_Enter", first);
 			Assert.Contains("analytics: FTUE_Tap_On_Level1", first);
 			Assert.Contains("\"FtueStart\": 1", run.Prefs());
+			Assert.Equal(new[] { "True" }, HostRun.Values(first, TapTargetLive));
 
 			// The chain is not shown again; the world popup's first open plays the daily claim's event instead.
 			string second = run.Launch(ToWorldMap + ";texts;print FTUE_EventHandler@FTUE_Welcome.name;print UIAnchoring.Panel.activeSelf;" + Island + ";print " + Step);
@@ -79,6 +82,7 @@ public class TutorialTests
 			Assert.Equal(coins[0], coins[1]);
 			Assert.Equal(int.Parse(coins[1]) - 100, int.Parse(coins[2]));
 			Assert.Contains("analytics: FTUE_Tap_On_Collect_Button", first);
+			Assert.Equal(new[] { "True", "True", "True" }, HostRun.Values(first, TapTargetLive));
 			string prefs = run.Prefs();
 			Assert.Contains("\"DailyRewardFTUE\": 1", prefs);
 			Assert.Contains("\"MarketFTUE\": 1", prefs);

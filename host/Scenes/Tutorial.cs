@@ -111,7 +111,7 @@ public static partial class Scenes
 		step.isUIEvent = true;
 		step.buttonEvent = tap;
 		step.Dialogue = dialogue;
-		step.referenceEventObjs = new referenceEventElements { waitTime = wait, showArrow = !tap, showBG = tap };
+		step.referenceEventObjs = new referenceEventElements { waitTime = wait, showArrow = !tap, showBG = tap, TapAnyWhere = tap };
 		if (button != null)
 		{
 			step.referenceEventObjs.referenceEventObj = None<GameObject>();
