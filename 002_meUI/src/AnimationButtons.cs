@@ -178,8 +178,7 @@ public class AnimationButtons : MonoBehaviour
         }
 
         // This second "GeneralClose" block runs right after the first, so the popups get the same
-        // false value twice. The two blocks differ only after the tutorial: there, the decor stats
-        // close with no screen-state check.
+        // false value twice. Both blocks apply the same screen-state check to the decor stats.
         if (gameObject.transform.parent.name.Contains("GeneralClose"))
         {
             if (meFTUEController.getInstance != null && !meFTUEController.getInstance.doneWithFTUE)
@@ -220,7 +219,10 @@ public class AnimationButtons : MonoBehaviour
                 UIRoot.root.UICuisineLevelUp.popupAnim.SetBool("GenericPopUp", false);
                 if (UIRoot.root.uiDecore != null)
                 {
-                    UIRoot.root.uiDecore.PopupStats.DecorAnim.SetBool("GenericPopUp", false);
+                    if (meGameController.getInstance.screenstate == meGameController.ScreenState.NoJem || meGameController.getInstance.screenstate == meGameController.ScreenState.NoCoins)
+                    {
+                        UIRoot.root.uiDecore.PopupStats.DecorAnim.SetBool("GenericPopUp", false);
+                    }
                 }
 
             }
