@@ -158,7 +158,7 @@ public class BoosterConfigure : MonoBehaviour
     public Sprite GetBoosterIcon(int BoosterID)
     {
         Sprite mSpriteIcon;
-        mSpriteIcon = (Sprite)Resources.Load(DataConst.BoosterIconsPath + Boosters.boostList[BoosterID].BoosterIconName);
+        mSpriteIcon = Resources.Load<Sprite>(DataConst.BoosterIconsPath + Boosters.boostList[BoosterID].BoosterIconName);
         return mSpriteIcon;
     }
 
