@@ -72,11 +72,15 @@ public class FTUE_EventHandler : MonoBehaviour
 
     void OnEnable()
 	{
-		OnEnableInit();
-
-		// Cleared after OnEnableInit, so a step whose offset was applied during this enable can
-		// have it applied again by a later playThisEvent call.
+		// Cleared before OnEnableInit, so a step whose offset was applied during this enable is
+		// not offset again by a later playThisEvent call.
 		rectTransformSet = false;
+		if (currentActionStep < 0 || currentActionStep >= actionSteps.Steps.Count)
+		{
+			currentActionStep = 0;
+		}
+
+		OnEnableInit();
 	}
 
 	void OnDisable()
@@ -763,7 +767,8 @@ public class FTUE_EventHandler : MonoBehaviour
 				}
 				else
 				{
-					if (meCuisineController.instance.selectedCuisineController.cuisineId > 1)
+					if (meCuisineController.instance != null && meCuisineController.instance.selectedCuisineController != null
+						&& meCuisineController.instance.selectedCuisineController.cuisineId > 1)
 					{
 						actionSteps.unlocksAt = 1;
 						if (!meFTUEController.getInstance.levelSequence[actionSteps.unlocksAt - 1].FTUE_Sequence.Contains(this))
