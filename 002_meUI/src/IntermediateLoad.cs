@@ -79,8 +79,9 @@ public class IntermediateLoad : MonoBehaviour
             Debug.LogError("loading additive:" + meCuisineController.instance.scenesToLoad[i]);
 
             asyncOps.Add(op);
-            // Activation is held back so every scene loads before any of them shows.
-            op.allowSceneActivation = false;
+            // Activation is held back on the last scene only, since a held-back load blocks the
+            // loads queued after it.
+            op.allowSceneActivation = i < meCuisineController.instance.scenesToLoad.Count - 1;
             // With activation disabled, progress stops at 0.9, so this waits for "ready". Each
             // scene waits in turn.
             while (op.progress < 0.89f)
@@ -311,7 +312,7 @@ public class IntermediateLoad : MonoBehaviour
         {
             for (int i = 0; i < asyncOps.Count; i++)
             {
-                // Releases all held scenes together, then drops this loading scene.
+                // Releases the held scene, then drops this loading scene.
                 asyncOps[i].allowSceneActivation = true;
                 Debug.LogError("Activating all");
             }

@@ -157,16 +157,16 @@ public class loadingScreen : MonoBehaviour
 
 	private IEnumerator LoadAsync()
 	{
+		// Only the last scene is held back, since a held-back load blocks the loads queued after it.
 		as1 = SceneManager.LoadSceneAsync(scenesToLoad[0], LoadSceneMode.Additive);
-		as1.allowSceneActivation = false;
-		// With activation off, progress stops near 0.9, so 0.89 marks "loaded, waiting to
-		// activate".
 		while (as1.progress < 0.89f)
 		{
 			yield return null;
 		}
 		as2 = SceneManager.LoadSceneAsync(scenesToLoad[1], LoadSceneMode.Additive);
 		as2.allowSceneActivation = false;
+		// With activation off, progress stops near 0.9, so 0.89 marks "loaded, waiting to
+		// activate".
 		while (as2.progress < 0.89f)
 		{
 			yield return null;
@@ -197,7 +197,7 @@ public class loadingScreen : MonoBehaviour
 		{
 			meAnalyticsManager.instance.Set_LoadingTime_Event((int)elapsedTime);
 			StartCoroutine(unloadLoadingScene());
-			// Both scenes are activated together once everything is ready.
+			// The held scene is activated once everything is ready.
 			as1.allowSceneActivation = true;
 			as2.allowSceneActivation = true;
 			Debug.Log(AssetBundleManager.sInstance.isInitialised);
