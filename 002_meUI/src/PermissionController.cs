@@ -221,6 +221,7 @@ public class PermissionController : MonoBehaviour {
 				myLoadingScreen.CanGoToNextScene ();
 			}
 		}
+		ShowNextPermission ();
 	}
 	void OnPermit_FineLocation()
 	{
@@ -234,6 +235,7 @@ public class PermissionController : MonoBehaviour {
 				myLoadingScreen.CanGoToNextScene ();
 			}
 		}
+		ShowNextPermission ();
 	}
 
 	void NotPermit_Coarse_Location()
