@@ -134,9 +134,8 @@ public class UIAnchoring : MonoBehaviour
 
             if (isCustomerRef || isCoinRef)
             {
-                // This Quaternion is built from raw components, not Euler angles, and Unity
-                // normalises it; (0,0,90,1) comes out close to a 178 degree turn about z, not 90.
-                arrowObj.rotation = new Quaternion(0,0,90,1);
+                // Fixed 90 degree turn about z, built from Euler angles.
+                arrowObj.rotation = Quaternion.Euler(0, 0, 90);
             }
 
             if (isCustomerRef || isCoinRef)

@@ -122,6 +122,8 @@ namespace UnityEngine
 		public override bool Equals(object o) { return o is Quaternion q && this == q; }
 		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1); }
 
+		public static Quaternion Euler(float x, float y, float z) { return Euler(new Vector3(x, y, z)); }
+
 		public static Quaternion Euler(Vector3 euler)
 		{
 			// ZXY order, as the engine applies Euler angles.
