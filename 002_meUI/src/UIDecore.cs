@@ -574,7 +574,7 @@ public class UIDecore : UIBaseProperty
         Fill_TipAmountInc.value = ((float)tipAmtInc_Percent) / 100f;
         PopupStats.Fill_TipAmountInc.value = ((float)tipAmtInc_Percent) / 100f;
 
-        Fill_TipAmountInc.value = ((float)tipAmtInc_Percent) / 100f;
+        PopupStats.Fill_Customer_waitingTime.value = ((float)customerWaitTime_Percent) / 100f;
         PopupStats.Fill_TipTimeInc.value = ((float)tipTimneInc_Percent) / 100f;
 
         Fill_TipTimeInc.value = ((float)tipTimneInc_Percent) / 100f;
