@@ -371,6 +371,8 @@ public class UIIapCard : MonoBehaviour
                 {
                     metimer.StartTimer();
                     metimer.TimerFinsihed = false;
+                    VideoButton.SetActive(false);
+                    VideoTimer.SetActive(true);
                 }
             }
         }
@@ -434,8 +436,8 @@ public class UIIapCard : MonoBehaviour
                 {
                     metimer.StartTimer();
                     metimer.TimerFinsihed = false;
-                    // The gem path switches the button to the timer straight away. The coin path
-                    // leaves that to the next videoStepFuctions call.
+                    // The gem path switches the button to the timer straight away, as the coin
+                    // path does.
                     VideoButton.SetActive(false);
                     VideoTimer.SetActive(true);
                 }
