@@ -216,6 +216,22 @@ public class LevelSelectionTests
 	}
 
 	[Fact]
+	public void ClosingAnEmptyBoostersPopupAfterEquippingAnotherStillStartsTheLevel()
+	{
+		using (HostRun run = Returning(new[] { 1, 1, 1, 0 }, new[] { 0, 1, 0 }))
+		{
+			// The popup of an empty booster drops the selection to 0 while the screen still counts a booster in use.
+			string output = run.Launch(ToPreLevel + Booster(2) + Booster(1) + ";print " + PopupShown + ";click UIPreLevelSelect.BoosterSelectClose"
+				+ ";click AnimationButtons@BoosterPopup.GenericPopClose;print " + InUse + Play + ";wait 3;print " + State + ";print UIRoot.root.hud.InstaServe.interactable");
+
+			Assert.Equal("True", HostRun.Value(output, PopupShown));
+			Assert.Equal("True", HostRun.Value(output, InUse));
+			Assert.Equal("InGame", HostRun.Value(output, State));
+			Assert.Equal("True", HostRun.Value(output, "UIRoot.root.hud.InstaServe.interactable"));
+		}
+	}
+
+	[Fact]
 	public void ABoosterBoughtWithGemsTakesTheRemoteCostAndWithTooFewGemsOnlyTheNoGemsPopupShows()
 	{
 		using (HostRun run = Returning(new[] { 1, 1, 1, 0 }, new[] { 0, 0, 0 }, gems: 5))

@@ -182,6 +182,7 @@ public class UIInGameHUD : UIBaseProperty
 		GoalboardAnim.SetBool("GenericPopUp",true);
         if (UIRoot.root.preLevelSelect.Inuse)
         {
+			activeBooster = null;
 			switch (UIRoot.root.preLevelSelect.selectedBooster)
 			{
 				case 0:
@@ -257,11 +258,10 @@ public class UIInGameHUD : UIBaseProperty
 				StartCoroutine (startBoosterFTUE(UIRoot.root.preLevelSelect.selectedBooster-1));
 			}
 
-			// Choice 0 leaves activeBooster unset, so this branch and StartLevel are skipped for
-			// it. activeBooster is never cleared, though, so a booster from an earlier level can
-			// still start the play here.
+			// Choice 0 leaves activeBooster null, so only the booster animation is skipped for it.
 			if (activeBooster != null) {
 				StartCoroutine (activeBooster.StartAnim ());
+			}
 
 				// Waits 1.5 s for the goal board to show and 0.7 s for it to close before play
 				// starts. The else branch keeps the same timing.
@@ -270,7 +270,6 @@ public class UIInGameHUD : UIBaseProperty
 				yield return new WaitForSeconds (0.7f);
 				GoalboardAnim.SetTrigger ("interupt");
 				StartLevel ();
-			}
 		}
 		else{
 			goalBoardBoosterIcon_IS.SetActive (false);
