@@ -125,9 +125,10 @@ public class UILevelSelection : meUI.UIMonoProperty
         }
         LevelSCroll.StartCoroutine(assignCuisineBG());
 
-        // CurrentCuisineIndex is 1-based here, so cuisine 1 reads CuisineInfo[0]. This reads
-        // worldmap even though the check above allows it to be null.
-        textWorldname.text = UIRoot.root.worldmap.CuisineInfo[UIWorldMap.CurrentCuisineIndex-1].Name;
+        // CurrentCuisineIndex is 1-based here, so cuisine 1 reads CuisineInfo[0]. The name is
+        // only set while worldmap exists.
+        if (UIRoot.root.worldmap != null)
+            textWorldname.text = UIRoot.root.worldmap.CuisineInfo[UIWorldMap.CurrentCuisineIndex-1].Name;
         StartCoroutine(waitForLoadScene());
     }
 
