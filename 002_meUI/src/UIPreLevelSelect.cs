@@ -1573,7 +1573,7 @@ public class UIPreLevelSelect : UIBaseProperty {
                             break;
                         case 3:
                             AnimCurves [2].StartCoroutine ("BoosterSelectAnim");
-							SelectedBoosterSprite [2] = deHighlightSprite;
+							BoosterUnlocked [2].sprite = deHighlightSprite;
                             AnimBoosterSelected[2].SetBool("BoosterAnimation", false);
                             break;
 
@@ -1656,9 +1656,9 @@ public class UIPreLevelSelect : UIBaseProperty {
 			meGameController.playerData.boosterscount.Boostercnt[2] ++;
 			CountText[2].text = meGameController.playerData.boosterscount.Boostercnt[2].ToString();
 			checkEquip(selectedBooster);
+			startTimerForBoosterOnVideo(2);
 			Use ();
 			updateBoosterInfo ();
-			startTimerForBoosterOnVideo(2);
 
 			gameXp = meGameController.getInstance.currentXpIndex + 1;
 			screenName = "Pre_Level_Screen";
@@ -1689,9 +1689,9 @@ public class UIPreLevelSelect : UIBaseProperty {
 			meGameController.playerData.boosterscount.Boostercnt[1] ++;
 			CountText[1].text = meGameController.playerData.boosterscount.Boostercnt[1].ToString();
 			checkEquip(selectedBooster);
+			startTimerForBoosterOnVideo(1);
 			Use ();
 			updateBoosterInfo ();
-			startTimerForBoosterOnVideo(1);
 
 			gameXp = meGameController.getInstance.currentXpIndex + 1;
 			screenName = "Pre_Level_Screen";
@@ -1720,8 +1720,7 @@ public class UIPreLevelSelect : UIBaseProperty {
 			meGameController.playerData.boosterscount.Boostercnt[0] ++;
 			CountText[0].text = meGameController.playerData.boosterscount.Boostercnt[0].ToString();
 			checkEquip(selectedBooster);
-			// For booster 1 the cooldown starts before Use. For boosters 2 and 3 it starts after
-			// Use and updateBoosterInfo.
+			// As for boosters 2 and 3, the cooldown starts before Use and updateBoosterInfo.
 			startTimerForBoosterOnVideo(0);
 			Use ();
 			updateBoosterInfo ();
