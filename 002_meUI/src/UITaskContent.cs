@@ -237,12 +237,12 @@ public class UITaskContent : MonoBehaviour {
 						tempServe = meGameController.getInstance.getProductServeCount (
 								meGameController.getInstance.tempServeData [ThisTaskData.T_ItemID [i]]
 							);
-							// Each item counts only if it is at or below T_serve; an item over the
-							// target adds 0 in this branch. MylogServe is cleared after each item,
+							// Each item counts up to T_serve; an item over the target adds T_serve
+							// in this branch. MylogServe is cleared after each item,
 							// so each item contributes at most its own count.
-							if (tempServe > MylogServe && tempServe <= ThisTaskData.T_serve)
+							if (tempServe > MylogServe)
 							{
-								MylogServe = tempServe;
+								MylogServe = Mathf.Min (tempServe, ThisTaskData.T_serve);
 							}
 						TotalSer += MylogServe;
 						MylogServe = 0;
@@ -305,9 +305,9 @@ public class UITaskContent : MonoBehaviour {
 							TempUpgrades = (int)meGameController.getInstance.getUpgradeLevel (
 								UpgradeCardType.FoodUpgrade,ThisTaskData.T_ItemID [i]
 							);
-							if (TempUpgrades > MyUpgrade && TempUpgrades <= ThisTaskData.T_Upgrades)
+							if (TempUpgrades > MyUpgrade)
 							{
-								MyUpgrade = TempUpgrades;
+								MyUpgrade = Mathf.Min (TempUpgrades, ThisTaskData.T_Upgrades);
 							}
 						TotalUpgrades += MyUpgrade;
 						MyUpgrade = 0;
@@ -366,9 +366,9 @@ public class UITaskContent : MonoBehaviour {
 								TempBurn = meGameController.getInstance.getingburnCount (
 									meGameController.getInstance.tempburntingData [ThisTaskData.T_ItemID [i]]
 								);
-								if (TempBurn > MyBurn && TempBurn <= ThisTaskData.T_Burn)
+								if (TempBurn > MyBurn)
 								{
-									MyBurn = TempBurn;
+									MyBurn = Mathf.Min (TempBurn, ThisTaskData.T_Burn);
 								}
 							TotalBurn += MyBurn;
 							MyBurn = 0;
@@ -424,9 +424,9 @@ public class UITaskContent : MonoBehaviour {
 							TempBurn = meGameController.getInstance.getProductburnCount (
 									meGameController.getInstance.tempburntprodData [ThisTaskData.T_ItemID [i]]
 								);
-								if (TempBurn > MyBurn && TempBurn <= ThisTaskData.T_Burn)
+								if (TempBurn > MyBurn)
 								{
-									MyBurn = TempBurn;
+									MyBurn = Mathf.Min (TempBurn, ThisTaskData.T_Burn);
 								}
 							TotalBurn += MyBurn;
 							MyBurn = 0;
@@ -544,6 +544,7 @@ public class UITaskContent : MonoBehaviour {
 					int TotalUpgradesForBusy=0;
 					for (int i=0; i<ThisTaskData.T_ItemID.Count; i++)
 					{
+						TempUpgradesForBusy = 0;
 						// This branch takes the cuisine from UIWorldMap.CurrentCuisineIndex, while
 						// the two above use selectedCuisineController.cuisineId.
 						if(UIWorldMap.CurrentCuisineIndex == 1)
@@ -571,9 +572,9 @@ public class UITaskContent : MonoBehaviour {
 								UpgradeCardType.ApplianceUpgrade, ThisTaskData.T_ItemID [i]
 							);
 						}
-						if (TempUpgradesForBusy > MyUpgradeForBusy && TempUpgradesForBusy <= ThisTaskData.T_Upgrades)
+						if (TempUpgradesForBusy > MyUpgradeForBusy)
 						{
-							MyUpgradeForBusy = TempUpgradesForBusy;
+							MyUpgradeForBusy = Mathf.Min (TempUpgradesForBusy, ThisTaskData.T_Upgrades);
 						}
 						TotalUpgradesForBusy += MyUpgradeForBusy;
 						MyUpgradeForBusy = 0;

@@ -70,6 +70,7 @@ namespace UnityEngine
 
 		public static int Max(int a, int b) { return a > b ? a : b; }
 		public static float Min(float a, float b) { return a < b ? a : b; }
+		public static int Min(int a, int b) { return a < b ? a : b; }
 
 		// Goes 0 -> length -> 0 as t grows by 2 * length.
 		public static float PingPong(float t, float length)
