@@ -103,7 +103,7 @@ public class UITasks : UIBaseProperty
 
             else
             {
-                print("....................................updating when data is not got from bundle task data........." + Temptaskstatedata[0].ID + "/" + meGameController.playerData.cuisineStack[id - 1].TaskStatedata[0].ID);
+                print("....................................updating when data is not got from bundle task data........." + Temptaskstatedata[0].ID + "/" + (meGameController.playerData.cuisineStack[id - 1].TaskStatedata.Count != 0 ? meGameController.playerData.cuisineStack[id - 1].TaskStatedata[0].ID : string.Empty));
                 // When the configured tasks carry no IDs, saved states are matched to fresh
                 // entries by position only, keeping each fresh entry's ID.
                 for (int k = 0; k < meGameController.playerData.cuisineStack[id - 1].TaskStatedata.Count; k++)
@@ -131,7 +131,7 @@ public class UITasks : UIBaseProperty
             { //just for version update so that if the person has previously played hell fried rice then this code will take the data and then update into the new class
                 print("....................................updating if old task state where used from previous build........." + meGameController.playerData.cuisineStack[id - 1].TaskStatedata[0].ID + "/" + meGameController.playerData.cuisineStack[id - 1].TaskStatedata[0].ID);
 
-                for (int l = 0; l < TaskConfiguration.getInstance.CuisineTasks.taskdata.Count; l++)
+                for (int l = 0; l < Math.Min(TaskConfiguration.getInstance.CuisineTasks.taskdata.Count, meGameController.playerData.cuisineStack[id - 1].TaskState.Count); l++)
                 {
                     TaskStateData migrated = meGameController.playerData.cuisineStack[id - 1].TaskStatedata[l];
                     migrated.TaskState = meGameController.playerData.cuisineStack[id - 1].TaskState[l];
@@ -146,9 +146,9 @@ public class UITasks : UIBaseProperty
         {
             print("....................................user id is null while data is created.........");
 
-            // Without a user ID the fresh list is appended straight to the saved data with no
+            // Without a user ID only fresh entries missing from the saved data are appended, with no
             // merge, and no earlier entries are cleared first.
-            for (int k = 0; k < TaskConfiguration.getInstance.CuisineTasks.taskdata.Count; k++)
+            for (int k = meGameController.playerData.cuisineStack[id - 1].TaskStatedata.Count; k < TaskConfiguration.getInstance.CuisineTasks.taskdata.Count; k++)
             {
                 meGameController.playerData.cuisineStack[id - 1].TaskStatedata.Add(new TaskStateData()
                 {
