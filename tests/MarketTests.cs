@@ -87,7 +87,8 @@ public class MarketTests
 			string output = run.Launch(ToMarket + ";print UIMarket.upgType;click UIMarket.ToggleTab 1;click UIMarket.foodCard.3.SelectCard;print UIMarket.marketProperties.gems_Txt.text;click UIMarket.UpdateCheck"
 				+ ";print UIRoot.root.UINoJems.root.activeSelf;print " + Gems + ";print " + Locked + ";print " + Food + "3.selfUnlocked"
 				+ ";click UIMarket.AddMoney_Hack;click UIMarket.UpdateCheck;print " + Gems + ";print " + Locked + ";print " + Food + "3.selfUnlocked;print " + Food + "3.upgradeLevel"
-				+ ";print meGameController.playerData.playerCurrencyStack._gemsSpent;print meGameController.playerData.cuisineStack.0.stationsUpgrade.0.upgradeLevel");
+				+ ";print meGameController.playerData.playerCurrencyStack._gemsSpent;print meGameController.playerData.cuisineStack.0.stationsUpgrade.0.upgradeLevel"
+				+ ";" + Upgrade + ";" + Upgrade + ";" + Upgrade + ";print " + Food + "3.upgradeLevel");
 
 			Assert.Equal("ApplianceUpgrade", HostRun.Value(output, "UIMarket.upgType"));
 			Assert.Equal("5", HostRun.Value(output, "UIMarket.marketProperties.gems_Txt.text"));
@@ -95,7 +96,9 @@ public class MarketTests
 			Assert.Equal(new[] { "4", "49" }, HostRun.Values(output, Gems));
 			Assert.Equal(new[] { "True", "False" }, HostRun.Values(output, Locked));
 			Assert.Equal(new[] { "False", "True" }, HostRun.Values(output, Food + "3.selfUnlocked"));
-			Assert.Equal("0", HostRun.Value(output, Food + "3.upgradeLevel"));
+			// It shows its sprite a level below its level, so its top level is its sprite count.
+			Assert.Equal(new[] { "0", "3" }, HostRun.Values(output, Food + "3.upgradeLevel"));
+			Assert.DoesNotContain("error:", output);
 			Assert.Equal("5", HostRun.Value(output, "meGameController.playerData.playerCurrencyStack._gemsSpent"));
 			Assert.Contains("analytics: Early_Unlock_Item xp_level=1 screen=Market_Screen item_name=GulabJamun", output);
 			// The serving tabletop got its first level free on the first visit only.

@@ -1445,8 +1445,9 @@ public class UIMarket : UIBaseProperty
                 activeCard.cardDetails.servingXP = activeCard.itemUpgrade.upgrades[nextLevel].currencyToUpgrade._xp;
                 activeCard.cardDetails.earningXP = activeCard.itemUpgrade.upgrades[nextLevel].currencyGainOnUpgrade._xp;
 
+                // ID 9 shows the sprite a level below, as its card does.
                 activeCard.SetCardDetails
-                 (activeCard.upgradeSprites[currentLevel],
+                 (activeCard.upgradeSprites[activeCard.cardDetails.ID != 9 || currentLevel == 0 ? currentLevel : currentLevel - 1],
                  activeCard.cardDetails.Name,
                  activeCard.cardDetails.ID,
                  (activeCard.itemUpgrade.upgrades[nextLevel].currencyToUpgrade._coins),

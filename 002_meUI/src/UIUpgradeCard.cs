@@ -245,9 +245,9 @@ public class UIUpgradeCard : MonoBehaviour
 		}
 
 
-		// Reads the sprite arrays at the new level, so for ID 9 at its top level the index equals
-		// the array length.
-		currentSprite = thumbnail_Sprites.Length <= 0 ? upgradeSprites[cardDetails.upgradeLevel] : thumbnail_Sprites[cardDetails.upgradeLevel];
+		// Reads the sprite arrays at the new level; ID 9 reads its upgrade sprites one index lower,
+		// as its thumbnail does.
+		currentSprite = thumbnail_Sprites.Length <= 0 ? upgradeSprites[cardDetails.ID != 9 ? cardDetails.upgradeLevel : cardDetails.upgradeLevel - 1] : thumbnail_Sprites[cardDetails.upgradeLevel];
 
 		meGameController.getInstance.Save ( );
 		return currentSprite;

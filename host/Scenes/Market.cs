@@ -65,7 +65,7 @@ public static partial class Scenes
 		market.HomeButtonAnim = ScreenButton("MarketHomeButton", "MarketHome", buttons);
 
 		Transform food = p.foodPanel_ref.transform.GetChild(0).GetChild(0);
-		market.foodCard = new List<UIUpgradeCard> { UpgradeCard("Bun_Food_Market", food, "Bun", 1, 4), UpgradeCard("Patty_Food_Market", food, "Patty", 2, 4), UpgradeCard("Cheese_Food_Market", food, "Cheese", 3, 4), UpgradeCard("GulabJamun_Food_Market", food, "GulabJamun", 9, 4) };
+		market.foodCard = new List<UIUpgradeCard> { UpgradeCard("Bun_Food_Market", food, "Bun", 1, 4), UpgradeCard("Patty_Food_Market", food, "Patty", 2, 4), UpgradeCard("Cheese_Food_Market", food, "Cheese", 3, 4), UpgradeCard("GulabJamun_Food_Market", food, "GulabJamun", 9, 3) };
 		Transform equipments = p.equipments_ref.transform.GetChild(0).GetChild(0);
 		market.applianceCard = new List<UIUpgradeCard> { UpgradeCard("Serving Tabletop_Station_Market", equipments, "Serving Tabletop", 1, 4), UpgradeCard("Grill_Station_Market", equipments, "Grill", 3, 4) };
 		// The offer's card starts hidden: the code shows it while the offer runs.
