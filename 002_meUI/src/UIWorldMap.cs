@@ -89,14 +89,14 @@ public class UIWorldMap : UIMonoProperty
     IEnumerator waitForUIRoot()
     {
         // The first wait ends once UIRoot.root exists or player data has loaded; if data loads
-        // first, the next wait still reads UIRoot.root and would throw while it is null.
+        // first, the next wait keeps waiting until UIRoot.root exists.
         yield return new WaitWhile(() =>
         {
             return UIRoot.root == null && !meGameController.isDataLoaded;
         });
         yield return new WaitWhile(() =>
         {
-            return UIRoot.root.CInfoData == null;
+            return UIRoot.root == null || UIRoot.root.CInfoData == null;
         });
         // Runs once after both waits, so every UIRoot.root access below assumes the root and its
         // cuisine data are present.
