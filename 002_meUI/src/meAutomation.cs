@@ -181,7 +181,12 @@ public class meAutomation : welmeVanOperations
 			// Non-automatic AutoStart stations place their products in the free slots before
 			// cooking starts. ChangeProductAppearance then finishes them when the timer ends.
 			if (automationType == AutomationType.AutoStart && !stationController.isAutomaticMachine)
+			{
+				// Placed products are counted as filled only once the cycle has finished them.
+				int filledBeforePlacing = numberOfSlotsFilled;
 				CreateAutomationProduct();
+				numberOfSlotsFilled = filledBeforePlacing;
+			}
 			if (closedState != null && ImageHolder.sprite != closedState)
 			{
 				ImageHolder.sprite = closedState;
@@ -350,12 +355,18 @@ public class meAutomation : welmeVanOperations
 					PlayerPrefs.SetInt("is_Chai_Filled", 1);
 				}
 			}
-			// Only the product created last is finished here, because objectReference holds the
-			// most recent pool object.
+			// Every product held in a slot is finished here.
+			for (int i = 0; i < referencePos.Length; i++)
+			{
+				GameObject heldProduct = referencePos[i].GetComponent<meAutomationContainer>().ItemHolding;
+				if (heldProduct != null)
+				{
+					heldProduct.GetComponent<meProduct>().SetProductSprite();
+					heldProduct.GetComponent<meProduct>().stopEffect(lastVFX_State);
+				}
+			}
 			if (objectReference != null)
 			{
-			objectReference.GetComponent<meProduct>().SetProductSprite();
-			objectReference.GetComponent<meProduct>().stopEffect(lastVFX_State);
 			thisAudio.PlayAudio(PlayType.POST_PROCESSING);
 			}
 		}
@@ -472,7 +483,17 @@ public class meAutomation : welmeVanOperations
 				if (automationType == AutomationType.AutoStart)
 				{
 					stationsIsProcessing = false;
-					numberOfSlotsFilled++;
+					// Automatic machines count each slot as the callback fills it; other stations
+					// count every slot that now holds a finished product.
+					if (!stationController.isAutomaticMachine)
+					{
+						numberOfSlotsFilled = 0;
+						for (int i = 0; i < referencePos.Length; i++)
+						{
+							if (referencePos[i].GetComponent<meAutomationContainer>().ItemHolding != null)
+								numberOfSlotsFilled++;
+						}
+					}
 					
 					if (!stationController.isAutomaticMachine)
 					{
@@ -546,6 +567,8 @@ public class meAutomation : welmeVanOperations
 			if (numberOfSlotsFilled >= 0)
 			{
 				stationsIsProcessing = false;
+				if (ProcessRef != null)
+					StopCoroutine(ProcessRef);
 				if(numberOfSlotsFilled > 0)
 					numberOfSlotsFilled--;
 				StartAutomation();
