@@ -302,8 +302,8 @@ public class meBoostersController : MonoBehaviour {
 		UIRoot.root.ExtraTips_Button.SetActive(false);
 		tempET_Time = ExtraTips_Time;
         
-        // Unlike the other boosters, there is no null check on the FTUE controller here.
-        if (meFTUEController.getInstance.currentEvent != null)
+        // Like the other boosters, this checks the FTUE controller for null here.
+        if (meFTUEController.getInstance != null && meFTUEController.getInstance.currentEvent != null)
         meFTUEController.getInstance.currentEvent.playNextStep();
 		
 		StartCoroutine(enableExtraTips());
