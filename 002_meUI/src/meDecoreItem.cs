@@ -300,14 +300,8 @@ public class meDecoreItem : MonoBehaviour
 
     public void SelectDecoreFromDots()
     {
-        if (meFTUEController.getInstance != null)
+        if (meFTUEController.getInstance != null && meFTUEController.getInstance.currentEvent != null && !meFTUEController.getInstance.checkForButtonClick(but.gameObject.name))
         {
-            if (meFTUEController.getInstance.currentEvent != null)
-            {
-                if (meFTUEController.getInstance.checkForButtonClick(but.gameObject.name))
-                {
-                }
-            }
         }
         else
         {
