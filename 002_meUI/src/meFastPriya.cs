@@ -50,7 +50,7 @@ public class meFastPriya : MonoBehaviour {
 	}
 
     IEnumerator GoToOrigin()
-	{		transform.rotation = new Quaternion(0f, 0f, 0f, 0f);
+	{		transform.rotation = Quaternion.identity;
 		while (Mathf.Abs(Vector3.Distance(transform.position , Origin)) > 0.5f)
 		{
 			transform.position = Vector3.MoveTowards(transform.position , Origin , speed * Time.deltaTime);
