@@ -165,21 +165,24 @@ public class PlayerData
         // Index i is zero-based while cuisine IDs start at 1, so i = 0 is cuisine 1.
         for (int i = index; i < meGameController.getInstance.TotalCuisines; i++)
         {
-            // A locked cuisine is skipped, but a later unlocked one is still added, so list index
-            // and cuisine ID can drift apart.
+            // A locked cuisine ends the loop, so list index and cuisine ID stay in step.
             if(meGameController.playerData.GetCuisineUnlockStatus(i + 1))
             {
                 Debug.Log ("..........................verifying.............................." + meGameController.getInstance.TotalCuisines + index);
-                // These lists are cleared again for each cuisine added, dropping any names or
-                // states already stored.
-                decoreEventNames = new List<string>();
-                decoreEventStates = new List<DecoreStateData>();
+                // These lists are created only when missing, so names or states already stored
+                // are kept.
+                if (decoreEventNames == null)
+                    decoreEventNames = new List<string>();
+                if (decoreEventStates == null)
+                    decoreEventStates = new List<DecoreStateData>();
                 CuisineStack cuisineItemPrefab = new CuisineStack();
                 decoreStatsData decoreitemPrefab = new decoreStatsData();
                 cuisineItemPrefab.Init(i+1);
                 cuisineItemPrefab.SetDefault(i+1);
                 cuisineStack.Add(cuisineItemPrefab);
             }
+            else
+                break;
         }
         // Set even when nothing was added, so other code may treat the load as finished.
         meGameController.isDataLoaded = true;
