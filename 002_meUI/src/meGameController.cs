@@ -220,9 +220,9 @@ public class meGameController : MonoBehaviour
 	public void setTempBurntingrediantDataDictionary()
 	{
 		tempburntingData.Clear();
-		for (int i = 0; i < currentCusineStack.timesproductBurnt.Count; i++)
+		for (int i = 0; i < currentCusineStack.timesIngrediantBurnt.Count; i++)
 		{
-			tempburntingData.Add(currentCusineStack.timesproductBurnt[i].ID, i);
+			tempburntingData.Add(currentCusineStack.timesIngrediantBurnt[i].ID, i);
 		}
 	}
 
@@ -759,6 +759,7 @@ public class meGameController : MonoBehaviour
 			UpgradeStore store = new UpgradeStore();
 			if (upgradedStoreList[i].ID == ID)
 			{
+				store = upgradedStoreList[i];
 				store.ID = ID;
 				burntCount = upgradedStoreList[i].burnCount + 1;
 
