@@ -184,7 +184,7 @@ public class meInGamePoolController : MonoBehaviour
     {
         meInGamePoolController mcp = FindObjectOfType<meInGamePoolController>();
 
-        mcp.objectToPoolPrefab = new ObjectToPool[objectToPoolPrefab.Length];
+        mcp.objectToPoolPrefab = (ObjectToPool[])objectToPoolPrefab.Clone();
 
         for (int i = 0; i < objectToPoolPrefab.Length; i++)
         {
