@@ -23,11 +23,12 @@ public class meIngameAudioController : MonoBehaviour
             instance = this;
     }
     /// <summary>
-    /// Clears the handle even when a different instance owns it, so a disabled duplicate also drops
-    /// the live one.
+    /// Clears the handle only when this instance owns it, so a disabled duplicate leaves the live
+    /// one in place.
     /// </summary>
     private void OnDisable()
     {
-        instance = null;
+        if (instance == this)
+            instance = null;
     }
 }
