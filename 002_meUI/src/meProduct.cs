@@ -572,7 +572,7 @@ public class meProduct : welmeVanOperations
     [Header("Color Lerp Properties"),Space(10)]
     public AnimationCurve colorAnimCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f), new Keyframe(0f, 0f));
     public AnimationCurve colorAnimCurve2 = new AnimationCurve(new Keyframe(1f, 1f), new Keyframe(0f, 0f));
-    Coroutine c1, c2;
+    Coroutine c1, c2, c3;
     private Color BurnColor1, BurnColor2;
 
     /// <summary>
@@ -628,7 +628,7 @@ public class meProduct : welmeVanOperations
     public void startBurntLerp()
     {
         if(productForCooking)
-            StartCoroutine(startLerpWait(1f));
+            c3 = StartCoroutine(startLerpWait(1f));
     }
 
     /// <summary>
@@ -663,6 +663,8 @@ public class meProduct : welmeVanOperations
 
         CancelInvoke();
         StopCoroutine(startLerpWait(0f));
+        if (c3 != null)
+            StopCoroutine(c3);
     }
 
     public void resetPickRotation()
