@@ -337,7 +337,10 @@ public class meStaionController : MonoBehaviour
                             {
                                 automation[i].SlotsImage.enabled = true;
 
-                                automation[i].SlotsImage.sprite =  upgradeAssets[upgLevel];
+                                if (upgradeAssets.Length > 0)
+                                {
+                                    automation[i].SlotsImage.sprite =  upgradeAssets[upgLevel];
+                                }
                             }
 
                         }
@@ -375,8 +378,14 @@ public class meStaionController : MonoBehaviour
             }
             else
             {
-                genericSlotsImage.enabled = true;
-                genericSlotsImage.sprite = upgradeAssets[upgLevel];
+                if (genericSlotsImage != null)
+                {
+                    genericSlotsImage.enabled = true;
+                    if (upgradeAssets.Length > 0)
+                    {
+                        genericSlotsImage.sprite = upgradeAssets[upgLevel];
+                    }
+                }
                 for (int i = 0; i < generic_automation.Count; i++)
                 {
                     for (int j = 0; j < generic_automation[i].automation.Length; j++)
