@@ -183,6 +183,9 @@ public class meVideoAdController : MonoBehaviour,IZaprVideoAdListener
          public void HandleOnAdClosed(object sender, EventArgs args)
         {
             Debug.Log("Ads : Ads Reward Event Fired");
+            interstitialAd.Destroy();
+            interstitialAd = new InterstitialAd(InterstitialAdsAndroid);
+            setInterstitalListener();
             AdSucessPlayed();
         }
 

@@ -13,5 +13,10 @@ namespace GoogleMobileAds.Api
         {
             Load();
         }
+
+        // Nothing native is held here.
+        public void Destroy()
+        {
+        }
     }
 }
