@@ -105,11 +105,10 @@ public class welmeVanController : MonoBehaviour {
 				// onlyPooled is set.
 				if (!onlyPooled && obj == null) {
 					obj = (GameObject)Instantiate (vfxObjectPrefabs [i].vfxPrefab);
+					obj.name = prefab.name;
 					obj.transform.parent = null;
 					obj.SetActive (true);
 					sceneObjects.Add (obj);
-					pooledObjects.Add (new List<GameObject> ());
-					tempvfxObjectToPoolPrefab.Add (obj);
 				}
 				break;
 			}
