@@ -57,12 +57,11 @@ public abstract class welmeVanOperations : MonoBehaviour
             {
                 if (vfx_Ref == null)
                 {
-                    // This aliases the object's own transform, so the offset moves the object
-                    // itself, and it moves again on every call.
+                    // Parents to the object's own transform and places the effect at the offset from it.
                     Transform temp_vfxR = transform;
-                    temp_vfxR.position = transform.position + offsetVector;
+                    Vector3 temp_vfxPos = transform.position + offsetVector;
                     effects[effect_Ref].effectSpawnRef.transform.SetParent(temp_vfxR);
-                    effects[effect_Ref].effectSpawnRef.transform.position = temp_vfxR.position;
+                    effects[effect_Ref].effectSpawnRef.transform.position = temp_vfxPos;
                 }
                 else
                 {
