@@ -52,9 +52,9 @@ public class meStation : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Passing true enables the collider so the station accepts drops and counts as active; with
-	/// inverseLock the lock overlay shows while the station is enabled instead of while it is
-	/// locked.
+	/// Passing true enables the collider so the station accepts drops and counts as active, and shows
+	/// lockObject, which the station controller gives the upgrade level's sprite; with inverseLock it
+	/// shows while the station is locked instead.
 	/// </summary>
 	public void Lock(bool say){
 

@@ -58,10 +58,8 @@ public abstract class welmeVanOperations : MonoBehaviour
                 if (vfx_Ref == null)
                 {
                     // Parents to the object's own transform and places the effect at the offset from it.
-                    Transform temp_vfxR = transform;
-                    Vector3 temp_vfxPos = transform.position + offsetVector;
-                    effects[effect_Ref].effectSpawnRef.transform.SetParent(temp_vfxR);
-                    effects[effect_Ref].effectSpawnRef.transform.position = temp_vfxPos;
+                    effects[effect_Ref].effectSpawnRef.transform.SetParent(transform);
+                    effects[effect_Ref].effectSpawnRef.transform.position = transform.position + offsetVector;
                 }
                 else
                 {
