@@ -263,13 +263,13 @@ public class UIInGameHUD : UIBaseProperty
 				StartCoroutine (activeBooster.StartAnim ());
 			}
 
-				// Waits 1.5 s for the goal board to show and 0.7 s for it to close before play
-				// starts. The else branch keeps the same timing.
-				yield return new WaitForSeconds (1.5f);
-				GoalboardAnim.SetBool ("GenericPopUp", false);
-				yield return new WaitForSeconds (0.7f);
-				GoalboardAnim.SetTrigger ("interupt");
-				StartLevel ();
+			// Waits 1.5 s for the goal board to show and 0.7 s for it to close before play
+			// starts. The else branch keeps the same timing.
+			yield return new WaitForSeconds (1.5f);
+			GoalboardAnim.SetBool ("GenericPopUp", false);
+			yield return new WaitForSeconds (0.7f);
+			GoalboardAnim.SetTrigger ("interupt");
+			StartLevel ();
 		}
 		else{
 			goalBoardBoosterIcon_IS.SetActive (false);

@@ -184,13 +184,8 @@ public class meInGamePoolController : MonoBehaviour
     {
         meInGamePoolController mcp = FindObjectOfType<meInGamePoolController>();
 
+        // The clone copies every entry's prefab and amount.
         mcp.objectToPoolPrefab = (ObjectToPool[])objectToPoolPrefab.Clone();
-
-        for (int i = 0; i < objectToPoolPrefab.Length; i++)
-        {
-            mcp.objectToPoolPrefab[i].amountToPool = objectToPoolPrefab[i].amountToPool;
-            mcp.objectToPoolPrefab[i].objectPrefab = objectToPoolPrefab[i].objectPrefab;
-        }
     }
 
 

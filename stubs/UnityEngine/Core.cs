@@ -385,8 +385,6 @@ namespace UnityEngine
 			}
 		}
 
-		public int childCount { get { return mChildren.Count; } }
-
 		public Vector3 position
 		{
 			get { return mParent == null ? localPosition : mParent.TransformPoint(localPosition); }
