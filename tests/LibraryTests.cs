@@ -3,6 +3,9 @@ using System.Collections;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using LorroNix.AssetBundles;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -80,9 +83,45 @@ public class LibraryTests : IDisposable
 
 	string ServerUrl { get { return "file://" + Path.Combine(mRoot, "server"); } }
 
+	/// <summary>The server folder over HTTP on this machine, answering HEAD requests chunked, without a length.</summary>
+	TcpListener ServeChunkedHeads()
+	{
+		TcpListener tcp = new TcpListener(IPAddress.Loopback, 0);
+		tcp.Start();
+		new Thread(() =>
+		{
+			try
+			{
+				while (true)
+					using (TcpClient client = tcp.AcceptTcpClient())
+					using (NetworkStream net = client.GetStream())
+					{
+						StreamReader reader = new StreamReader(net);
+						string[] request = reader.ReadLine().Split(' ');
+						while (reader.ReadLine() != "") { }
+						byte[] body = request[0] == "HEAD" ? new byte[0] : File.ReadAllBytes(Path.Combine(mRoot, "server", request[1].TrimStart('/')));
+						string length = request[0] == "HEAD" ? "Transfer-Encoding: chunked" : "Content-Length: " + body.Length;
+						net.Write(System.Text.Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\n" + length + "\r\nConnection: close\r\n\r\n"));
+						net.Write(body);
+					}
+			}
+			catch (Exception) { }
+		}) { IsBackground = true }.Start();
+		return tcp;
+	}
+
 	[Fact]
 	public void InitDownloadsSavesAndLoadsTheManifest()
 	{
+		// Waiting for the sizes: HEAD answers without a length leave them unset.
+		using (TcpListener http = ServeChunkedHeads())
+		{
+			mManager.initializer.waitForBundleInfoFetch = true;
+			Init("http://localhost:" + ((IPEndPoint)http.LocalEndpoint).Port);
+			Assert.True(mManager.isInitialised);
+			Assert.Equal(0UL, mManager.GetBundleInfo("cuisine1/config").downloadSize);
+		}
+
 		Init(ServerUrl);
 
 		Assert.True(mManager.isInitialised);

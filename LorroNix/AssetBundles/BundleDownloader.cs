@@ -25,6 +25,7 @@ namespace LorroNix.AssetBundles
 
 		private List<BundleRequest> mBundleRequests       = new List<BundleRequest>();
 		private List<BundleSubRequest> mSubRequests        = new List<BundleSubRequest>();
+		private List<BundleSubRequest> mActiveSubRequests  = new List<BundleSubRequest>();
         private Dictionary<string,UnityWebRequest> mOngoingDownloads = new Dictionary<string,UnityWebRequest>();
 		private string mServerBundleUrlBase;
 		private int mCurrentOccupancy;
@@ -65,13 +66,13 @@ namespace LorroNix.AssetBundles
 
 
 		/// <summary>
-		/// A bundle already queued is shared, and its settings are raised to the strongest of all
+		/// A bundle already queued or downloading is shared, and its settings are raised to the strongest of all
 		/// requesters, e.g. WiFiOnly becomes Always if a later request asks for Always.
 		/// </summary>
 		private bool AddRequestIfNeeded(string bundleName_, BundleRequest originalBundleRequest_) 
         {
 			BundleSubRequest storedSubRequest = null;
-			foreach(BundleSubRequest subRequest in mSubRequests) 
+			foreach(BundleSubRequest subRequest in mSubRequests.Concat (mActiveSubRequests)) 
             {
 				if (subRequest.bundleName == bundleName_)
 				{
@@ -137,6 +138,7 @@ namespace LorroNix.AssetBundles
 				return;
 			
             mCurrentOccupancy++;
+			mActiveSubRequests.Add (subRequest_);
 			UpdateThreadPriority (subRequest_.threadPriority);
 			mManager.StartCoroutine (Download (subRequest_));
 		}
@@ -265,6 +267,7 @@ namespace LorroNix.AssetBundles
 		private void SubRequestComplete(BundleSubRequest subRequest_) 
         {
 			mCurrentOccupancy--;
+			mActiveSubRequests.Remove (subRequest_);
 			UpdateThreadPriority(ThreadPriority.Normal);
 
 			// Requests that do not contain this sub-request ignore the call.

@@ -232,11 +232,13 @@ namespace LorroNix.AssetBundles
 					using (UnityWebRequest uwr = UnityWebRequest.Head(path))
 					{
 						yield return uwr.SendWebRequest();
-						// A failed HEAD request leaves that bundle's size unset but does not stop
-						// the loop, so bundleInfoFetched is still set.
-						if (!uwr.isNetworkError && !uwr.isHttpError)
+						// A failed HEAD request, or one answered without a length, leaves that
+						// bundle's size unset but does not stop the loop, so bundleInfoFetched is
+						// still set.
+						ulong size;
+						if (!uwr.isNetworkError && !uwr.isHttpError && ulong.TryParse(uwr.GetResponseHeader("Content-Length"), out size))
 						{
-							info.downloadSize = ulong.Parse(uwr.GetResponseHeader("Content-Length"));
+							info.downloadSize = size;
 						}
 					}
 				}

@@ -6,6 +6,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 
@@ -132,8 +133,10 @@ namespace UnityEngine.Networking
 				{
 					responseCode = (long)response.StatusCode;
 					byte[] body = response.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
-					if (response.Content.Headers.ContentLength.HasValue)
-						mResponseHeaders["Content-Length"] = response.Content.Headers.ContentLength.Value.ToString();
+					// The header as received: ContentLength would compute one when the server sent none.
+					IEnumerable<string> length;
+					if (response.Content.Headers.TryGetValues("Content-Length", out length))
+						mResponseHeaders["Content-Length"] = length.First();
 					if (responseCode >= 400)
 					{
 						isHttpError = true;
