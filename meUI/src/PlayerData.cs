@@ -194,7 +194,8 @@ public class PlayerData
     public void createNewCuisineStack(int cuisineID)
     {
      
-            decoreEventNames = new List<string>();
+            if (decoreEventNames == null)
+                decoreEventNames = new List<string>();
             CuisineStack cuisineItemPrefab = new CuisineStack();
             decoreStatsData decoreitemPrefab = new decoreStatsData();
             cuisineItemPrefab.Init(cuisineID);

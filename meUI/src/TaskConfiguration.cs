@@ -342,16 +342,15 @@ public class TaskConfiguration : MonoBehaviour
                                     completedStars = 0;
                                     for(int j=0;j<stageWidth;j++)
                                     {
-                                        // levelInfo is indexed directly by level number, from
-                                        // T_start to T_end. Each of those levels must exist in the
-                                        // stack's levelInfo.
-                                        completedStars += meGameController.getInstance.CurrentCusineStack.levelInfo[CuisineTasks.taskdata[i].T_start + j].levelStars;
+                                        // Level n is levelInfo[n - 1]; stars over T_stars on a
+                                        // level count as T_stars.
+                                        completedStars += Mathf.Min(meGameController.getInstance.CurrentCusineStack.levelInfo[CuisineTasks.taskdata[i].T_start - 1 + j].levelStars, CuisineTasks.taskdata[i].T_stars);
 
                                     }
 
                                     // Completion needs exact equality with width times T_stars, so
-                                    // every level in the stage must hold T_stars stars. One level
-                                    // short gives 8 of 9 and the task stays open.
+                                    // every level in the stage must hold at least T_stars stars. One
+                                    // level short gives 8 of 9 and the task stays open.
                                     if(totalLevelStars == completedStars)
                                     {
                                         //success
@@ -842,26 +841,20 @@ public class TaskConfiguration : MonoBehaviour
                                                 if (CuisineTasks.taskdata[i].T_ItemID[i5] == 1 || CuisineTasks.taskdata[i].T_ItemID[i5] == 2)
                                                 {
                                                     // In cuisine index 1, items 1 and 2 add only when
-                                                    // their level is above 1. Every branch in this loop
-                                                    // breaks right after adding, so the sum holds at
-                                                    // most one item's level: the first item that adds
-                                                    // anything.
+                                                    // their level is above 1.
                                                     if (meGameController.getInstance.getUpgradeLevel(UpgradeCardType.ApplianceUpgrade, CuisineTasks.taskdata[i].T_ItemID[i5]) > 1)
                                                     {
                                                         tempdesire_count += meGameController.getInstance.getUpgradeLevel(UpgradeCardType.ApplianceUpgrade, CuisineTasks.taskdata[i].T_ItemID[i5]);
-                                                        break;
                                                     }
                                                 }
                                                 else
                                                 {
                                                     tempdesire_count += meGameController.getInstance.getUpgradeLevel(UpgradeCardType.ApplianceUpgrade, CuisineTasks.taskdata[i].T_ItemID[i5]);
-                                                    break;
                                                 }
                                             }
                                             else
                                             {
                                                 tempdesire_count += meGameController.getInstance.getUpgradeLevel(UpgradeCardType.ApplianceUpgrade, CuisineTasks.taskdata[i].T_ItemID[i5]);
-                                                break;
                                             }
                                         }
                                         // The combined count is compared with T_Upgrades using

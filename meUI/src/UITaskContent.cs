@@ -712,15 +712,13 @@ public class UITaskContent : MonoBehaviour {
 
 				for (int i = 0; i < TempStarCount; i++)
 				{
-					// The check compares completedLevel with the offset i, not with the absolute
-					// level number T_start - 1 + i.
-					if (meGameController.playerData.completedlevel.completedLevel > i)
+					// Only completed levels are read.
+					if (meGameController.playerData.completedlevel.completedLevel > ThisTaskData.T_start - 1 + i)
 					{
 						LevelStar = meGameController.instance.CurrentCusineStack.levelInfo [
 							ThisTaskData.T_start - 1 + i].levelStars;
-						// A level counts only when its stars equal T_stars exactly; more stars do
-						// not count.
-						if (LevelStar == ThisTaskData.T_stars)
+						// A level counts when it holds at least T_stars stars.
+						if (LevelStar >= ThisTaskData.T_stars)
 						{
 							CountStars++;
 						}
