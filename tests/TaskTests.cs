@@ -67,16 +67,18 @@ public class TaskTests
 	{
 		using (HostRun run = new HostRun())
 		{
-			BunTaskDone(run, PlayedPrefs + ",\"TaskFTUE\":1");
+			BunTaskDone(run, PlayedPrefs + ",\"TaskFTUE\":1,\"doneWithFTUE\":1");
 
 			string output = run.Launch(ToLevelSelection + ";" + OpenTasks + ";texts;print " + Coins + ";print " + Xp + ";" + ClaimBun + ";wait 1"
-				+ ";print " + Coins + ";print " + Xp + ";print " + BunState + ";" + ClaimBun + ";print " + Coins);
+				+ ";print " + Coins + ";print " + Xp + ";print " + BunState + ";print meUIReferences.instance.gameXp_Anim.parameters;" + ClaimBun + ";print " + Coins);
 
 			Assert.Contains("UITasks/TasksRoot/TaskScroll/Tasks/Task1/Coins: 40", output);
 			Assert.DoesNotContain("Task1/ProgressBar", output);
 			Assert.Equal(new[] { "300", "340", "340" }, HostRun.Values(output, Coins));
 			Assert.Equal(new[] { "0", "10" }, HostRun.Values(output, Xp));
 			Assert.Equal("3", HostRun.Value(output, BunState));
+			// The XP star flew to the XP meter, which plays.
+			Assert.Equal("[[Play, True]]", HostRun.Value(output, "meUIReferences.instance.gameXp_Anim.parameters"));
 			Assert.Contains("error: no live UITaskContent@Task1", output);
 			Assert.Contains("analytics: Task_claimed xp_level=1 cuisine_id=1 screen=Task level=1 description=Upgrade the Bun to level 1", output);
 			Assert.Contains("{\"ID\":\"C1_T2\",\"TaskState\":3}", run.ReadSave());

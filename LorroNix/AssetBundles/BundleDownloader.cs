@@ -76,7 +76,7 @@ namespace LorroNix.AssetBundles
             {
 				if (subRequest.bundleName == bundleName_)
 				{
-					if (subRequest.downloadMode < originalBundleRequest_.downloadMode)
+					if (subRequest.downloadMode > originalBundleRequest_.downloadMode)
 						subRequest.downloadMode = originalBundleRequest_.downloadMode;
 					if (!subRequest.preferStreamingAsset && originalBundleRequest_.preferStreamingAsset)
 						subRequest.preferStreamingAsset = true;

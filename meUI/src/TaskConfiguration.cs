@@ -1163,9 +1163,10 @@ public class TaskConfiguration : MonoBehaviour
                     {
                         if (CuisineTasks.taskdata[i].FoodSubtype == 0)
                         {
-                            // A served-count task has no time limit. Food tasks with T_time set
-                            // belong to the quick-products check instead.
-                            if (CuisineTasks.taskdata[i].T_time == 0) //Return if time is not 0
+                            // A served-count task has a T_serve and no time limit. Food tasks with
+                            // T_time set belong to the quick-products check instead, and burn tasks
+                            // to the burn check.
+                            if (CuisineTasks.taskdata[i].T_time == 0 && CuisineTasks.taskdata[i].T_serve != 0) //Return if time is not 0
                             {
 
                                 switch (CuisineTasks.taskdata[i].QuantityTypeID)

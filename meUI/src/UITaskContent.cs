@@ -733,8 +733,7 @@ public class UITaskContent : MonoBehaviour {
 			if (ThisTaskData.T_count != 0)
 			{
 				int TempLevel = 0;
-				// The count is read from cuisineStack[0] whatever cuisine is selected.
-				TempLevel = meGameController.playerData.cuisineStack [0].LevelWonInRaw;
+				TempLevel = meGameController.instance.CurrentCusineStack.LevelWonInRaw;
 				tempBarValue = TempLevel * 100 / ThisTaskData.T_count;
 				sliderValue.value = tempBarValue / 100.0f;
 				sliderText.text = TempLevel + "/" + ThisTaskData.T_count.ToString ();
@@ -847,10 +846,9 @@ public class UITaskContent : MonoBehaviour {
 
 			temp.GetComponent<meStarCollection> ()._target = meUIReferences.instance.commomXP_Anim.gameObject;
 			temp.GetComponent<meStarCollection> ().speed = 1;
-			// Here Init runs before the effect is turned on, and StartVFXMove is not set, unlike
-			// the FTUE branch.
-			temp.GetComponent<meStarCollection> ().Init ();
+			temp.GetComponent<meStarCollection> ().StartVFXMove = true;
 			temp.SetActive (true);
+			temp.GetComponent<meStarCollection> ().Init ();
 
 			meGameController.getInstance.CurrentCusineStack.
 			SetTaskState (taskdetails.cardIndex, 3);
