@@ -5,6 +5,7 @@ using System.IO.Compression;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 using LorroNix.AssetBundles;
 using UnityEngine;
@@ -101,7 +102,7 @@ public class LibraryTests : IDisposable
 						while (reader.ReadLine() != "") { }
 						byte[] body = request[0] == "HEAD" ? new byte[0] : File.ReadAllBytes(Path.Combine(mRoot, "server", request[1].TrimStart('/')));
 						string length = request[0] == "HEAD" ? "Transfer-Encoding: chunked" : "Content-Length: " + body.Length;
-						net.Write(System.Text.Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\n" + length + "\r\nConnection: close\r\n\r\n"));
+						net.Write(Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\n" + length + "\r\nConnection: close\r\n\r\n"));
 						net.Write(body);
 					}
 			}

@@ -66,8 +66,9 @@ namespace LorroNix.AssetBundles
 
 
 		/// <summary>
-		/// A bundle already queued or downloading is shared, and its settings are raised to the strongest of all
-		/// requesters, e.g. WiFiOnly becomes Always if a later request asks for Always.
+		/// A bundle already queued or downloading is shared, and its settings are raised to the
+		/// strongest of all requesters, e.g. WiFiOnly becomes Always if a later request asks for
+		/// Always.
 		/// </summary>
 		private bool AddRequestIfNeeded(string bundleName_, BundleRequest originalBundleRequest_) 
         {
